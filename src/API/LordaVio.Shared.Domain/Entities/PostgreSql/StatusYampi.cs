@@ -1,0 +1,13 @@
+using Newtonsoft.Json;
+using LordaVio.Shared.Domain.Enumerations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace LordaVio.Shared.Domain.Entities.Generico
+{
+    public class StatusYampi : BaseEnums
+    {
+        public StatusYampi()
+        {
+        }        
+    }
+}

@@ -1,0 +1,69 @@
+using System;
+using System.Linq;
+using System.Data;
+using LordaVio.Shared.Domain.Interfaces.Application;
+using LordaVio.Shared.Domain.Entities.PostgreSql;
+
+namespace LordaVio.Shared.Domain.Application.ExportarRelatorio
+{
+    public class ExportarRelatorioCuponsEncontradosService : BaseService, IExportarRelatorioPorTipoService
+    {
+        private readonly IGamificacaoService _gamificacaoService;
+        public ExportarRelatorioCuponsEncontradosService(IGamificacaoService gamificacaoService)
+        {
+            _gamificacaoService = gamificacaoService;
+        }
+
+        public string Tipo => "coupons";
+
+        public DataTable Exportar(ExportarRelatorioPostgreSql exportar)
+        {
+            DataTable dataTable = new DataTable();
+            dataTable.Columns.Add("Document");
+            dataTable.Columns.Add("Punctuated");
+            dataTable.Columns.Add("DateRegister");
+            dataTable.Columns.Add("Points");
+            dataTable.Columns.Add("Coupon");
+            var offset = exportar.Offset > 0 ? exportar.Offset : 0;
+            var limit = exportar.Limit > 0 ? exportar.Limit : 100;
+            while (true)
+            {
+                try
+                {
+                    var gamificacaoPostgreSqls = _gamificacaoService.ListarParaRelatorio(exportar.MembroPaiId, Packages.Common.Enums.SettingsEnum.TipoGamificacao.CUPOM_ENCONTRADO, offset, limit).ToList();
+
+                    foreach (var item in gamificacaoPostgreSqls)
+                    {
+                        try
+                        {
+                            var dataRow = dataTable.NewRow();
+                            dataRow["Document"] = item.Documento?.Trim();
+                            dataRow["Punctuated"] = item.Pontuado;
+                            dataRow["DateRegister"] = item.DataCadastro.ToString("dd/MM/yyyy HH:mm");
+                            dataRow["Points"] = item.Pontos;
+                            dataRow["Coupon"] = item.Cupom?.Trim();
+                            dataTable.Rows.Add(dataRow);
+                        }
+                        catch (Exception exception)
+                        {
+                            Console.WriteLine(exception.Message);
+                        }
+                    }
+
+                    offset = offset + limit;
+                    Console.WriteLine($"{offset}");
+                    if (!gamificacaoPostgreSqls.Any())
+                    {
+                        break;
+                    }
+                }
+                catch (Exception exception)
+                {
+                    Console.WriteLine(exception.Message);
+                }
+            }
+
+            return dataTable;
+        }
+    }
+}

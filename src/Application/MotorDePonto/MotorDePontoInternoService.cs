@@ -1,0 +1,57 @@
+using LordaVio.Shared.Domain.Application.MotorDePonto;
+using LordaVio.Shared.Domain.Entities.PostgreSql;
+using LordaVio.Shared.Domain.Interfaces.Application;
+using LordaVio.Shared.Domain.Validations.PostgreSql;
+using LordaVio.Shared.Domain.ViewModels;
+using LordaVio.Shared.Packages.Common.Enums;
+using LordaVio.Shared.Packages.Common.Helpers;
+using LordaVio.Shared.Packages.ResourceManager;
+using Newtonsoft.Json;
+using System.Collections.Generic;
+
+namespace LordaVio.Shared.Domain.Application.MotorDePontoChave
+{
+    public class MotorDePontoInternoService : BaseMotorDePontoService, IMotorDePontoChaveService
+    {
+        public SettingsEnum.Parceiros Parceiro => SettingsEnum.Parceiros.Interno;
+
+        public void PreencherChave(MotorDePontoViewModel obj, MotorDePontoPostgreSql request)
+        {
+            Preencher(obj, request);
+        }
+
+        public void PreencherChave(MotorDePontoViewModel obj)
+        {
+            Preencher(obj);
+        }
+
+        private void Preencher(MotorDePontoViewModel obj, MotorDePontoPostgreSql request = null)
+        {
+            obj.Document = Util.ToReplaceCpfCnpj(obj.Document);
+
+            var chave = new Dictionary<string, string>(capacity: 0);
+            chave.Add("type", SettingsEnum.TipoPontucacao.Compra.ToString());
+            chave.Add("storeId", obj.StoreId.ToString());
+            chave.Add("document", obj.Document);
+            chave.Add("partner", obj.Partner.ToString());
+            chave.Add("shopForSale", obj.ShopForSale.ToString());
+            chave.Add("date", Util.DataHoraBrasilia.ToString("dd/MM/yyyy HH:mm:ss:sss"));
+
+            obj.Key = Util.GetMd5Hash(JsonConvert.SerializeObject(chave));
+
+            PreencherPontosPorCompra(obj);
+
+            obj.ShortDescription = !string.IsNullOrWhiteSpace(obj.ShortDescription) ? obj.ShortDescription : "Compra";
+            obj.LongDescription += obj.Language == null ? null : RManagerLang.Outros(obj.Language, obj.AccountManager, Util.DataHoraBrasilia.ToString("dd/MM/yyyy HH:mm:ss:sss"),
+                obj.ShopForSale.ToString(), MotorDePontoPostgreSqlValidation.Regra(obj.Language, obj.Settings));
+
+            if (request != null)
+            {
+                request.Chave = obj.Key;
+                request.DescricaoCurta = obj.ShortDescription;
+                request.DescricaoLonga = obj.LongDescription;
+                request.Pontos = obj.Points;
+            }
+        }
+    }
+}

@@ -1,0 +1,87 @@
+using LordaVio.Shared.Domain.Application.MotorDePonto;
+using LordaVio.Shared.Domain.Entities.PostgreSql;
+using LordaVio.Shared.Domain.Interfaces.Application;
+using LordaVio.Shared.Domain.Interfaces.Repositories.PostgreSql;
+using LordaVio.Shared.Domain.Validations;
+using LordaVio.Shared.Domain.ViewModels;
+using LordaVio.Shared.Packages.Common.Helpers;
+using System.Collections.Generic;
+using System.Linq;
+using RManager = LordaVio.Shared.Packages.ResourceManager;
+
+namespace LordaVio.Shared.Domain.Application.MotorDePontoTipoResgate
+{
+    public class MotorDePontoCupomPorcentagemService : BaseMotorDePontoService, IMotorDePontoTipoResgateService
+    {
+        private readonly IMotorDePontoCreditoService _motorDePontoCreditoService;
+        private readonly IMotorDePontoRepository _motorDePontoRepository;
+        private readonly IPremioCupomLogService _premioCupomLogService;
+        private readonly IEnumerable<IResgatarNoParceiroService> _resgatarNoParceiroService;
+
+        public MotorDePontoCupomPorcentagemService(IMotorDePontoRepository motorDePontoRepository,
+                IEnumerable<IResgatarNoParceiroService> resgatarNoParceiroService,
+                IPremioCupomLogService premioCupomLogService,
+                IMotorDePontoCreditoService motorDePontoCreditoService)
+        {
+            _motorDePontoRepository = motorDePontoRepository;
+            _premioCupomLogService = premioCupomLogService;
+            _resgatarNoParceiroService = resgatarNoParceiroService;
+            _motorDePontoCreditoService = motorDePontoCreditoService;
+        }
+
+        public string Tipo => "cupom-porcentagem";
+
+        public MotorDePontoResultPostgreSql DebitoParceiro(TipoResgateViewModel viewModel)
+        {
+            var request = viewModel.Request;
+            var premio = viewModel.Premio;
+            var cl = _resgatarNoParceiroService.FirstOrDefault(x => x.GrupoParceiroId == viewModel.MotorDePonto.PartnerGroupId);
+            MotorDePontoResgateValidation.ValidarServico(cl);
+            var cc = cl.Resgatar(request, premio);
+            var results = cc.Key;
+            request.CodigoCupom = results.Code;
+            request.DetalheVenda = Util.ObjectToJsonString(cc.Value);
+            request.Pontos = premio.Pontos;
+            request.PremioId = premio.Id;
+            request.PreencherPontosResgateEstornoOuResgate(request);
+            request.PreencherDescricaoCurtaPremio(premio);
+            request.PreencherDescricaoLongaResgate(request);
+            request.PreencherChaveResgateParceiro(request, premio, viewModel.Saldo.SaldoDePontoAtual);
+            _motorDePontoRepository.Adicionar(request);
+            viewModel.Request = request;
+            AdicionarMotorDePontosCredito(viewModel);
+            viewModel.PremioCupomLog = results;
+            AdicionarPremioCupomLog(viewModel);
+            var message = $"Parabéns {viewModel.Membro.PrimeiroNome}, seu resgate foi concluido com sucesso!{System.Environment.NewLine}Aplique o cupom <strong>{viewModel.Request.CodigoCupom}</strong>, no momento que for concluir sua compra.";
+            if (RManager.RManagerLang.IsUsa(viewModel.MotorDePonto.Language))
+                message = $"Congratulations {viewModel.Membro.PrimeiroNome}, your redemption has been completed successfully!{System.Environment.NewLine}Apply the coupon <strong>{viewModel.Request.CodigoCupom}</strong> when completing your purchase.";
+            return Retorno(request.Pontos, (int)request.TipoMoeda, request.MembroPaiId, request.Documento, false, message, codigoCupom: request.CodigoCupom);
+        }
+
+        public void AdicionarMotorDePontosCredito(TipoResgateViewModel viewModel)
+        {
+            var creditoViewModel = new MotorDePontosCreditoViewModel
+            {
+                AccountManager = viewModel.Request.ResponsavelCadastro,
+                Credit = viewModel.Request.ValorConvertidoEmReais,
+                Partner = viewModel.MotorDePonto.PartnerGroupId,
+                Points = viewModel.Request.Pontos,
+                UserAgent = viewModel.MotorDePonto.UserAgent,
+                Document = viewModel.Request.Documento,
+                StoreId = viewModel.Request.MembroPaiId,
+                Key = viewModel.Request.Chave,
+                Id = System.Guid.NewGuid(),
+                Type = Packages.Common.Enums.SettingsEnum.TipoPontucacao.Bronze,
+                Active = true, Reversed = false,
+                Credited = viewModel.Request.Parceiro != Packages.Common.Enums.SettingsEnum.Parceiros.Interno
+            };
+            _motorDePontoCreditoService.Adicionar(creditoViewModel);
+        }
+
+        public void AdicionarPremioCupomLog(TipoResgateViewModel viewModel)
+        {
+            if (viewModel.IsAddCouponLog)
+                _premioCupomLogService.Adicionar(viewModel.PremioCupomLog);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace LordaVio.Shared.Domain.ViewModels
+{
+    public class LojaFinanceiroViewModel : BaseViewModel
+    {
+        public LojaFinanceiroViewModel()
+        {
+        }
+    }
+}

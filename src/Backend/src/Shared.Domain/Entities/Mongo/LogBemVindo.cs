@@ -1,0 +1,31 @@
+namespace LordaVio.Shared.Domain.Entities.Mongo
+{
+    using Packages.Common.Helpers;
+    using MongoDB.Bson.Serialization.Attributes;
+    using Newtonsoft.Json;
+
+    public class LogBemVindo : BaseMongo
+    {
+        public LogBemVindo()
+        {
+            DateRegister = Util.DataHoraBrasilia;
+            Active = true;
+        }
+
+        [BsonElement("Enviado")]
+        [JsonProperty("Send")]
+        public bool Send { get; set; }
+
+        [BsonElement("MembroPaiId")]
+        [JsonProperty("StoreId")]
+        public string StoreId { get; set; }
+
+        [BsonElement("Html")]
+        [JsonProperty("Html")]
+        public string Html { get; set; }
+
+        [BsonElement("MensagemId")]
+        [JsonProperty("MessageId")]
+        public string MessageId { get; set; }
+    }
+}

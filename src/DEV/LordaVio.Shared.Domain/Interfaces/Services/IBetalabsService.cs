@@ -1,0 +1,14 @@
+using LordaVio.Shared.Data.Partners.Ecommerce.Betalabs.Models;
+using System.Collections.Generic;
+
+namespace LordaVio.Shared.Domain.Interfaces.Services
+{
+    public interface IBetalabsService
+    {
+        CupomBetalabsModels ListarCupom(string subdominio, string token, long offset);
+        ClienteBetalabsModels ListarCliente(string subdominio, string token, long offset);
+        PedidoBetalabsModels ListarPedido(string subdominio, string token, long offset);
+        ResultadoCupomModels AdicionarCupom(CupomAddBetalabsModels cupom, KeyValuePair<GrupoPrecoAddBetalabsModels, GrupoPrecoProdutoAddBetalabsModels> grupo, string subdominio, string token);
+        bool ValidarApi(string subdominio, string token);
+    }
+}

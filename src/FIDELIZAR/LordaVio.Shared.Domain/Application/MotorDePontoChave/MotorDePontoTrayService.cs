@@ -1,0 +1,95 @@
+using Confluent.Kafka;
+using MongoDB.Bson;
+using Newtonsoft.Json;
+using RabbitMQ.Client;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using LordaVio.Shared.Data.Partners.Ecommerce.Tray.Entities;
+using LordaVio.Shared.Data.Partners.Ecommerce.Tray.Models;
+using LordaVio.Shared.Domain.Application.MotorDePonto;
+using LordaVio.Shared.Domain.Entities.MongoDBNoSql;
+using LordaVio.Shared.Domain.Entities.PostgreSql;
+using LordaVio.Shared.Domain.Validations.PostgreSql;
+using LordaVio.Shared.Packages.Common.Entities;
+using LordaVio.Shared.Packages.Common.Enums;
+using LordaVio.Shared.Packages.Common.Helpers;
+using LordaVio.Shared.Packages.ResourceManager;
+using static LordaVio.Shared.Packages.Common.Enums.SettingsEnum;
+
+namespace LordaVio.Shared.Domain.Application.MotorDePontoChave
+{
+    public class MotorDePontoTrayService : BaseMotorDePontoService, Interfaces.Application.IMotorDePontoChaveService
+    {
+        #region [PROPERTYS REQUIRED]
+
+        public Parceiros Parceiro { get { return Parceiros.Tray; } }
+
+        #endregion
+
+        #region [METHODS INTERFACE REQUIRED]
+
+        public void PreencherChave(ViewModels.MotorDePontoViewModel obj)
+        {
+            Preencher(obj);
+        }
+
+        public void PreencherChave(ViewModels.MotorDePontoViewModel obj, MotorDePontoPostgreSql request)
+        {
+            Preencher(obj, request);
+        }
+
+        private void Preencher(ViewModels.MotorDePontoViewModel obj, MotorDePontoPostgreSql request = null)
+        {
+            obj.Document = Util.ToReplaceCpfCnpj(obj.Document);
+
+            var replace = new Dictionary<string, string>(0);
+            replace.Add("type", TipoPontucacao.Venda.ToString());
+            replace.Add("storeId", obj.StoreId.ToString());
+            replace.Add("document", obj.Document);
+            replace.Add("partner", obj.Partner.ToString());
+
+            var traypedido = JsonConvert.DeserializeObject<DataOrderTrayModels>(obj.DetailSale);
+
+            if (!string.IsNullOrWhiteSpace(traypedido.PaymentForm) && Util.ToLowerCase(traypedido.PaymentForm).Contains("boleto"))
+                obj.PaymentType = TipoPontuacaoExtra.Boleto;
+            else if (!string.IsNullOrWhiteSpace(traypedido.PaymentForm) && Util.ToLowerCase(traypedido.PaymentForm).Contains("auxílio"))
+                obj.PaymentType = TipoPontuacaoExtra.AuxilioCarencia;
+            else if (!string.IsNullOrWhiteSpace(traypedido.PaymentForm) && Util.ToLowerCase(traypedido.PaymentForm).Contains("transferência"))
+                obj.PaymentType = TipoPontuacaoExtra.Transferencia;
+            else if (!string.IsNullOrWhiteSpace(traypedido.PaymentForm) && Util.ToLowerCase(traypedido.PaymentForm).Contains("cartão"))
+                obj.PaymentType = TipoPontuacaoExtra.CartaoCredito;
+
+            PreencherPontosPorCompra(obj);
+
+            replace.Add("clientId", traypedido.CustomerId);
+            replace.Add("saleId", traypedido.Id);
+
+            replace.Add("shopForSale", obj.ShopForSale.ToString());
+            obj.Key = Util.GetMd5Hash(JsonConvert.SerializeObject(replace));
+
+            obj.ShortDescription = !string.IsNullOrWhiteSpace(obj.ShortDescription) ? obj.ShortDescription : "Compra";
+
+            #region [SERIALIZE INTO DESCRIPTION KEY]
+
+            obj.LongDescription = $"{obj.LongDescription}{(obj.Language == null ? null : RManagerLang.Tray(obj.Language, traypedido.Id, traypedido.Status, traypedido.Discount, traypedido.ShipmentValue, traypedido.PartialTotal, traypedido.Total, obj.ShopForSale.ToString(), MotorDePontoPostgreSqlValidation.Regra(obj.Language, obj.Settings)))}";
+
+            #endregion
+
+            #region [REQUEST]
+
+            if (request != null)
+            {
+                request.Chave = obj.Key;
+                request.DescricaoCurta = obj.ShortDescription;
+                request.DescricaoLonga = obj.LongDescription;
+                request.Pontos = obj.Points;
+            }
+
+            #endregion
+        }
+
+        #endregion
+    }
+}

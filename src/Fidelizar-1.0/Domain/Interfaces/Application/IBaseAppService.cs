@@ -1,0 +1,7 @@
+namespace LordaVio.Shared.Domain.Interfaces.Application
+{
+    public interface IBaseAppService
+    {
+        void SetLocalizers(string language);
+    }
+}

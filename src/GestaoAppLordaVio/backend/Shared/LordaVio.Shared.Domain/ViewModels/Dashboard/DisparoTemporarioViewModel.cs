@@ -1,0 +1,11 @@
+using LordaVio.Shared.Packages.ResourceManager.Transation;
+using Newtonsoft.Json;
+
+namespace LordaVio.Shared.Domain.ViewModels
+{
+    public class DisparoTemporarioViewModel 
+    {
+        [JsonProperty("TotalSent")]
+        public long TotalEnviados { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace LordaVio.Shared.Domain.Interfaces.Repositories.Kafka
+{
+    public interface IProducerRepository
+    {
+        string Producer(string chave, string mensagem, string topico);
+    }
+}

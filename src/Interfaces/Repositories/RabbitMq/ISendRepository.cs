@@ -1,0 +1,10 @@
+using RabbitMQ.Client;
+using LordaVio.Shared.Domain.Entities.RabbitMq;
+
+namespace LordaVio.Shared.Domain.Interfaces.Repositories.RabbitMq
+{
+    public interface ISendRepository
+    {
+        void Send(IModel channel, SendRabbitMq send);
+    }
+}

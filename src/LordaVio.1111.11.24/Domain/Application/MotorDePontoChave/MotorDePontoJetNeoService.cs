@@ -1,0 +1,68 @@
+using LordaVio.Shared.Data.Partners.Ecommerce.JetNeo.Models;
+using LordaVio.Shared.Domain.Application.MotorDePonto;
+using LordaVio.Shared.Domain.Entities.PostgreSql;
+using LordaVio.Shared.Domain.Interfaces.Application;
+using LordaVio.Shared.Domain.ViewModels;
+using LordaVio.Shared.Packages.Common.Enums;
+using LordaVio.Shared.Packages.Common.Helpers;
+using LordaVio.Shared.Packages.Common.LogsObj;
+using LordaVio.Shared.Packages.Common.ViewModels;
+using LordaVio.Shared.Packages.ResourceManager;
+using Newtonsoft.Json;
+using System.Collections.Generic;
+using static LordaVio.Shared.Packages.Common.Enums.SettingsEnum;
+
+namespace LordaVio.Shared.Domain.Application.MotorDePontoChave
+{
+    public class MotorDePontoJetNeoService : BaseMotorDePontoService, IMotorDePontoChaveService
+    {
+        public Parceiros Parceiro => Parceiros.JetNeo;
+
+        public void PreencherChave(MotorDePontoViewModel obj)
+        {
+            Preencher(obj);
+        }
+
+        public void PreencherChave(MotorDePontoViewModel obj, MotorDePontoPostgreSql request)
+        {
+           Preencher(obj, request);
+        }
+
+        private void Preencher(MotorDePontoViewModel obj, MotorDePontoPostgreSql request = null)
+        {
+            obj.Document = Util.ToReplaceCpfCnpj(obj.Document);
+
+            var dataChave = new Dictionary<string, string>(0);
+            dataChave.Add("type", TipoPontucacao.Compra.ToString());
+            dataChave.Add("storeId", obj.StoreId.ToString());
+            dataChave.Add("document", obj.Document);
+            dataChave.Add("partner", obj.Partner.ToString());
+
+            var resulAPI = obj.DetailSale;
+
+            var dados = JsonConvert.DeserializeObject<OrderDetailsModels>(resulAPI);
+
+            PreencherPontosPorCompra(obj);
+
+            dataChave.Add("clientId", dados.IdCustomer.ToString());
+            dataChave.Add("saleId", dados.IdOrder.ToString());
+            dataChave.Add("shopForSale", obj.ShopForSale.ToString());
+
+            obj.Key = Util.GetMd5Hash(JsonConvert.SerializeObject(dataChave));
+
+            obj.ShortDescription = !string.IsNullOrWhiteSpace(obj.ShortDescription) ? obj.ShortDescription : "Compra";
+
+            obj.LongDescription += obj.Language == null
+                ? null
+                : RManagerLang.Jet(obj.Language, "Id: " + dados.IdOrder.ToString(), dados.NameStatus, dados.TotalDiscount.ToString(), dados.TotalShipping.ToString(), dados.Total.ToString(), obj.ShopForSale.ToString(), Validations.PostgreSql.MotorDePontoPostgreSqlValidation.Regra(obj.Language, obj.Settings));
+
+            if (request != null)
+            {
+                request.Chave = obj.Key;
+                request.DescricaoCurta = obj.ShortDescription;
+                request.DescricaoLonga = obj.LongDescription;
+                request.Pontos = obj.Points;
+            }
+        }
+    }
+}

@@ -1,0 +1,68 @@
+using LordaVio.Shared.Data.Partners.Ecommerce.Simplo7.Models;
+using LordaVio.Shared.Domain.Application.MotorDePonto;
+using LordaVio.Shared.Domain.Entities.PostgreSql;
+using LordaVio.Shared.Domain.Helpers;
+using LordaVio.Shared.Domain.Interfaces.Application;
+using LordaVio.Shared.Domain.Validations.PostgreSql;
+using LordaVio.Shared.Domain.ViewModels;
+using LordaVio.Shared.Packages.Common.Enums;
+using LordaVio.Shared.Packages.Common.Helpers;
+using Newtonsoft.Json;
+using System.Collections.Generic;
+
+namespace LordaVio.Shared.Domain.Application.MotorDePontoChave
+{
+    public class MotorDePontoSimplo7Service : BaseMotorDePontoService, IMotorDePontoChaveService
+    {
+        public SettingsEnum.Parceiros Parceiro => SettingsEnum.Parceiros.Simplo7;
+
+        public void PreencherChave(MotorDePontoViewModel obj)
+        {
+            Preencher(obj);
+        }
+
+        public void PreencherChave(MotorDePontoViewModel obj, MotorDePontoPostgreSql request)
+        {
+            Preencher(obj, request);
+        }
+
+        private void Preencher(MotorDePontoViewModel obj, MotorDePontoPostgreSql request = null)
+        {
+            obj.Document = obj.Document.ToReplaceCpfCnpj();
+            var dictionary = new Dictionary<string, string>(0);
+            dictionary.Add("type", SettingsEnum.TipoPontucacao.Compra.ToString());
+            dictionary.Add("storeId", obj.StoreId.ToString());
+            dictionary.Add("document", obj.Document);
+            dictionary.Add("partner", obj.Partner.ToString());
+
+            var pedido = JsonConvert.DeserializeObject<WspedidoPedidoModels>(obj.DetailSale);
+            obj.RealValue = ValorASerPontuado(pedido);
+            PreencherPontosPorCompra(obj);
+            dictionary.Add("clientId", pedido.ClienteCpfcnpj.ToReplaceCpfCnpj());
+            dictionary.Add("saleId", pedido.Id);
+            dictionary.Add("shopForSale", obj.ShopForSale.ToString());
+            obj.Key = JsonConvert.SerializeObject(dictionary).GetMd5Hash();
+
+            obj.ShortDescription = !string.IsNullOrWhiteSpace(obj.ShortDescription) ? obj.ShortDescription : _localizers["lbcompra"];
+            obj.LongDescription += _localizers["msxgli"]
+                .ToConcat(pedido.Id, pedido.PedidoStatusId, pedido.TotalDescontos, pedido.TotalFrete, pedido.TotalProdutos, pedido.TotalPedido, obj.ShopForSale.ToString(), MotorDePontoPostgreSqlValidation.Regra(_localizers, obj.Settings));
+
+            if (request != null)
+            {
+                request.Chave = obj.Key;
+                request.DescricaoCurta = obj.ShortDescription;
+                request.DescricaoLonga = obj.LongDescription;
+                request.ValorReais = obj.RealValue;
+                request.Pontos = obj.Points;
+            }
+        }
+
+        private static decimal ValorASerPontuado(WspedidoPedidoModels pedido)
+        {
+            var valor = (pedido.TotalProdutos.ToDecimal() - pedido.TotalDescontos.ToDecimal());
+            if (valor <= default(decimal)) valor = 0;
+
+            return valor;
+        }
+    }
+}

@@ -1,0 +1,75 @@
+using LordaVio.Shared.Domain.Interfaces.Application;
+using LordaVio.Shared.Domain.Interfaces.Repositories.PostgreSql;
+using LordaVio.Shared.Domain.Validations;
+using LordaVio.Shared.Domain.Entities.PostgreSql;
+using LordaVio.Shared.Packages.Common.Enums;
+using LordaVio.Shared.Packages.Common.Helpers;
+using System.Linq;
+
+namespace LordaVio.Shared.Domain.Application.MembroCliente
+{
+    public class MembroClientePainelClienteService : IMembroClienteTipoService
+    {
+        private readonly IMembroClienteRepository _membroClienteRepository;
+
+        public MembroClientePainelClienteService(IMembroClienteRepository membroClienteRepository)
+        {
+            _membroClienteRepository = membroClienteRepository;
+        }
+
+        #region IMembroClienteTipoService
+
+        public string Tipo => SettingsEnum.MembroClienteTipo.PainelCliente.ToDescription();
+
+        /// <inheritdoc />
+        public MembroClientePostgreSql AdicionarOuAtualizar(MembroClientePostgreSql request)
+        {
+            MembroClienteValidation.ValidarCadastro(request);
+            var resultado = Obter(request);
+            resultado.IsNullWithException("Nenhum usuário encontrado, verifique os dados informados.");
+            resultado.Nome = request.PrimeiroNome + " " + request.Sobrenome;
+            resultado.Sobrenome = request.Sobrenome;
+            resultado.PrimeiroNome = request.PrimeiroNome;
+            resultado.DataNascimento = request.DataNascimento;
+            resultado.Sexo = request.Sexo;
+            resultado.RazaoSocial = request.RazaoSocial;
+            resultado.Cnpj = request.Cnpj.ToReplaceCpfCnpj();
+            resultado.PreencherListarPorEmail(request.Email, request.Language);
+            resultado.Emails = resultado.Emails ?? new[] { resultado.Email };
+            if (!resultado.Emails.Any(x => x == resultado.Email)) resultado.Emails = new[] { resultado.Email };
+            resultado.Celular = request.Celular;
+            resultado.Telefone = request.Telefone;
+            resultado.Perfil = SettingsEnum.Perfil.Membro;
+            resultado.Logradouro = request.Logradouro;
+            resultado.Numero = request.Numero;
+            resultado.Complemento = request.Complemento;
+            resultado.Cidade = request.Cidade;
+            resultado.Bairro = request.Bairro;
+            resultado.Cep = request.Cep;
+            resultado.Uf = request.Uf;
+            resultado.AceitoReceberEmail = request.AceitoReceberEmail;
+            resultado.AceitoReceberSMS = request.AceitoReceberSMS;
+            resultado.DeAcordoComLgpd = request.DeAcordoComLgpd;
+            resultado.AceitoRegulamento = request.AceitoRegulamento;
+            resultado.AtualizadoManual = true;
+            resultado.AtualizadoPorCliente = true;
+            resultado.PreencherDataAlteracao();
+            resultado.PreencherSenha(request.Senha);
+            resultado.PreencherResponsavelAlteracao(request.Documento);
+            _membroClienteRepository.AtualizarTodos(resultado);
+            return resultado;
+        }
+
+        #endregion
+
+        #region Métodos Privados
+
+        private MembroClientePostgreSql Obter(MembroClientePostgreSql request)
+        {
+            request.Documento = !string.IsNullOrWhiteSpace(request.Documento) ? request.Documento.ToReplaceCpfCnpj() : null;
+            return _membroClienteRepository.ObterPor(request);
+        }
+
+        #endregion
+    }
+}

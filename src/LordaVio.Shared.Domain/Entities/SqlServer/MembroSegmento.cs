@@ -1,0 +1,12 @@
+using LordaVio.Shared.Packages.Common.Localization;
+using Newtonsoft.Json;
+using System;
+
+namespace LordaVio.Shared.Domain.Entities.SqlServer
+{
+    public class MembroSegmento : BaseSqlServer
+    {
+        public Guid SegmentoId { get; set; }
+        public Guid MembroId { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+using LordaVio.Shared.Domain.Entities.PostgreSql;
+using LordaVio.Shared.Domain.ViewModels;
+
+namespace LordaVio.Shared.Domain.Interfaces.Application
+{
+    public interface IMotorDePontoTipoDeResgateService
+    {
+        TipoResgateViewModel TipoResgate(TipoResgateViewModel viewModel);
+    }
+}

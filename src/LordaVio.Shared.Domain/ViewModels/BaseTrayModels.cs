@@ -1,0 +1,10 @@
+using Newtonsoft.Json;
+
+namespace LordaVio.Shared.Domain.ViewModels
+{
+    public class BaseTrayModels
+    {
+        [JsonProperty("TotalRecords")]
+        public long TotalRegistros { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace LordaVio.Shared.Domain.ViewModels.Vindi
+{
+    public class ClienteVindiViewModel
+    {
+    }
+}

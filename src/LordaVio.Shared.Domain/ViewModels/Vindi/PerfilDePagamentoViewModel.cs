@@ -1,0 +1,7 @@
+namespace LordaVio.Shared.Domain.ViewModels.Vindi
+{
+    public class PerfilDePagamentoViewModel : BaseFiltroVindiViewModel
+    {
+
+    }
+}

@@ -1,0 +1,7 @@
+namespace LordaVio.Shared.Domain.ViewModels
+{
+    public class PedidoParceiroViewModel
+    {
+        public object Data { get; set; }
+    }
+}

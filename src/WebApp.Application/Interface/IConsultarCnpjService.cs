@@ -1,0 +1,9 @@
+using LordaVio.Shared.Domain.ViewModels;
+
+namespace LordaVio.Shared.Domain.Interfaces.Application
+{
+    public interface IConsultarCnpjSerivice
+    {
+        ConsultarCnpjViewModel Obter(string cnpj);
+    }
+}
