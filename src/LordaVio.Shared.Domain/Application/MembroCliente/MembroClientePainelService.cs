@@ -7,7 +7,7 @@ using LordaVio.Shared.Packages.Common.Helpers;
 using System;
 using System.Linq;
 
-namespace LordaVio.Shared.Domain.Application.MembroCliente
+namespace LordaVio.Shared.Domain.Application.MembrosCliente
 {
     public class MembroClientePainelService : IMembroClienteTipoService
     {

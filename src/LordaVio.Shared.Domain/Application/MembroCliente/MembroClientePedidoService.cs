@@ -4,7 +4,7 @@ using LordaVio.Shared.Domain.Entities.PostgreSql;
 using LordaVio.Shared.Packages.Common.Enums;
 using LordaVio.Shared.Packages.Common.Helpers;
 
-namespace LordaVio.Shared.Domain.Application.MembroCliente
+namespace LordaVio.Shared.Domain.Application.MembrosCliente
 {
     public class MembroClientePedidoService : IMembroClienteTipoService
     {

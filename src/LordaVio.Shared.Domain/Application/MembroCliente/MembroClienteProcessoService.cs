@@ -6,7 +6,7 @@ using LordaVio.Shared.Packages.Common.Enums;
 using LordaVio.Shared.Packages.Common.Helpers;
 using System;
 
-namespace LordaVio.Shared.Domain.Application.MembroCliente
+namespace LordaVio.Shared.Domain.Application.MembrosCliente
 {
     public class MembroClienteProcessoService : IMembroClienteTipoService
     {

@@ -14,7 +14,7 @@ using LordaVio.Shared.Packages.Common.Enums;
 using LordaVio.Shared.Packages.Common.Helpers;
 using LordaVio.Shared.Packages.ResourceManager;
 
-namespace LordaVio.Shared.Domain.Application.MembroCliente
+namespace LordaVio.Shared.Domain.Application.MembrosCliente
 {
     public class MembroClienteService : IMembroClienteService
     {

@@ -6,7 +6,7 @@ using LordaVio.Shared.Domain.Validations;
 using LordaVio.Shared.Packages.Common.Enums;
 using LordaVio.Shared.Packages.Common.Helpers;
 
-namespace LordaVio.Shared.Domain.Application.MembroCliente
+namespace LordaVio.Shared.Domain.Application.MembrosCliente
 {
     public class MembroClienteWidgetService : IMembroClienteTipoService
     {

@@ -1,0 +1,6 @@
+namespace LordaVio.Shared.Domain.ViewModels
+{
+    public class VerificacaoPremiosViewModel
+    {
+    }
+}

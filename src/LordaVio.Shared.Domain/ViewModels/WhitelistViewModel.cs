@@ -1,0 +1,7 @@
+namespace LordaVio.Shared.Domain.ViewModels
+{
+    public class WhitelistViewModel
+    {
+        public string Domain { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+using LordaVio.Shared.Domain.Entities.Mongo;
+
+namespace LordaVio.Shared.Domain.Interfaces.Repositories.Mongo
+{
+    public interface IConfiguracaoGeralRepository : IBaseMongoRepository<ConfiguracaoGeral>
+    {
+    }
+}

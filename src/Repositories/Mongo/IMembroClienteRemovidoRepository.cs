@@ -1,0 +1,8 @@
+using LordaVio.Shared.Domain.Entities;
+
+namespace LordaVio.Shared.Domain.Interfaces.Repositories.Mongo
+{
+    public interface IMembroClienteRemovidoRepository : IBaseMongoRepository<MembroClienteRemovido>
+    {
+    }
+}
