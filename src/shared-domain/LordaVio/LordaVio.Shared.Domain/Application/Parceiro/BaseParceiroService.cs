@@ -49,6 +49,7 @@ namespace LordaVio.Shared.Domain.Application.Parceiro
 
         public virtual MembroCliente AdicionarOld(ClienteParceiroViewModel clienteParceiroViewModel) { throw new NotSupportedException(); }
         public virtual MembroClientePostgreSql Adicionar(ClienteParceiroViewModel clienteParceiroViewModel) { throw new NotSupportedException(); }
+        public virtual void Adicionar(CupomParceiroViewModel cupomParceiroViewModel) { }
         public virtual void Adicionar(ScriptParceiroViewModel scriptParceiroViewModel) { }
         public virtual void Adicionar(CreditoParceiroViewModel creditoParceiroViewModel) { }
     }
