@@ -30,6 +30,21 @@ namespace LordaVio.Shared.Domain.Services
             return _premioSqlRepository.Obter(obj.Id);
         }
 
+        public PremioPostgreSql ObterId(PremioPostgreSql obj)
+        {
+            return _premioRepository.ObterId(obj);
+        }
+
+        public PremioPostgreSql Obter(PremioPostgreSql obj)
+        {
+            return _premioRepository.ObterAtivoPor(obj);
+        }
+
+        public void Adicionar(PremioPostgreSql obj)
+        {
+            _premioRepository.Adicionar(obj);
+        }
+
         public void MigrarSqlParaPostgre()
         {
             var premios = _premioSqlRepository.Listar();

@@ -3,7 +3,7 @@ using System;
 
 namespace LordaVio.Shared.Domain.Application
 {
-    public abstract class BaseCalculoMotorDePontoService
+    public abstract class BaseCalculoMotorDePontoService : BaseService
     {
         protected decimal CalcularPontosNormais(MotorDePontoViewModel obj)
         {

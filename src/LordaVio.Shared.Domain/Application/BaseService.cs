@@ -18,6 +18,8 @@ namespace LordaVio.Shared.Domain.Application
         protected static CultureInfo _cultureInfoUsa = new CultureInfo("en-US");
         protected static string _linguagem = "pt-br";
         protected static string _linguagemUsa = "en-us";
+        protected string _language = _linguagem;
+        protected IDictionary<string, string> _localizers = RManagerLang.Localizers(_linguagem);
 
         protected CdnsClient _cdnsClient = new CdnsClient();
 
@@ -77,6 +79,23 @@ namespace LordaVio.Shared.Domain.Application
                 filterProcessProps.Add(propertyInfo.Name);
             }
             return filterProcessProps;
+        }
+
+        public virtual void SetLocalizers(string language)
+        {
+            Get(language, out _localizers);
+            _language = language;
+        }
+
+        public virtual void Get(string language, out IDictionary<string, string> result)
+        {
+            result = RManagerLang.Localizers(language);
+        }
+
+        public virtual void Get(string language, string key, out string result)
+        {
+            Get(language, out IDictionary<string, string> localizers);
+            localizers.TryGetValue(key, out result);
         }
 
         protected string PreencherImagem(string image)

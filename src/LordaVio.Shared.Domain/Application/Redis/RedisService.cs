@@ -53,7 +53,7 @@ namespace LordaVio.Shared.Domain.Application.Redis
             return JsonConvert.DeserializeObject<T>(strg);
         }
 
-        private async Task<RedisResultado> AdicionarOuAtualizarAsync(RedisResultado resultado)
+        public async Task<RedisResultado> AdicionarOuAtualizarAsync(RedisResultado resultado)
         {
             if (resultado.Key.IsNull() || resultado.Value.IsNull())
                 throw new System.Exception(_localizers["informeovalordachave"]);
@@ -65,7 +65,7 @@ namespace LordaVio.Shared.Domain.Application.Redis
         #endregion
 
         #region Obter
-        private async Task<RedisResultado> ObterAsync(string key)
+        public async Task<RedisResultado> ObterAsync(string key)
         {
             var redis = await _redisRepository.ObterAsync(key);
             redis.IsNullWithException(_localizers, _localizers["lbnenhumregistroencontrado"]);

@@ -3,6 +3,8 @@ using LordaVio.Shared.Domain.Entities.SqlServer;
 using LordaVio.Shared.Domain.Interfaces.Application;
 using LordaVio.Shared.Domain.Interfaces.Repositories.PostgreSql;
 using LordaVio.Shared.Domain.Interfaces.Services;
+using IEnumsService = LordaVio.Shared.Domain.Interfaces.Application.IEnumsService;
+using ILojaService = LordaVio.Shared.Domain.Interfaces.Application.ILojaService;
 using LordaVio.Shared.Domain.Validations.PostgreSql;
 using LordaVio.Shared.Domain.ViewModels;
 using LordaVio.Shared.Packages.Common.Configurations;

@@ -9,6 +9,7 @@ using LordaVio.Shared.Domain.Helpers;
 using LordaVio.Shared.Domain.Interfaces.Application;
 using LordaVio.Shared.Domain.Interfaces.Repositories.PostgreSql;
 using LordaVio.Shared.Domain.Interfaces.Services;
+using IMembroClienteService = LordaVio.Shared.Domain.Interfaces.Application.IMembroClienteService;
 using LordaVio.Shared.Domain.Validations;
 using LordaVio.Shared.Packages.Common.Enums;
 using LordaVio.Shared.Packages.Common.Helpers;

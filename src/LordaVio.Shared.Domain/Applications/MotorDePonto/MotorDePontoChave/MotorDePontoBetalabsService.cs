@@ -12,6 +12,16 @@ namespace LordaVio.Shared.Domain.Application.MotorDePontoChave
     {
         public SettingsEnum.Parceiros Parceiro => SettingsEnum.Parceiros.Betalabs;
 
+        public void PreencherChave(MotorDePontoViewModel obj)
+        {
+            Preencher(obj);
+        }
+
+        public void PreencherChave(MotorDePontoViewModel obj, MotorDePontoPostgreSql request)
+        {
+            Preencher(obj, request);
+        }
+
         private void Preencher(MotorDePontoViewModel obj, MotorDePontoPostgreSql request = null)
         {
             obj.Document = Util.ToReplaceCpfCnpj(obj.Document);
