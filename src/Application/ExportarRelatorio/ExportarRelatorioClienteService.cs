@@ -4,14 +4,19 @@ using System.Data;
 using LordaVio.Shared.Domain.Interfaces.Application;
 using LordaVio.Shared.Domain.Entities.PostgreSql;
 
+using LordaVio.Shared.Data.RabbitMq;
+using LordaVio.Shared.Packages.Common.Helpers;
+using RabbitMQ.Client;
 
 namespace LordaVio.Shared.Domain.Application.ExportarRelatorio
 {
     public class ExportarRelatorioClienteService : BaseService, IExportarRelatorioPorTipoService
     {
         private readonly IMembroClienteService _membroClienteService;
-        public ExportarRelatorioClienteService(IMembroClienteService membroClienteService)
+        private readonly Interfaces.Application.IRabbitMqService _rabbitMqService;
+        public ExportarRelatorioClienteService(IMembroClienteService membroClienteService, Interfaces.Application.IRabbitMqService rabbitMqService)
         {
+            _rabbitMqService = rabbitMqService;
             _membroClienteService = membroClienteService;
         }
 
@@ -106,6 +111,42 @@ namespace LordaVio.Shared.Domain.Application.ExportarRelatorio
             }
 
             return dataTable;
+        }
+
+        public void Exportar(ExportarRelatorioPostgreSql exportar, IModel channel, string queue)
+        {
+            var offset = 0;
+
+            while (true)
+            {
+                try
+                {
+                    var itens = _membroClienteService.Listar(new MembroClientePostgreSql
+                    {
+                        MembroPaiId = exportar.MembroPaiId,
+                        Offset = offset,
+                        Limit = 100
+                    });
+
+                    _rabbitMqService.Send(channel, new SendRabbitMq
+                    {
+                        Queue = queue,
+                        RoutingKey = queue,
+                        Message = Util.ObjectToJsonString(itens)
+                    });
+
+                    offset = offset + 100;
+                    Console.WriteLine($"{offset}");
+                    if (!itens.Any())
+                    {
+                        break;
+                    }
+                }
+                catch (Exception exception)
+                {
+                    Console.WriteLine(exception.Message);
+                }
+            }
         }
     }
 }

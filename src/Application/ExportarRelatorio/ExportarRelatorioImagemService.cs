@@ -3,14 +3,19 @@ using System.Linq;
 using System.Data;
 using LordaVio.Shared.Domain.Interfaces.Application;
 using LordaVio.Shared.Domain.Entities.PostgreSql;
+using LordaVio.Shared.Data.RabbitMq;
+using LordaVio.Shared.Packages.Common.Helpers;
+using RabbitMQ.Client;
 
 namespace LordaVio.Shared.Domain.Application.ExportarRelatorio
 {
     public class ExportarRelatorioImagemService : BaseService, IExportarRelatorioPorTipoService
     {
         private readonly IGamificacaoService _gamificacaoService;
-        public ExportarRelatorioImagemService(IGamificacaoService gamificacaoService)
+        private readonly Interfaces.Application.IRabbitMqService _rabbitMqService;
+        public ExportarRelatorioImagemService(IGamificacaoService gamificacaoService, Interfaces.Application.IRabbitMqService rabbitMqService)
         {
+            _rabbitMqService = rabbitMqService;
             _gamificacaoService = gamificacaoService;
         }
 
@@ -66,6 +71,38 @@ namespace LordaVio.Shared.Domain.Application.ExportarRelatorio
             }
 
             return dataTable;
+        }
+
+        public void Exportar(ExportarRelatorioPostgreSql exportar, IModel channel, string queue)
+        {
+            var offset = exportar.Offset > 0 ? exportar.Offset : 0;
+            var limit = exportar.Limit > 0 ? exportar.Limit : 100;
+
+            while (true)
+            {
+                try
+                {
+                    var itens = _gamificacaoService.ListarParaRelatorio(exportar.MembroPaiId, Packages.Common.Enums.SettingsEnum.TipoGamificacao.FOTO_ENVIADA, offset, limit).ToList();
+
+                    _rabbitMqService.Send(channel, new SendRabbitMq
+                    {
+                        Queue = queue,
+                        RoutingKey = queue,
+                        Message = Util.ObjectToJsonString(itens)
+                    });
+
+                    offset = offset + limit;
+                    Console.WriteLine($"{offset}");
+                    if (!itens.Any())
+                    {
+                        break;
+                    }
+                }
+                catch (Exception exception)
+                {
+                    Console.WriteLine(exception.Message);
+                }
+            }
         }
     }
 }

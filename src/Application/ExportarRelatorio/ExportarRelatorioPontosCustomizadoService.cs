@@ -7,14 +7,19 @@ using LordaVio.Shared.Domain.Interfaces.Application;
 using LordaVio.Shared.Domain.Entities.PostgreSql;
 using LordaVio.Shared.Domain.Interfaces.Repositories.PostgreSql;
 using LordaVio.Shared.Packages.Common.Enums;
+using LordaVio.Shared.Data.RabbitMq;
+using LordaVio.Shared.Packages.Common.Helpers;
+using RabbitMQ.Client;
 
 namespace LordaVio.Shared.Domain.Application.ExportarRelatorio
 {
     public class ExportarRelatorioPontosCustomizadoService : BaseService, IExportarRelatorioPorTipoService
     {
         private readonly IMotorDePontoRepository _motorDePontoRepository;
-        public ExportarRelatorioPontosCustomizadoService(IMotorDePontoRepository motorDePontoRepository)
+        private readonly Interfaces.Application.IRabbitMqService _rabbitMqService;
+        public ExportarRelatorioPontosCustomizadoService(IMotorDePontoRepository motorDePontoRepository, Interfaces.Application.IRabbitMqService rabbitMqService)
         {
+            _rabbitMqService = rabbitMqService;
             _motorDePontoRepository = motorDePontoRepository;
         }
 
@@ -99,6 +104,43 @@ namespace LordaVio.Shared.Domain.Application.ExportarRelatorio
             }
 
             return dataTable;
+        }
+
+        public void Exportar(ExportarRelatorioPostgreSql exportar, IModel channel, string queue)
+        {
+            var model = new MotorDePontoPostgreSql
+            {
+                MembroPaiId = exportar.MembroPaiId,
+                ResponsavelCadastro = exportar.ResponsavelCadastro,
+                Limit = exportar.Limit == 0 ? 100 : exportar.Limit,
+                Offset = exportar.Offset > 0 ? exportar.Offset : 0
+            };
+
+            while (true)
+            {
+                try
+                {
+                    var itens = _motorDePontoRepository.ListarParaExportar(model);
+
+                    _rabbitMqService.Send(channel, new SendRabbitMq
+                    {
+                        Queue = queue,
+                        RoutingKey = queue,
+                        Message = Util.ObjectToJsonString(itens)
+                    });
+
+                    model.Offset += model.Limit;
+                    Console.WriteLine($"{model.Offset}");
+                    if (!itens.Any())
+                    {
+                        break;
+                    }
+                }
+                catch (Exception exception)
+                {
+                    Console.WriteLine(exception.Message);
+                }
+            }
         }
     }
 }
