@@ -28,6 +28,18 @@ namespace LordaVio.Shared.Domain.Application
             _lojaDadosFinanceiroService = lojaDadosFinanceiroService;
         }
 
+        public IEnumerable<RegrasPostgreSql> Listar(RegraViewModel obj)
+        {
+            obj.Fields = Util.IsNull(obj.Fields) ? "*" : obj.Fields;
+
+            return _regrasRepository.Listar(new RegrasPostgreSql
+            {
+                Campos = obj.Fields,
+                Offset = obj.Offset,
+                Limit = obj.Limit
+            });
+        }
+
         public RegrasPostgreSql Obter(RegraViewModel obj)
         {
 

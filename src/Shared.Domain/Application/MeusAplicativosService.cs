@@ -43,6 +43,32 @@ namespace LordaVio.Shared.Domain.Application
 
             _meusAplicativosRepository.Adicionar(oAplicativo);
         }
+        public void AdicionarAppExtra(MeusAplicativosPostgreSql obj)
+        {
+            if (Obter(obj) == null)
+            {
+                _meusAplicativosRepository.Adicionar(obj);
+            }
+        }
+        public void AdicionarOuAtualizarSimples(MeusAplicativosPostgreSql obj)
+        {
+            MeusAplicativosPostgreSql oAplicativo = Obter(obj);
+            if (oAplicativo == null)
+            {
+                _meusAplicativosRepository.Adicionar(obj);
+                return;
+            }
+
+            oAplicativo.Ativo = obj.Ativo;
+            oAplicativo.ResponsavelAlteracao = obj.ResponsavelAlteracao;
+            oAplicativo.DataAlteracao = Util.DataHoraBrasilia;
+            _meusAplicativosRepository.Adicionar(oAplicativo);
+        }
+        public bool AppAtivo(MeusAplicativosPostgreSql obj)
+        {
+            MeusAplicativosPostgreSql oAplicativo = Obter(obj);
+            return oAplicativo != null && oAplicativo.Ativo;
+        }
         public IEnumerable<MeusAplicativosPostgreSql> Listar(MeusAplicativosPostgreSql obj)
         {
            return  _meusAplicativosRepository.Listar(obj);

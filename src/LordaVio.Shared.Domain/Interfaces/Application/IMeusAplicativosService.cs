@@ -10,5 +10,8 @@ namespace LordaVio.Shared.Domain.Interfaces.Application
         IEnumerable<MeusAplicativosPostgreSql> Listar(MeusAplicativosPostgreSql obj);
         MeusAplicativosPostgreSql Obter(MeusAplicativosPostgreSql obj);
         void Adicionar(MeusAplicativosPostgreSql obj);
+        void AdicionarAppExtra(MeusAplicativosPostgreSql obj);
+        void AdicionarOuAtualizarSimples(MeusAplicativosPostgreSql obj);
+        bool AppAtivo(MeusAplicativosPostgreSql obj);
     }
 }

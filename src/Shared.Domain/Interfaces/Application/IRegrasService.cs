@@ -18,5 +18,6 @@ namespace LordaVio.Shared.Domain.Interfaces.Application
         void AtualizarCustomizar(RegraViewModel obj);
         void AtualizarCampanha(RegraViewModel obj);
         RegrasPostgreSql Obter(RegraViewModel obj);
+        IEnumerable<RegrasPostgreSql> Listar(RegraViewModel obj);
     }
 }

@@ -1,4 +1,5 @@
 using LordaVio.Shared.Domain.Entities.PostgreSql;
+using System.Collections.Generic;
 
 namespace LordaVio.Shared.Domain.Interfaces.Repositories.PostgreSql
 {
@@ -6,5 +7,6 @@ namespace LordaVio.Shared.Domain.Interfaces.Repositories.PostgreSql
     {
         void Adicionar(RegrasPostgreSql regrasPostgreSql);
         RegrasPostgreSql Obter(RegrasPostgreSql obj);
+        IEnumerable<RegrasPostgreSql> Listar(RegrasPostgreSql obj);
     }
 }
