@@ -7,7 +7,6 @@ using LordaVio.Shared.Domain.Entities.SqlServer;
 using LordaVio.Shared.Domain.Entities.PostgreSql;
 using LordaVio.Shared.Packages.Common.Extensions;
 using LordaVio.Shared.Domain.Entities.Aws;
-using LordaVio.Shared.Packages.Common.Services;
 
 namespace LordaVio.Shared.Domain.Interfaces.Services
 {

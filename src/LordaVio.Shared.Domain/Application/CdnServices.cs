@@ -2,7 +2,6 @@ using LordaVio.Shared.Domain.Entities.Generico;
 using LordaVio.Shared.Domain.Interfaces.Application;
 using LordaVio.Shared.Packages.Common.Configurations;
 using LordaVio.Shared.Packages.Common.Models;
-using LordaVio.Shared.Packages.Common.Validations;
 using System;
 using System.Collections.Generic;
 

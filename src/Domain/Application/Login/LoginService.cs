@@ -3,7 +3,6 @@ using LordaVio.Shared.Domain.Entities.PostgreSql;
 using LordaVio.Shared.Domain.Helpers;
 using LordaVio.Shared.Domain.Interfaces.Application;
 using LordaVio.Shared.Domain.ViewModels;
-using LordaVio.Shared.Packages.Common.Exception;
 using LordaVio.Shared.Packages.Common.Helpers;
 using System;
 using System.Linq;

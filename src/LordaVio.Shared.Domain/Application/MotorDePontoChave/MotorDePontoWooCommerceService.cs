@@ -10,7 +10,6 @@ using LordaVio.Shared.Packages.ResourceManager;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Linq;
-using LordaVio.Shared.Packages.Common.Constants;
 
 namespace LordaVio.Shared.Domain.Application.MotorDePontoChave
 {

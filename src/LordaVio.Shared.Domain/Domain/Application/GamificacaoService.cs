@@ -10,7 +10,6 @@ using LordaVio.Shared.Domain.Validations.PostgreSql;
 using LordaVio.Shared.Packages.Common.Enums;
 using LordaVio.Shared.Packages.Common.Helpers;
 using LordaVio.Shared.Packages.ResourceManager;
-using LordaVio.Shared.Packages.Common.Model.Settings;
 using static LordaVio.Shared.Packages.Common.Enums.SettingsEnum;
 
 namespace LordaVio.Shared.Domain.Application

@@ -1,6 +1,5 @@
 using LordaVio.Shared.Packages.Common.Configurations;
 using LordaVio.Shared.Packages.Common.Helpers;
-using LordaVio.Shared.Packages.Common.Localization;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

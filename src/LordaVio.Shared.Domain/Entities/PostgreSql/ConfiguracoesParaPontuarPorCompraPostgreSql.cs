@@ -1,4 +1,3 @@
-using LordaVio.Shared.Packages.Common.Localization;
 
 namespace LordaVio.Shared.Domain.Entities.PostgreSql
 {

@@ -1,7 +1,6 @@
 using LordaVio.Shared.Domain.ViewModels;
 using LordaVio.Shared.Packages.Common.Enums;
 using LordaVio.Shared.Packages.Common.Helpers;
-using LordaVio.Shared.Packages.Common.Localization;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using LordaVio.Shared.Domain.ViewModels;
 using LordaVio.Shared.Packages.Common.Configurations;
 using LordaVio.Shared.Packages.Common.Enums;
 using LordaVio.Shared.Packages.Common.Helpers;
-using LordaVio.Shared.Packages.Common.Objects;
 using LordaVio.Shared.Packages.ResourceManager;
 using Newtonsoft.Json;
 

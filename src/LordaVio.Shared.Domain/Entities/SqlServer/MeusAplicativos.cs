@@ -1,5 +1,4 @@
 using LordaVio.Shared.Packages.Common.Enums;
-using LordaVio.Shared.Packages.Common.Localization;
 using Newtonsoft.Json;
 using System;
 

@@ -1,4 +1,3 @@
-using LordaVio.Shared.Packages.Common.Localization;
 using Newtonsoft.Json;
 using System;
 

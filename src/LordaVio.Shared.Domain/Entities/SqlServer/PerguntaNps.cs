@@ -1,4 +1,3 @@
-using LordaVio.Shared.Packages.Common.Localization;
 using System;
 
 namespace LordaVio.Shared.Domain.Entities.SqlServer

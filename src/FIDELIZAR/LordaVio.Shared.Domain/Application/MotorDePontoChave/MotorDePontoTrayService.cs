@@ -12,7 +12,6 @@ using LordaVio.Shared.Domain.Application.MotorDePonto;
 using LordaVio.Shared.Domain.Entities.MongoDBNoSql;
 using LordaVio.Shared.Domain.Entities.PostgreSql;
 using LordaVio.Shared.Domain.Validations.PostgreSql;
-using LordaVio.Shared.Packages.Common.Entities;
 using LordaVio.Shared.Packages.Common.Enums;
 using LordaVio.Shared.Packages.Common.Helpers;
 using LordaVio.Shared.Packages.ResourceManager;

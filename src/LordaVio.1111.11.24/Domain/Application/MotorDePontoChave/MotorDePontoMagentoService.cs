@@ -5,8 +5,6 @@ using LordaVio.Shared.Domain.Interfaces.Application;
 using LordaVio.Shared.Domain.ViewModels;
 using LordaVio.Shared.Packages.Common.Enums;
 using LordaVio.Shared.Packages.Common.Helpers;
-using LordaVio.Shared.Packages.Common.LogsObj;
-using LordaVio.Shared.Packages.Common.ViewModels;
 using LordaVio.Shared.Packages.ResourceManager;
 using Newtonsoft.Json;
 using System.Collections.Generic;

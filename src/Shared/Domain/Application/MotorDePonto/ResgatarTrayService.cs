@@ -9,7 +9,6 @@ using LordaVio.Shared.Packages.Common.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LordaVio.Shared.Packages.Common.Constantes;
 using LordaVio.Shared.Packages.ResourceManager;
 
 namespace LordaVio.Shared.Domain.Application.MotorDePonto

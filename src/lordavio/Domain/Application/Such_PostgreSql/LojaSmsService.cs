@@ -4,7 +4,6 @@ using LordaVio.Shared.Domain.Entities.PostgreSql;
 using LordaVio.Shared.Domain.Interfaces.Application;
 using LordaVio.Shared.Domain.Interfaces.Repositories.PostgreSql;
 using LordaVio.Shared.Domain.Validations.PostgreSql;
-using LordaVio.Shared.Packages.Common.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -5,7 +5,6 @@ using LordaVio.Shared.Domain.Interfaces.Repositories.PostgreSql;
 using LordaVio.Shared.Domain.Interfaces.Services;
 using LordaVio.Shared.Domain.Validations;
 using LordaVio.Shared.Packages.Common.Configurations;
-using LordaVio.Shared.Packages.Common.Settings;
 using LordaVio.Shared.Packages.ResourceManager;
 using System;
 using System.Collections.Generic;

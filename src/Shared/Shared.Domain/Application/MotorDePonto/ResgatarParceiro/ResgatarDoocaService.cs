@@ -9,7 +9,6 @@ using LordaVio.Shared.Domain.Utils;
 using LordaVio.Shared.Domain.Validations;
 using LordaVio.Shared.Packages.Common.Configurations;
 using LordaVio.Shared.Packages.Common.Helpers;
-using LordaVio.Shared.Packages.Common.Settings;
 using LordaVio.Shared.Packages.ResourceManager;
 using Newtonsoft.Json;
 using System;

@@ -10,7 +10,6 @@ using System;
 using System.Collections.Generic;
 using LordaVio.Shared.Packages.Common.Helpers;
 using LordaVio.Shared.Packages.Common.Configurations;
-using LordaVio.Shared.Packages.Common.Settings;
 using LordaVio.Shared.Domain.Entities.PostgreSql;
 using LordaVio.Shared.Domain.Entities;
 

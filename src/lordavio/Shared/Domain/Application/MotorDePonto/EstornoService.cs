@@ -5,7 +5,6 @@ using LordaVio.Shared.Domain.Interfaces.Application;
 using LordaVio.Shared.Domain.Interfaces.Repositories.PostgreSql;
 using LordaVio.Shared.Domain.Validations.PostgreSql;
 using LordaVio.Shared.Domain.ViewModels;
-using LordaVio.Shared.Packages.Common.Currencies;
 using LordaVio.Shared.Packages.Common.Enums;
 using LordaVio.Shared.Packages.Common.Extensions;
 using System;

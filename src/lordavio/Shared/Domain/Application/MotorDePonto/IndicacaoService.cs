@@ -4,7 +4,6 @@ using LordaVio.Shared.Domain.Interfaces.Application;
 using LordaVio.Shared.Domain.Interfaces.Repositories.PostgreSql;
 using LordaVio.Shared.Domain.Validations.PostgreSql;
 using LordaVio.Shared.Domain.ViewModels;
-using LordaVio.Shared.Packages.Common.Core;
 using LordaVio.Shared.Packages.Common.Enums;
 using System;
 using System.Collections.Generic;
