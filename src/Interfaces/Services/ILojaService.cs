@@ -6,7 +6,6 @@ using LordaVio.Shared.Domain.Entities;
 using LordaVio.Shared.Domain.Entities.SqlServer;
 using LordaVio.Shared.Domain.Entities.PostgreSql;
 using LordaVio.Shared.Packages.Common.Extensions;
-using LordaVio.Shared.Domain.Entities.Aws;
 
 namespace LordaVio.Shared.Domain.Interfaces.Services
 {

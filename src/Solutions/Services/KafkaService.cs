@@ -1,5 +1,5 @@
 using Confluent.Kafka;
-using LordaVio.Shared.Data.Kafka;
+using LordaVio.Shared.Domain.Interfaces.Repositories.Kafka;
 using LordaVio.Shared.Domain.Interfaces.Services;
 using LordaVio.Shared.Packages.Common.Extensions;
 

@@ -1,5 +1,4 @@
 using LordaVio.Shared.Domain.Entities.PostgreSql;
-using LordaVio.Shared.Domain.Entities.RabbitMq;
 using LordaVio.Shared.Domain.Interfaces.Application;
 using LordaVio.Shared.Domain.Interfaces.Repositories.PostgreSql;
 using LordaVio.Shared.Packages.Common.Enums;

@@ -1,5 +1,5 @@
 using RabbitMQ.Client;
-using LordaVio.Shared.Domain.Entities.RabbitMq;
+using LordaVio.Shared.Data.RabbitMq;
 
 namespace LordaVio.Shared.Domain.Interfaces.Repositories.RabbitMq
 {

@@ -1,4 +1,3 @@
-using LordaVio.Shared.Data.Kafka;
 using LordaVio.Shared.Data.RabbitMq;
 using LordaVio.Shared.Data.Aws.S3;
 using LordaVio.Shared.Domain.Entities.Generico;

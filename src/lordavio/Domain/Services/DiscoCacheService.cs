@@ -1,4 +1,4 @@
-using LordaVio.Shared.Data.Cache;
+using LordaVio.Shared.Domain.Interfaces.Repositories.Cache;
 using LordaVio.Shared.Domain.Interfaces.Services;
 using System.Collections.Generic;
 

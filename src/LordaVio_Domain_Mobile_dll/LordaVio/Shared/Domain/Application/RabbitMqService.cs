@@ -2,6 +2,7 @@ namespace LordaVio.Shared.Domain.Application
 {
     using LordaVio.Shared.Data.RabbitMq;
     using LordaVio.Shared.Domain.Interfaces.Application;
+    using LordaVio.Shared.Domain.Interfaces.Repositories.RabbitMq;
     using LordaVio.Shared.Domain.ViewModels;
     using LordaVio.Shared.Packages.ResourceManager;
     using Newtonsoft.Json;
