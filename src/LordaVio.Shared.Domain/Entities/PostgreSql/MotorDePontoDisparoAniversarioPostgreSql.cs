@@ -1,6 +1,5 @@
 using LordaVio.Shared.Domain.Enumerations;
 using LordaVio.Shared.Packages.Common.Helpers;
-using LordaVio.Shared.Packages.Common.Helpers.Extensions;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

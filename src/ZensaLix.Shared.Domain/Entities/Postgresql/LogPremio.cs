@@ -1,5 +1,4 @@
 using LordaVio.Shared.Packages.Common.Helpers;
-using LordaVio.Shared.Packages.Common.Helpers.Extensions;
 using Newtonsoft.Json;
 using System;
 using System.ComponentModel.DataAnnotations.Schema;
