@@ -33,7 +33,7 @@ namespace LordaVio.Shared.Domain.Application
                 DiscountType = "v"
             };
 
-            return _cupomService.Criar(cupomAdd, subdominio, secretKey, token);
+            return _cupomService.Criar(cupomAdd, subdominio, token, secretKey);
         }
 
         public CupomModels AdicionarCupomFixo(string subdominio, string token, string secretKey, string codigo, decimal valor)
@@ -45,7 +45,7 @@ namespace LordaVio.Shared.Domain.Application
                 DiscountType = "v"
             };
 
-            return _cupomService.Criar(cupomAdd, subdominio, secretKey, token);
+            return _cupomService.Criar(cupomAdd, subdominio, token, secretKey);
         }
 
         public CupomModels AdicionarCupomPorcentagem(string subdominio, string token, string secretKey, string codigo, decimal valor)
@@ -60,7 +60,7 @@ namespace LordaVio.Shared.Domain.Application
             return _cupomService.Criar(cupomAdd, subdominio, token, secretKey);
         }
 
-        public CupomModels AdicionarCupomProduto(string subdominio, string token, string codigo, string secretKey, string produtoId)
+        public CupomModels AdicionarCupomProduto(string subdominio, string token, string secretKey, string codigo, string produtoId)
         {
             var cupomAdd = new CupomAddModels
             {

@@ -10,5 +10,8 @@ namespace LordaVio.Shared.Domain.Interfaces.Services
         PedidoBetalabsModels ListarPedido(string subdominio, string token, long offset);
         ResultadoCupomModels AdicionarCupom(CupomAddBetalabsModels cupom, KeyValuePair<GrupoPrecoAddBetalabsModels, GrupoPrecoProdutoAddBetalabsModels> grupo, string subdominio, string token);
         bool ValidarApi(string subdominio, string token);
+        ResultadoCupomModels AdicionarCupomFixo(string codigo, decimal valor, string nome, string subdominio, string token);
+        ResultadoCupomModels AdicionarCupomPorcentagem(string codigo, decimal valor, string nome, string subdominio, string token);
+        ResultadoCupomModels AdicionarCupomProduto(string codigo, string codigoProduto, string nome, string subdominio, string token);
     }
 }

@@ -14,9 +14,9 @@ namespace LordaVio.Shared.Domain.Application.MotorDePonto
 
     public class ResgatarKruzerService : BaseMotorDePontoService, IResgatarNoParceiroService
     {
-        private readonly CupomService _cupomService;
+        private readonly Data.Partners.Ecommerce.Kruzer.Services.CupomService _cupomService;
 
-        public ResgatarKruzerService(CupomService cupomService)
+        public ResgatarKruzerService(Data.Partners.Ecommerce.Kruzer.Services.CupomService cupomService)
         {
             _cupomService = cupomService;
         }

@@ -29,8 +29,9 @@ namespace LordaVio.Shared.Data.Partners.Ecommerce.Betalabs.Models
         public string type { get; set; }
     }
 
-    /// <summary>The products of a price group (the callers send none).</summary>
+    /// <summary>The product a price group applies to.</summary>
     public class GrupoPrecoProdutoAddBetalabsModels
     {
+        public string product_id { get; set; }
     }
 }
