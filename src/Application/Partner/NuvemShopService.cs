@@ -165,7 +165,7 @@ namespace LordaVio.Shared.Domain.Application.Parceiro
             insert.value = obj.Store.Resultado.ValorCupom.ToString().Replace(".", "").Replace(",", ".");
             insert.type = obj.Store.Resultado.TipoCupom == ValueDefaultEnum.Absolute ? "absolute" : "percentage";
 
-            var result = _nuvemShopService.CouponCreate(obj.Integration.ChaveSeguranca, obj.Integration.ApiKey, insert);
+            var result = _nuvemShopService.CouponCreate(obj.Integration.ApiKey, obj.Integration.ChaveSeguranca, insert);
         }
 
         public override void Adicionar(CreditoParceiroViewModel creditoParceiroViewModel)

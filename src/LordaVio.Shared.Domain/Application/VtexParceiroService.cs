@@ -29,14 +29,14 @@ namespace LordaVio.Shared.Domain.Application
         private readonly EstoqueService _estoqueService;
         private readonly PromocaoService _promocaoService;
         private readonly CupomService _cupomService;
-        private readonly LojaService _lojaService;
+        private readonly Data.Partners.Ecommerce.Vtex.Services.LojaService _lojaService;
 
         public VtexParceiroService(ClienteService clienteService,
             PrecoService precoService,
             EstoqueService estoqueService,
             PedidoService pedidoService,
             IPremioService premioService,
-            LojaService lojaService,
+            Data.Partners.Ecommerce.Vtex.Services.LojaService lojaService,
             CupomService cupomService,
             ProdutoService produtoService,
             PromocaoService promocaoService)

@@ -1,7 +1,7 @@
 #region
 
 using System;
-using LordaVio.Shared.Data.Partners.Vtex.Models;
+using LordaVio.Shared.Data.Partners.Ecommerce.Vtex.Models;
 using LordaVio.Shared.Domain.Entities.PostgreSql;
 using LordaVio.Shared.Packages.Common.Enums;
 using Newtonsoft.Json;
