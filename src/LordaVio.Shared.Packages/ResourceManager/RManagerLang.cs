@@ -10,6 +10,8 @@ namespace LordaVio.Shared.Packages.ResourceManager
 {
     /// <summary>
     /// Texts in the caller's language: "en..." (en-us) gets English, anything else (pt-br, empty) Portuguese.
+    /// Each takes the language first and is also an extension of it (the files write both
+    /// RManagerLang.JaCadastrado(language) and language.JaCadastrado()).
     /// Messages are one sentence; descriptions of points entries are a title and "label: value" lines joined by
     /// "&amp;#10;" (the line break the entries' texts use), values written in the language's culture.
     /// </summary>
