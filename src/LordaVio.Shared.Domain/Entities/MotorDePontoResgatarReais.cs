@@ -1,4 +1,4 @@
-using LordaVio.Shared.Packages.Common.Enums.SettingsEnum;
+using static LordaVio.Shared.Packages.Common.Enums.SettingsEnum;
 using Newtonsoft.Json;
 using System;
 

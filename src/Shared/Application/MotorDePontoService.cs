@@ -12,7 +12,6 @@ using LordaVio.Shared.Packages.Common.Enums;
 using LordaVio.Shared.Packages.Common.Helpers;
 using LordaVio.Shared.Packages.Common.Mail;
 using LordaVio.Shared.Packages.ResourceManager;
-using LordaVio.Shared.Packages.ResourceManager.Resources;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

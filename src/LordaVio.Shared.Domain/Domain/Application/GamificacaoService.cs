@@ -11,6 +11,7 @@ using LordaVio.Shared.Packages.Common.Enums;
 using LordaVio.Shared.Packages.Common.Helpers;
 using LordaVio.Shared.Packages.ResourceManager;
 using static LordaVio.Shared.Packages.Common.Enums.SettingsEnum;
+using TipoPontucacao = LordaVio.Shared.Packages.Common.Enums.SettingsEnum.TipoPontucacao;
 
 namespace LordaVio.Shared.Domain.Application
 {

@@ -2,7 +2,6 @@ using LordaVio.Shared.Domain.Entities.PostgreSql;
 using LordaVio.Shared.Domain.Seedwork;
 using LordaVio.Shared.Packages.Common.Enums;
 using LordaVio.Shared.Packages.Common.Helpers;
-using LordaVio.Shared.Packages.ResourceManager.Transation;
 using Newtonsoft.Json;
 using System;
 using System.ComponentModel.DataAnnotations;

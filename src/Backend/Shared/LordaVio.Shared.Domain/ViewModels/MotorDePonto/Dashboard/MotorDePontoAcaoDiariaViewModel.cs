@@ -1,4 +1,3 @@
-using LordaVio.Shared.Packages.ResourceManager.Transation;
 using System;
 
 namespace LordaVio.Shared.Domain.ViewModels

@@ -1,4 +1,3 @@
-using LordaVio.Shared.Packages.ResourceManager.Transation;
 
 namespace LordaVio.Shared.Domain.ViewModels
 {

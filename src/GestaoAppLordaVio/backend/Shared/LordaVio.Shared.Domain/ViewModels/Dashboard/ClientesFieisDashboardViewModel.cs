@@ -1,4 +1,3 @@
-using LordaVio.Shared.Packages.ResourceManager.Transation;
 using Newtonsoft.Json;
 
 namespace LordaVio.Shared.Domain.ViewModels
