@@ -39,6 +39,8 @@ namespace LordaVio.Shared.Packages.Common.Configurations
         public static readonly Guid GrupoParceiroVhsysId = new Guid("6c0f0000-0000-4000-8000-000000000024");
         public static readonly Guid GrupoParceiroOmieId = new Guid("6c0f0000-0000-4000-8000-000000000025");
         public static readonly Guid GrupoParceiroLojaFisicaId = new Guid("6c0f0000-0000-4000-8000-000000000026");
+        public static readonly Guid GrupoParceiroBis2BisId = new Guid("6c0f0000-0000-4000-8000-000000000027");
+        public static readonly Guid GrupoParceiroEccosysId = new Guid("6c0f0000-0000-4000-8000-000000000028");
 
         public static readonly Guid PremioCategoriaIdPorcentagem = new Guid("9a7e0000-0000-4000-8000-000000000001");
         public static readonly Guid PremioCategoriaIdFixo = new Guid("9a7e0000-0000-4000-8000-000000000002");
