@@ -1,6 +1,5 @@
 using LordaVio.Shared.Domain.Entities;
 using LordaVio.Shared.Domain.Entities.PostgreSql;
-using LordaVio.Shared.Domain.Enums;
 using LordaVio.Shared.Domain.Interfaces.Application;
 using LordaVio.Shared.Domain.ViewModels;
 using LordaVio.Shared.Packages.Common.Configurations;

@@ -1,12 +1,10 @@
 using LordaVio.Shared.Domain.Entities.Generico;
 using LordaVio.Shared.Domain.Entities.PostgreSql;
-using LordaVio.Shared.Domain.Extesions.Postgre;
 using LordaVio.Shared.Domain.Filtros;
 using LordaVio.Shared.Domain.Interfaces.Application;
 using LordaVio.Shared.Domain.Interfaces.Repositories.PostgreSql;
 using LordaVio.Shared.Domain.Validations.PostgreSql;
 using LordaVio.Shared.Domain.ViewModels;
-using LordaVio.Shared.Domain.ViewModels.ExtratoServicoViewModels;
 using LordaVio.Shared.Packages.Common.Configurations;
 using LordaVio.Shared.Packages.Common.Enums;
 using LordaVio.Shared.Packages.Common.Helpers;

@@ -1,6 +1,5 @@
 using LordaVio.Shared.Domain.Entities.PostgreSql;
 using LordaVio.Shared.Domain.Entities.SqlServer;
-using LordaVio.Shared.Domain.Funcoes;
 using LordaVio.Shared.Domain.Interfaces.Application;
 using LordaVio.Shared.Domain.Interfaces.Repositories.PostgreSql;
 using LordaVio.Shared.Domain.Interfaces.Repositories.Sql;

@@ -7,7 +7,6 @@ using LordaVio.Shared.Data.Redis;
 using LordaVio.Shared.Domain.Entities.PostgreSql;
 using LordaVio.Shared.Domain.Interfaces.Application;
 using LordaVio.Shared.Domain.Interfaces.Repositories.PostgreSql;
-using LordaVio.Shared.Domain.Repositories.PostgreSql;
 using LordaVio.Shared.Domain.ViewModels.Vindi;
 using LordaVio.Shared.Packages.Common.Configurations;
 using LordaVio.Shared.Packages.Common.Extensions;

@@ -1,4 +1,3 @@
-using LordaVio.Shared.Domain.Enumerations;
 using LordaVio.Shared.Packages.Common.Helpers;
 using Newtonsoft.Json;
 using System;

@@ -1,5 +1,6 @@
 using LordaVio.Shared.Domain.Entities.PostgreSql;
 using LordaVio.Shared.Domain.ViewModels;
+using System.Collections.Generic;
 
 namespace LordaVio.Shared.Domain.Interfaces.Application
 {

@@ -1,5 +1,4 @@
 using LordaVio.Shared.Domain.Entities.PostgreSql;
-using LordaVio.Shared.Domain.Validation;
 using LordaVio.Shared.Packages.Common.Helpers;
 using LordaVio.Shared.Domain.ViewModels;
 

@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using LordaVio.Shared.Domain.Enumerations;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

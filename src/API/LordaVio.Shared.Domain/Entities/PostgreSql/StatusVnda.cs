@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using LordaVio.Shared.Domain.Enumerations;
 using System.ComponentModel.DataAnnotations.Schema;
 
 namespace LordaVio.Shared.Domain.Entities.Generico

@@ -1,5 +1,4 @@
 using LordaVio.Shared.Domain.Entities.PostgreSql;
-using LordaVio.Shared.Domain.Seedwork;
 using LordaVio.Shared.Packages.Common.Enums;
 using LordaVio.Shared.Packages.Common.Helpers;
 using Newtonsoft.Json;

@@ -8,7 +8,6 @@ using System.Net.Http;
 using LordaVio.Shared.Data.Partners.Ecommerce.TrayCorp.Entities;
 using LordaVio.Shared.Data.Partners.Ecommerce.TrayCorp.Models;
 using LordaVio.Shared.Domain.Application.MotorDePonto;
-using LordaVio.Shared.Domain.Entities.MongoDBNoSql;
 using LordaVio.Shared.Domain.Entities.PostgreSql;
 using LordaVio.Shared.Domain.Validations.PostgreSql;
 using LordaVio.Shared.Packages.Common.Enums;

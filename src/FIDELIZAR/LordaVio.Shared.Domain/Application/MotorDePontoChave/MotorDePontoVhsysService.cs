@@ -7,7 +7,6 @@ using System.Net.Http;
 using LordaVio.Shared.Data.Partners.ERP.Vhsys.Entities;
 using LordaVio.Shared.Data.Partners.ERP.Vhsys.Models;
 using LordaVio.Shared.Domain.Application.MotorDePonto;
-using LordaVio.Shared.Domain.Entities.MongoDBNoSql;
 using LordaVio.Shared.Domain.Entities.PostgreSql;
 using LordaVio.Shared.Domain.Validations.PostgreSql;
 using LordaVio.Shared.Packages.Common.Enums;

@@ -1,5 +1,4 @@
 using LordaVio.Shared.Domain.Interfaces.Application;
-using LordaVio.Shared.Domain.Interfaces.Repositories.EntityFramework.Admin;
 using LordaVio.Shared.Packages.Common.Helpers;
 using System;
 

@@ -1,5 +1,4 @@
 using LordaVio.Shared.Data.Partners.Ecommerce.Jetecommerce.Models;
-using LordaVio.Shared.Domain.Enums;
 using LordaVio.Shared.Domain.Interfaces.Application;
 using LordaVio.Shared.Domain.Interfaces.Repositories.PostgreSql;
 using LordaVio.Shared.Domain.Interfaces.Services;

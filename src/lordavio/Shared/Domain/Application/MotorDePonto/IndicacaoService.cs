@@ -1,4 +1,3 @@
-using LordaVio.Shared.Domain.Core;
 using LordaVio.Shared.Domain.Entities.PostgreSql;
 using LordaVio.Shared.Domain.Interfaces.Application;
 using LordaVio.Shared.Domain.Interfaces.Repositories.PostgreSql;
@@ -11,7 +10,6 @@ using System.Linq;
 using Lang = LordaVio.Shared.Packages.ResourceManager.RManagerLang;
 using Conv = LordaVio.Shared.Packages.Common.Extensions.ConverterExtension;
 using LordaVio.Shared.Packages.Common.Extensions;
-using LordaVio.Shared.Domain.DataTransfer;
 
 namespace LordaVio.Shared.Domain.Application.MotorDePonto
 {
