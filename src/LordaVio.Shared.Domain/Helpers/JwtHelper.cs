@@ -71,7 +71,7 @@ namespace LordaVio.Shared.Domain.Helpers
             token = token.Replace("jwt", "").Replace("Jwt", "").Replace("JWT", "").TrimEnd().TrimStart().Trim();
             var claims = tokenManipulador.ValidateToken(token, validationParameters, out var securityToken);
 
-            DateTime.TryParse(claims.Identity.Claims.FirstOrDefault(x => x.Type == "_Expired")?.Value, out var dataExpiracao);
+            DateTime.TryParse(claims.Claims.FirstOrDefault(x => x.Type == "_Expired")?.Value, out var dataExpiracao);
             return claims.Identity.IsAuthenticated && dataExpiracao > DateTime.Now;
         }
 
