@@ -125,6 +125,26 @@ namespace LordaVio.Shared.Domain.Application
                 Username = ""
             };
         }
+        public SendDefaultModels Mensagem(PreparaEmailMessageViewModel model)
+        {
+            var template = Util.MinifyStyle(Util.GetHtmlByUrl(Settings.TemplateEmailPadrao));
+            return new SendDefaultModels
+            {
+                Logo = Settings.UrlLogoPadrao,
+                From = model.From,
+                TextFrom = model.TextFrom,
+                StoreName = model.StoreName,
+                Template = template,
+                Body = template,
+                Content = template,
+                Subject = model.Assunto,
+                IsHtml = true,
+                Attachments = new List<string>(),
+                Title = model.Assunto,
+                To = model.Email,
+                ToName = model.Nome
+            };
+        }
         public SendDefaultModels AcoesDiarias(PreparaEmailViewModel model)
         {
             var template = Util.MinifyStyle(Util.GetHtmlByUrl($"{RManager.GetEnvironmentVariable("url_cdn")}files/production/full/template/email/template-report-acoes-diarias-interno.html"));

@@ -177,6 +177,14 @@ namespace LordaVio.Shared.Domain.Entities.Generico
             Limit = limit;
             Items = obj;
         }
+        public Resultado(IEnumerable<HistoricoAssinaturaViewModel> obj, long total, long limit, long offset)
+        {
+            Total = total;
+            Returned = obj?.Count() ?? 0;
+            Offset = offset;
+            Limit = limit;
+            Items = obj;
+        }
 
         public long Total { get; set; }
         public long Limit { get; set; }

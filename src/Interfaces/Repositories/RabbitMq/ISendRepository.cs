@@ -5,6 +5,6 @@ namespace LordaVio.Shared.Domain.Interfaces.Repositories.RabbitMq
 {
     public interface ISendRepository
     {
-        void Send(IModel channel, SendRabbitMq send);
+        void Send(IModel channel, SendRabbitMq send, IBasicProperties basicProperties = null);
     }
 }

@@ -372,7 +372,7 @@ namespace LordaVio.Shared.Domain.Application.NiboIntegrador
                 TextFrom = "LordaVio - [Financeiro]"
             };
             var mailsend = _preparaEmailService.Mensagem(preparaMensagem);
-            mailsend.To = $"LordaVio - Integração Nibo + Vindi - Lançamento";
+            mailsend.ToName = $"LordaVio - Integração Nibo + Vindi - Lançamento";
             mailsend.Template = mailsend.Template.Replace("%html%", content.ToString());
             mailsend.Content = mailsend.Template;
             mailsend.Body = mailsend.Template;

@@ -1,8 +1,12 @@
+using LordaVio.Shared.Data.Partners.Outros.Vindi.Models;
+using LordaVio.Shared.Domain.ViewModels;
+using LordaVio.Shared.Packages.Common.Enums;
 using LordaVio.Shared.Packages.Common.Helpers;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;
+using System.Linq;
 
 namespace LordaVio.Shared.Domain.Entities.PostgreSql
 {
@@ -82,6 +86,9 @@ namespace LordaVio.Shared.Domain.Entities.PostgreSql
 
         [JsonProperty("ExpirationDate")]
         public DateTime? DataValidade { get; set; }
+
+        [JsonProperty("AppId")]
+        public SettingsEnum.App Aplicativo { get; set; }
         
         [JsonProperty("Subscriptions")]
         public IList<AssinaturaLojaPostgreSql> Assinaturas { get; set; }
@@ -94,6 +101,29 @@ namespace LordaVio.Shared.Domain.Entities.PostgreSql
                 throw new Exception("Informe as regras que deseja cadastrar.");
 
             Assinatura = JsonConvert.SerializeObject(obj);
+        }
+
+        public void Preencher(AssinaturaAddVindiViewModel model, AssinaturaResultadoVindiModel assinatura, CustomerClienteVindiModel cliente, PlanPlanoVindiModel plano)
+        {
+            MembroPaiId = model.StoreId;
+            Aplicativo = model.AppId;
+            ResponsavelCadastro = model.AccountManager;
+            TipoPagamento = model.PaymentMethodCode;
+            NomeRazaoSocial = cliente.Name;
+            CpfCnpj = cliente.RegistryCode;
+            Email = cliente.Email;
+            Telefone = cliente.Phones?.FirstOrDefault()?.Number;
+            Logradouro = cliente.Address?.Street;
+            Numero = cliente.Address?.Number;
+            Complemento = cliente.Address?.AdditionalDetails;
+            Cidade = cliente.Address?.City;
+            Bairro = cliente.Address?.Neighborhood;
+            Cep = cliente.Address?.Zipcode;
+            Uf = cliente.Address?.State;
+            PlanoId = plano.Code;
+            PlanoValor = plano.PlanItems?.Sum(x => x.Product?.PricingSchema?.Price ?? decimal.Zero) ?? decimal.Zero;
+            AssinaturaId = assinatura.Subscription.Id.ToString();
+            AssinaturaLojaId = assinatura.Subscription.Customer.Id.ToString();
         }
 
         public void PreencherResultado(LojaDadosFinanceiroPostgreSql obj)

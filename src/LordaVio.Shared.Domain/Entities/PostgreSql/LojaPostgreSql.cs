@@ -147,6 +147,9 @@ namespace LordaVio.Shared.Domain.Entities.PostgreSql
         [JsonProperty("Nickname")]
         public string Apelido { get; set; }
 
+        [JsonProperty("Partner")]
+        public string Parceiro { get; set; }
+
         public void PreencherId(Guid id)
         {
             if (id == default)

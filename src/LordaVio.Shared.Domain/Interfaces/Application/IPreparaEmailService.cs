@@ -8,6 +8,7 @@ namespace LordaVio.Shared.Domain.Interfaces.Application
         SendDefaultModels ReportDiario(PreparaEmailViewModel model);
         SendDefaultModels BemVindoLoja(BemVindoLojaPreparaEmailViewModel model);
         SendDefaultModels Relatorio();
+        SendDefaultModels Mensagem(PreparaEmailMessageViewModel model);
         SendDefaultModels ConviteComunidade(ComunidadePreparaEmailViewModel model);
         SendDefaultModels AcoesDiarias(PreparaEmailViewModel model);
         SendDefaultModels EsqueciSenhaAtentende(PreparaEmailViewModel model);

@@ -11,6 +11,7 @@ namespace LordaVio.Shared.Domain.Interfaces.Application
         IConnection GetConnection(RabbitConnectionViewModel rabbitConnection);
         IConnection GetConnectionLog(RabbitConnectionViewModel rabbitConnection);
         T Receive<T>(IModel channel, SendRabbitMq send) where T : class;
-        void Send(IModel channel, SendRabbitMq send);
+        void Send(IModel channel, SendRabbitMq send, IBasicProperties basicProperties = null);
+        IBasicProperties GetSetBasicProperties(IModel channel, bool persistent);
     }
 }

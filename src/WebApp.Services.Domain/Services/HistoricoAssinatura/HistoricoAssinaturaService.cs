@@ -53,7 +53,7 @@ namespace LordaVio.Shared.Domain.Application.Assinatura
                     {
                         DateTime.TryParse(item2.DueDate, out DateTime dataFatura);
                         DateTime.TryParse(item.CycledAt, out DateTime dataRenovacao);
-                        string total = item2.Total.Replace("R$", "").Replace(".", "").Replace(",", ".").TrimEnd(default).TrimStart(default).Trim();
+                        string total = item2.Total.Replace("R$", "").Replace(".", "").Replace(",", ".").TrimEnd().TrimStart().Trim();
 
                         _historicoAssinaturaRepository.Adicionar(new HistoricoAssinatura()
                         {

@@ -1,6 +1,7 @@
 using LordaVio.Shared.Domain.Entities.PostgreSql;
 using LordaVio.Shared.Domain.Filtros;
 using LordaVio.Shared.Domain.ViewModels;
+using System;
 using System.Collections.Generic;
 
 namespace LordaVio.Shared.Domain.Interfaces.Repositories.PostgreSql
@@ -33,6 +34,7 @@ namespace LordaVio.Shared.Domain.Interfaces.Repositories.PostgreSql
         LojaPostgreSql ObterPorId(LojaPostgreSql obj);
         void AtualizarAtivo(LojaPostgreSql request);
         LojaPostgreSql ObterPorUsuario(string usuario);
+        LojaPostgreSql ObterParceiroEDominio(Guid id);
         LojaPostgreSql ObterTotalPor(LojaFiltro obj);
         IEnumerable<LojaPostgreSql> ListarPor(LojaFiltro obj);
         void AtualizarUsuario(LojaPostgreSql loja);

@@ -74,10 +74,17 @@ namespace LordaVio.Shared.Domain.Application
             return this._consumerRepository.GetMessageCount(channel, queue);
         }
 
-        public void Send(IModel channel, SendRabbitMq send)
+        public void Send(IModel channel, SendRabbitMq send, IBasicProperties basicProperties = null)
         {
             send.RoutingKey = string.IsNullOrWhiteSpace(send.RoutingKey) ? send.Queue : send.RoutingKey;
-            _producerRepository.Send(channel, send);
+            _producerRepository.Send(channel, send, basicProperties);
+        }
+
+        public IBasicProperties GetSetBasicProperties(IModel channel, bool persistent)
+        {
+            var basicProperties = channel.CreateBasicProperties();
+            basicProperties.Persistent = persistent;
+            return basicProperties;
         }
     }
 }
