@@ -2,6 +2,7 @@ using LordaVio.Shared.Data.Partners.Ecommerce.LojaIntegrada.Models;
 using LordaVio.Shared.Data.Partners.Ecommerce.LojaIntegrada.Services;
 using LordaVio.Shared.Domain.Entities;
 using LordaVio.Shared.Domain.Entities.SqlServer;
+using Premio = LordaVio.Shared.Domain.Entities.SqlServer.Premio;
 using LordaVio.Shared.Domain.Interfaces.Services;
 using LordaVio.Shared.Packages.Common;
 using LordaVio.Shared.Packages.Common.Configurations;

@@ -2,6 +2,7 @@ using LordaVio.Shared.Data.Partners.Ecommerce.Tray.Models;
 using LordaVio.Shared.Data.Partners.Ecommerce.Tray.Services;
 using LordaVio.Shared.Domain.Entities;
 using LordaVio.Shared.Domain.Entities.SqlServer;
+using Premio = LordaVio.Shared.Domain.Entities.SqlServer.Premio;
 using LordaVio.Shared.Domain.Interfaces.Repositories.Sql;
 using LordaVio.Shared.Domain.Interfaces.Services;
 using LordaVio.Shared.Domain.ViewModels;

@@ -32,7 +32,7 @@ namespace LordaVio.Shared.Domain.Application.Autenticar
         {
             var loja = _lojaPostgreSqlRepository.Login(lojaRequest);
 
-            if (!LojaPostgreSqlValidation.LojaValidaPostgreSql(loja, _localizers))
+            if (!LojaPostgreSqlValidation.LojaValidaPostgreSql(loja))
                 throw new UnauthorizedAccessException(_localizers["lojanaoencontrada"]);
 
             if (!LojaPostgreSqlValidation.ValidarPerfilLojaPostgreSql(loja))
@@ -65,7 +65,7 @@ namespace LordaVio.Shared.Domain.Application.Autenticar
             Autenticacao autenticacao = null;
             if (Util.IsNotNull(loja))
             {
-                if (!_meusAplicativosService.AppAtivo(new MeusAplicativosPostgreSql { MembroPaiId = lojaRequest.Id, Tipo = SettingsEnum.App.Extra }))
+                if (!_meusAplicativosService.AppAtivo(new MeusAplicativosPostgreSql { MembroPaiId = loja.Id, Tipo = SettingsEnum.App.Extra }))
                     throw new UnauthorizedAccessException(_localizers["desculpecontainativa"]);
 
                 var info = AutenticacaoResponse(_jwtHelper, loja, false);

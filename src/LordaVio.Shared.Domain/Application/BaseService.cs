@@ -1,5 +1,10 @@
+using LordaVio.Shared.Domain.Entities;
+using LordaVio.Shared.Domain.Entities.PostgreSql;
+using LordaVio.Shared.Domain.Helpers;
 using LordaVio.Shared.Domain.Interfaces.Application;
 using LordaVio.Shared.Packages.Common.Cdns.Services;
+using LordaVio.Shared.Packages.Common.Configurations;
+using LordaVio.Shared.Packages.Common.Helpers;
 using LordaVio.Shared.Packages.Common.Mail;
 using LordaVio.Shared.Packages.ResourceManager;
 using System;
@@ -7,6 +12,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Security.Claims;
 using System.Security.Cryptography.X509Certificates;
 
 namespace LordaVio.Shared.Domain.Application
@@ -56,6 +62,58 @@ namespace LordaVio.Shared.Domain.Application
             }
 
             return ret;
+        }
+
+        /// <summary>
+        /// The panel's access for a shop: a JWT with the shop's id, profile and e-mail, and the shop's look.
+        /// </summary>
+        protected Autenticacao AutenticacaoResponse(JwtHelper jwtHelper, LojaPostgreSql loja, bool usuarioInterno)
+        {
+            var token = jwtHelper.CriarToken(new ClaimsIdentity(new[]
+            {
+                new Claim(ClaimTypes.Name, loja.Id.ToString()),
+                new Claim(ClaimTypes.Role, ((int)loja.Perfil).ToString()),
+                new Claim(ClaimTypes.Email, loja.Email)
+            }));
+
+            loja.JwtToken = token.Key;
+
+            return new Autenticacao
+            {
+                AccessToken = loja.JwtToken,
+                TokenType = "Jwt",
+                Expired = token.Value,
+                ExpiresIn = (long)TimeSpan.FromDays(jwtHelper._diasParaExpirar).TotalMinutes,
+                MemberId = loja.Id,
+                StoreId = loja.Id,
+                Username = loja.Usuario?.ToLowerCase(),
+                ProfileId = (int)loja.Perfil,
+                CompanyName = loja.RazaoSocial,
+                Background = string.IsNullOrWhiteSpace(loja.BackgroundClient) ? "" : loja.BackgroundClient,
+                BackgroundSecond = string.IsNullOrWhiteSpace(loja.BackgroundClient) ? "" : loja.BackgroundClient,
+                Color = string.IsNullOrWhiteSpace(loja.Color) ? "" : loja.Color,
+                ReportValue = loja.InformarValor,
+                CashBack = loja.CashBack,
+                FirstAccess = loja.PrimeiroAcesso,
+                Logo = !string.IsNullOrWhiteSpace(loja.Logo) ? loja.Logo : Settings.UrlLogoPadrao,
+                LogoImage = loja.Logo,
+                Cnpj = loja.Cnpj,
+                PaymentOk = false,
+                Internal = usuarioInterno
+            };
+        }
+
+        /// <summary>
+        /// The panel's access of an internal user into a shop: the shop's access, as the internal user.
+        /// </summary>
+        protected Autenticacao AutenticacaoResponse(JwtHelper jwtHelper, UsuarioInternoPostgreSql usuarioInterno, LojaPostgreSql loja)
+        {
+            var autenticacao = AutenticacaoResponse(jwtHelper, loja, true);
+
+            autenticacao.MemberId = usuarioInterno.Id;
+            autenticacao.Username = usuarioInterno.Email?.ToLowerCase();
+
+            return autenticacao;
         }
 
         protected static string _versao { get; set; }

@@ -5,6 +5,7 @@ using LordaVio.Shared.Domain.Interfaces.Services;
 using LordaVio.Shared.Packages.Common.Helpers;
 using LordaVio.Shared.Packages.Common.Enums;
 using LordaVio.Shared.Domain.Entities.SqlServer;
+using Premio = LordaVio.Shared.Domain.Entities.SqlServer.Premio;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

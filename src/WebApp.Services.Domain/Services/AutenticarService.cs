@@ -42,7 +42,7 @@ namespace LordaVio.Shared.Domain.Application.Autenticar
 
             request.PreencherUsuario(login.Username, _localizers);
             request.PreencherSenha(login.Password);
-            request.PreencherId(login.StoreId);
+            request.PreencherId(login.StoreId.ToGuid());
             request.Ativo = true;
 
             if (UtilsService.UsuarioInterno(login.Username, _localizers))

@@ -167,6 +167,16 @@ namespace LordaVio.Shared.Domain.Entities.PostgreSql
             this.Usuario = Util.ToLowerCase(usuario);
         }
 
+        public void PreencherUsuario(string usuario, System.Collections.Generic.IDictionary<string, string> localizers)
+        {
+            if (string.IsNullOrWhiteSpace(usuario))
+            {
+                throw new Exception(Util.ToConcat(localizers["lbcamposobrigatoriosnaoinformado"], localizers["lbusuario"]));
+            }
+
+            PreencherUsuario(usuario);
+        }
+
         public void ValidarAlterarSenha(string senhaAntiga, string senhaAntigaInformada, string novaSenha, string confirmacaoNovaSenha)
         {
             var lista = new System.Collections.Generic.List<string>(0);

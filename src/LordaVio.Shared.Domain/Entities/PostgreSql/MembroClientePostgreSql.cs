@@ -249,7 +249,7 @@ namespace LordaVio.Shared.Domain.Entities.PostgreSql
             Emails = email.ToArray();
         }
 
-        public void PreencherListarPorDocumento(string documento, string language)
+        public void PreencherListarPorDocumento(string documento, string language = null)
         {
             if (string.IsNullOrWhiteSpace(documento))
                 throw new Exception(RManagerLang.CampoObrigatorio(language, "Documento", "Document"));
@@ -260,7 +260,7 @@ namespace LordaVio.Shared.Domain.Entities.PostgreSql
                 (Documento?.Length <= 11) Documento = Documento.PadLeft(11, '0');
         }
 
-        public void PreencherListarPorSenha(string senha, string language)
+        public void PreencherListarPorSenha(string senha, string language = null)
         {
             if (string.IsNullOrWhiteSpace(senha))
                 throw new Exception(RManagerLang.CampoObrigatorio(language, "Senha", "Password"));

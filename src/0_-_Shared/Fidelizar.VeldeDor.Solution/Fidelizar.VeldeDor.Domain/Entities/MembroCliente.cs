@@ -133,7 +133,7 @@ namespace LordaVio.Shared.Domain.Entities
         [BsonIgnore, JsonIgnore]
         public int TotalRegistros { get; set; }
 
-        public void PreencherListarPorDataCadastro(DateTime? dataCadastro, string language) {
+        public void PreencherListarPorDataCadastro(DateTime? dataCadastro, string language = null) {
             if (!dataCadastro.HasValue) throw new Exception(RManagerLang.CampoObrigatorio(language, "Data cadastro", "Date register"));
             DateRegister = dataCadastro.Value;
         }
@@ -143,7 +143,7 @@ namespace LordaVio.Shared.Domain.Entities
             Birthdate = dataNascimento;
         }
 
-        public void PreencherListarPorEmail(string email, string language) {
+        public void PreencherListarPorEmail(string email, string language = null) {
             if (string.IsNullOrWhiteSpace(email)) throw new Exception(RManagerLang.CampoObrigatorio(language, "E-mail", "Email"));
             Email = Util.ToLowerCase(email);
         }
@@ -157,7 +157,7 @@ namespace LordaVio.Shared.Domain.Entities
             if (CnpjCompany?.Length > 11) CnpjCompany = CnpjCompany.PadLeft(14, '0');
         }
 
-        public void PreencherListarPorMembroPaiId(string membroPaiId, string language) {
+        public void PreencherListarPorMembroPaiId(string membroPaiId, string language = null) {
             if (membroPaiId == null) throw new Exception(RManagerLang.CampoObrigatorio(language, "Id da loja", "Store Id"));
             StoreId = membroPaiId;
         }
@@ -199,13 +199,13 @@ namespace LordaVio.Shared.Domain.Entities
             SendWelcome = Util.GetMd5Hash($"{membroCliente.Document}:{membroCliente.StoreId}");
         }
 
-        public void PreencherListarPorDocumento(string documento, string language) {
+        public void PreencherListarPorDocumento(string documento, string language = null) {
             if (string.IsNullOrWhiteSpace(documento)) throw new Exception(RManagerLang.CampoObrigatorio(language, "Documento", "Document"));
             Document = Util.ToReplaceCpfCnpj(documento);
             if (Document?.Length <= 11) Document = Document.PadLeft(11, '0');
         }
 
-        public void PreencherListarPorSenha(string senha, string language) {
+        public void PreencherListarPorSenha(string senha, string language = null) {
             if (string.IsNullOrWhiteSpace(senha)) throw new Exception(RManagerLang.CampoObrigatorio(language, "Senha", "Password"));
             Password = senha.EncryptOne();
         }

@@ -7,6 +7,7 @@ namespace LordaVio.Shared.Domain.Application
     using LordaVio.Shared.Domain.Interfaces.Repositories.PostgreSql;
     using LordaVio.Shared.Domain.Validations.PostgreSql;
     using LordaVio.Shared.Domain.ViewModels;
+    using LordaVio.Shared.Packages.Common.Enums;
     using LordaVio.Shared.Packages.Common.Helpers;
     using LordaVio.Shared.Packages.ResourceManager;
     using System;
@@ -54,7 +55,7 @@ namespace LordaVio.Shared.Domain.Application
         public void Adicionar(QuizRespostaViewModel obj)
         {
             obj.Document = Util.ToReplaceCpfCnpj(obj.Document);
-            var lojaQuiz = _lojaQuizService.Obter(new LojaQuizViewModel { StoreId = obj.StoreId, Type = LojaQuizPostgreSql.LojaQuizEnum.Padrao });
+            var lojaQuiz = _lojaQuizService.Obter(new LojaQuizViewModel { StoreId = obj.StoreId, Type = (int)SettingsEnum.TipoQuiz.Resgatar });
             DisponivelParaPontuar(obj, lojaQuiz);
             var resposta = new QuizRespostaPostgreSql()
             {

@@ -58,7 +58,7 @@ namespace LordaVio.Shared.Domain.Entities
         [JsonProperty("Language")]
         public string Language { get; set; }        
         
-        public void PreencherListarPorId(string id, string language)
+        public void PreencherListarPorId(string id, string language = null)
         {
             if (string.IsNullOrWhiteSpace(id)) 
                 throw new Exception(RManagerLang.CampoObrigatorio(language, "Id", "Id"));
