@@ -27,10 +27,10 @@ namespace LordaVio.Shared.Domain.Application.MotorDePonto
                 throw new Exception(_localizers["nenhumaintegracaorealizada"]);
 
             var viewModelLog = new PremioCupomLogViewModel();
-            viewModelLog.PreencherCampos(obj, premioPostgreSql, _localizers);
+            viewModelLog.PreencherCampos(obj, premioPostgreSql);
             viewModelLog.PartnerGroupId = GrupoParceiroId;
 
-            Validations.PremioCupomLogViewModelValidation.Validar(viewModelLog, obj.CodigoCupom, _localizers);
+            Validations.PremioCupomLogViewModelValidation.Validar(viewModelLog, obj.CodigoCupom);
 
             var cupom = new ResultadoCupomModels();
 

@@ -28,9 +28,9 @@ namespace LordaVio.Shared.Domain.Application.MotorDePonto
                 throw new Exception(_localizers["nenhumaintegracaorealizada"]);
 
             var cupomLog = new PremioCupomLogViewModel();
-            cupomLog.PreencherCampos(obj, premioPostgreSql, _localizers);
+            cupomLog.PreencherCampos(obj, premioPostgreSql);
             cupomLog.PartnerGroupId = GrupoParceiroId;
-            PremioCupomLogViewModelValidation.Validar(cupomLog, obj.CodigoCupom, _localizers);
+            PremioCupomLogViewModelValidation.Validar(cupomLog, obj.CodigoCupom);
 
             var retorno = new CupomRetonoModels();
             if (premioPostgreSql.PremioCategoriaId.IsFixed())

@@ -27,10 +27,10 @@ namespace LordaVio.Shared.Domain.Application.MotorDePonto
                 throw new Exception(_localizers["nenhumaintegracaorealizada"]);
 
             var premioCupomLog = new PremioCupomLogViewModel();
-            premioCupomLog.PreencherCampos(obj, premioPostgreSql, _localizers);
+            premioCupomLog.PreencherCampos(obj, premioPostgreSql);
             premioCupomLog.PartnerGroupId = GrupoParceiroId;
 
-            PremioCupomLogViewModelValidation.Validar(premioCupomLog, obj.CodigoCupom, _localizers);
+            PremioCupomLogViewModelValidation.Validar(premioCupomLog, obj.CodigoCupom);
 
             var acumulativo = obj.Integracao.Acumulativo.Value;
             var apikey = new ConfiguracaoModels { LojaId = obj.Integracao.ApiKey };

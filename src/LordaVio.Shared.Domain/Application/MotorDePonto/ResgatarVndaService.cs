@@ -29,10 +29,10 @@ namespace LordaVio.Shared.Domain.Application.MotorDePonto
                 throw new Exception(_localizers["nenhumaintegracaorealizada"]);
 
             var premioCupomLog = new PremioCupomLogViewModel();
-            premioCupomLog.PreencherCampos(obj, premioPostgreSql, _localizers);
+            premioCupomLog.PreencherCampos(obj, premioPostgreSql);
             premioCupomLog.PartnerGroupId = GrupoParceiroId;
 
-            PremioCupomLogViewModelValidation.Validar(premioCupomLog, obj.CodigoCupom, _localizers);
+            PremioCupomLogViewModelValidation.Validar(premioCupomLog, obj.CodigoCupom);
 
             var cupom = new CupomModels();
             if (Util.IsFixed(premioPostgreSql.PremioCategoriaId))

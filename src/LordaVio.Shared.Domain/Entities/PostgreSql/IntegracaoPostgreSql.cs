@@ -45,6 +45,9 @@ namespace LordaVio.Shared.Domain.Entities.PostgreSql
         [JsonProperty("ManualRescue")]
         public bool ResgateManual { get; set; }
 
+        [JsonProperty("Cumulative")]
+        public bool? Acumulativo { get; set; } = false;
+
         [JsonProperty("ProductsToRegister")]
         public string ProdutoACadastrar { get; set; }
 

@@ -27,10 +27,10 @@ namespace LordaVio.Shared.Domain.Application.MotorDePonto
             if (!obj.Integracao.Ativo || string.IsNullOrWhiteSpace(obj.Integracao.ApiKey)) throw new Exception(_localizers["nenhumaintegracaorealizada"]);
 
             var model = new PremioCupomLogViewModel();
-            model.PreencherCampos(obj, premioPostgreSql, _localizers);
+            model.PreencherCampos(obj, premioPostgreSql);
             model.PartnerGroupId = GrupoParceiroId;
 
-            PremioCupomLogViewModelValidation.Validar(model, obj.CodigoCupom, _localizers);
+            PremioCupomLogViewModelValidation.Validar(model, obj.CodigoCupom);
 
             var configuracaoModels = new ConfiguracaoModels
             {
@@ -41,13 +41,13 @@ namespace LordaVio.Shared.Domain.Application.MotorDePonto
 
             var cupomModels = new CupomModels { DiscountCode = new DiscountCodeCupomModels { Code = obj.CodigoCupom } };
             if (premioPostgreSql.PremioCategoriaId.IsFixed())
-                cupomModels.DiscountCode.Code = _shopifyParceiroService.AdicionarCupomValorFixo(configuracaoModels, cupomModels.DiscountCode.Code, premioPostgreSql.ValorCupom);
+                cupomModels.DiscountCode.Code = _shopifyParceiroService.AdicionarCupomValorFixo(configuracaoModels, cupomModels.DiscountCode.Code, (double)premioPostgreSql.ValorCupom);
             else if (premioPostgreSql.PremioCategoriaId.IsDiscount())
-                cupomModels.DiscountCode.Code = _shopifyParceiroService.AdicionarCupomPorcentagem(configuracaoModels, cupomModels.DiscountCode.Code, premioPostgreSql.ValorCupom);
+                cupomModels.DiscountCode.Code = _shopifyParceiroService.AdicionarCupomPorcentagem(configuracaoModels, cupomModels.DiscountCode.Code, (double)premioPostgreSql.ValorCupom);
             else if (premioPostgreSql.PremioCategoriaId.IsFreeShippingAward())
                 cupomModels.DiscountCode.Code = _shopifyParceiroService.AdicionarCupomFreteGratis(configuracaoModels, cupomModels.DiscountCode.Code);
             else if (premioPostgreSql.PremioCategoriaId.IsProductAward())
-                cupomModels.DiscountCode.Code = _shopifyParceiroService.AdicionarCupomProduto(configuracaoModels, cupomModels.DiscountCode.Code, premioPostgreSql.CodigoProduto);
+                cupomModels.DiscountCode.Code = _shopifyParceiroService.AdicionarCupomProduto(configuracaoModels, cupomModels.DiscountCode.Code, premioPostgreSql.CodigoProduto.ToLong(), (double)premioPostgreSql.ValorCupom);
 
             if (cupomModels.IsNull() || string.IsNullOrWhiteSpace(cupomModels.DiscountCode.Code) || cupomModels.Errors != null) throw new Exception(_localizers["lberrogerarcupom"]);
             model.PartnerCouponId = cupomModels.DiscountCode.Code;
