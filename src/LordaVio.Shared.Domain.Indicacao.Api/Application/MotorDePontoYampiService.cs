@@ -45,7 +45,7 @@ namespace LordaVio.Shared.Domain.Application.MotorDePontoChave
 
             obj.ShortDescription = !string.IsNullOrWhiteSpace(obj.ShortDescription) ? obj.ShortDescription : _localizers["lbcompra"];
             obj.LongDescription += _localizers["msxgli"]
-                .ToConcat(pedido.Number, pedido.Status, pedido.ValueDiscount, pedido.ValueShipment, pedido.ValueProducts, pedido.ValueTotal, obj.ShopForSale.ToString(), MotorDePontoPostgreSqlValidation.Regra(_localizers, obj.Settings));
+                .ToConcat(pedido.Number, pedido.Status, pedido.ValueDiscount, pedido.ValueShipment, pedido.ValueProducts, pedido.ValueTotal, obj.ShopForSale.ToString(), MotorDePontoPostgreSqlValidation.Regra(_language, obj.Settings));
 
             if (request != null)
             {

@@ -52,7 +52,7 @@ namespace LordaVio.Shared.Domain.Application.MotorDePontoChave
                                                                         pedido.Amount.Subtotal,
                                                                         pedido.Amount.Total,
                                                                         obj.ShopForSale.ToString(),
-                                                                        MotorDePontoPostgreSqlValidation.Regra(_localizers, obj.Settings));
+                                                                        MotorDePontoPostgreSqlValidation.Regra(_language, obj.Settings));
 
             if (request != null)
             {

@@ -44,7 +44,7 @@ namespace LordaVio.Shared.Domain.Application.MotorDePontoChave
 
             obj.ShortDescription = !string.IsNullOrWhiteSpace(obj.ShortDescription) ? obj.ShortDescription : _localizers["lbcompra"];
 
-            obj.LongDescription += Util.ToConcat(_localizers["msxgli"], pedido.Id, pedido.Status, pedido.DiscountPrice, pedido.ShippingPrice, pedido.Subtotal, pedido.Total, obj.ShopForSale.ToString(), MotorDePontoPostgreSqlValidation.Regra(_localizers, obj.Settings));
+            obj.LongDescription += Util.ToConcat(_localizers["msxgli"], pedido.Id, pedido.Status, pedido.DiscountPrice, pedido.ShippingPrice, pedido.Subtotal, pedido.Total, obj.ShopForSale.ToString(), MotorDePontoPostgreSqlValidation.Regra(_language, obj.Settings));
 
             if (request != null)
             {

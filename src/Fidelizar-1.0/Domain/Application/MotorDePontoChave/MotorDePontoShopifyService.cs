@@ -58,7 +58,7 @@ namespace LordaVio.Shared.Domain.Application.MotorDePontoChave
                 detailSale.TotalLineItemsPrice,
                 detailSale.CurrentTotalTax,
                 obj.ShopForSale.ToString(),
-                MotorDePontoPostgreSqlValidation.Regra(_localizers, obj.Settings)
+                MotorDePontoPostgreSqlValidation.Regra(_language, obj.Settings)
             });
 
             if (request != null)
