@@ -37,11 +37,11 @@ namespace LordaVio.Shared.Domain.Application.MotorDePonto
             try
             {
                 #region Validações
-                MotorDePontoPostgreSqlValidation.ValidarParaPontuar(entidadeObj, _localizers);
-                entidadeObj.PreencherCupom(entidadeObj, _localizers);
-                entidadeObj.PreencherListarLocalVenda(entidadeObj, _localizers);
-                entidadeObj.PreencherListarParceiro(entidadeObj, _localizers);
-                entidadeObj.PreencherListarTipoMoeda(entidadeObj, _localizers);
+                MotorDePontoPostgreSqlValidation.ValidarParaPontuar(entidadeObj);
+                entidadeObj.PreencherCupom(entidadeObj);
+                entidadeObj.PreencherListarLocalVenda(entidadeObj);
+                entidadeObj.PreencherListarParceiro(entidadeObj);
+                entidadeObj.PreencherListarTipoMoeda(entidadeObj);
 
 
                 #endregion
@@ -52,7 +52,7 @@ namespace LordaVio.Shared.Domain.Application.MotorDePonto
                 entidadeObj.PreencherChaveDevolucao(entidadeObj);
 
 
-                MotorDePontoPostgreSqlValidation.ValidacaoFinal(entidadeObj, _localizers);
+                MotorDePontoPostgreSqlValidation.ValidacaoFinal(entidadeObj);
 
                 _motorDePontoRepository.Adicionar(entidadeObj);
 

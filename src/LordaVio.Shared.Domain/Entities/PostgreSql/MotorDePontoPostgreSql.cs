@@ -315,6 +315,14 @@ namespace LordaVio.Shared.Domain.Entities.PostgreSql
             LocalVenda = obj.LocalVenda;
         }
 
+        public void PreencherCupom(MotorDePontoPostgreSql obj)
+        {
+            if (string.IsNullOrWhiteSpace(obj.Cupom))
+                throw new Exception(Settings.CampoObrigatorioNaoInformado("Cupom"));
+
+            Cupom = obj.Cupom;
+        }
+
         public void PreencherPontosResgateEstornoOuResgate(MotorDePontoPostgreSql obj)
         {
             Pontos = -obj.Pontos;
@@ -412,6 +420,19 @@ namespace LordaVio.Shared.Domain.Entities.PostgreSql
             dadosHmac.Add("document", obj.Documento);
             dadosHmac.Add("points", obj.Pontos.ToString());
             dadosHmac.Add("date", Util.DataHoraBrasilia.ToString("dd/MM/yyyy HH:mm:ss:sss"));
+
+            Chave = JsonConvert.SerializeObject(dadosHmac).GetMd5Hash();
+        }
+
+        public void PreencherChaveDevolucao(MotorDePontoPostgreSql obj)
+        {
+            obj.Documento = obj.Documento.ToReplaceCpfCnpj();
+
+            var dadosHmac = new System.Collections.Generic.Dictionary<string, string>(0);
+            dadosHmac.Add("type", SettingsEnum.TipoPontucacao.DevolverValor.ToString());
+            dadosHmac.Add("storeId", obj.MembroPaiId.ToString());
+            dadosHmac.Add("document", obj.Documento);
+            dadosHmac.Add("coupon", obj.Cupom);
 
             Chave = JsonConvert.SerializeObject(dadosHmac).GetMd5Hash();
         }
