@@ -170,7 +170,7 @@ namespace LordaVio.Shared.Domain.Application
         /// <returns></returns>
         public Resultado Extrato(MotorDePontoViewModel obj)
         {
-            obj.Limit = obj.Limit > 0 ? 100 : obj.Limit;
+            obj.Limit = obj.Limit > 100 ? 100 : obj.Limit;
 
             obj.Document = Util.ToReplaceCpfCnpj(obj.Document);
             var entity = new MotorDePontoPostgreSql

@@ -161,6 +161,14 @@ namespace LordaVio.Shared.Domain.Entities.Generico
             Limit = limit;
             Items = obj;
         }
+        public Resultado(IEnumerable<MotorDePontoViewModel> obj, long total, long limit, long offset)
+        {
+            Total = total;
+            Returned = obj?.Count() ?? 0;
+            Offset = offset;
+            Limit = limit;
+            Items = obj;
+        }
         public Resultado(IEnumerable<LogClickEmailPostgreSql> obj, long limit, long offset)
         {
             Total = obj?.FirstOrDefault()?.TotalRegistros ?? 0;

@@ -26,6 +26,7 @@ namespace LordaVio.Shared.Domain.Interfaces.Repositories.PostgreSql
         decimal SaldoAcumuladoAteOMomento(MotorDePontoPostgreSql request);
         MotorDePontoPostgreSql Obter(MotorDePontoPostgreSql request);
         IEnumerable<MotorDePontoPostgreSql> ListarTodos(MotorDePontoPostgreSql request);
+        MotorDePontoPostgreSql ObterTotalListarTodos(MotorDePontoPostgreSql request);
         void Adicionar(MotorDePontoPostgreSql request);
         decimal Saldo(MotorDePontoPostgreSql request);
         IEnumerable<MotorDePontoPostgreSql> Listar(MotorDePontoPostgreSql request);
