@@ -492,7 +492,7 @@ namespace LordaVio.Shared.Domain.Services
                 var saldo = Saldo(request.MembroPaiId, request.Documento);
                 if (saldo.SaldoDePontoAtual <= decimal.Zero)
                     throw new Exception(RManagerLang.IsUsa(request.Language) ? "Ohh, no :( Unfortunately you do not have enough balance to redeem this coupon." : "Desculpe, seu saldo é insuficiente para realizar este resgate. Tente outro prêmio");
-                var premio = _premioService.ObterId(new Premio { Id = request.PremioId.Value });
+                var premio = _premioService.ObterId(new Entities.SqlServer.Premio { Id = request.PremioId.Value });
                 if (premio == null)
                     throw new Exception("Nenhum prêmio encontrado.");
                 if (premio.Pontos > saldo.SaldoDePontoAtual)

@@ -84,7 +84,7 @@ namespace LordaVio.Shared.Domain.Application.MotorDePonto
                 {
                     ex = new Exception(RManagerLang.JaCadastrado(request.Language));
                 }
-                return Retorno(0, (int)request.TipoMoeda, request.MembroPaiId, request.Documento, haveError: true, exception: ex);
+                return Retorno(0, (int)request.TipoMoeda, request.MembroPaiId, request.Documento, true, exception: ex);
             }
         }
     }

@@ -76,7 +76,7 @@ namespace LordaVio.Shared.Domain.Application.MotorDePonto
                     tipoMoeda: (int)request.TipoMoeda,
                     request.MembroPaiId,
                     request.Documento,
-                    ok: true,
+                    acumulo: true,
                     exception: ex);
             }
         }
