@@ -33,7 +33,7 @@ namespace LordaVio.Shared.Domain.Services
 
             var cpfCnpj = Util.ToReplaceCpfCnpj(document);
 
-            return _premioCupomRepository.Listar(storeId, document);
+            return _premioCupomRepository.Listar(storeId, cpfCnpj);
         }
 
         public void Adicionar(PremioCupom premioCupomRequest)

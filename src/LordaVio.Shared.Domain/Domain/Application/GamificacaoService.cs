@@ -78,8 +78,9 @@ namespace LordaVio.Shared.Domain.Application
                     ResponsavelCadastro = obj.AccountManager,
                     Language = obj.Language
                 };
-                entity.PreencherPontos(obj, rule);
                 GamificacaoPostegreSqlValidation.ValidarRegra(entity, ObterTipo(obj), rule);
+                entity.PreencherPontos(obj, rule);
+                entity.Aprovado = obj.Approved;
                 GamificacaoPostegreSqlValidation.ValidarTipo(entity);
                 GamificacaoPostegreSqlValidation.ValidarCupom(entity, _gamificacaoRepository, rule);
                 entity.PreencherImagem(obj, _cdnsClient);

@@ -69,7 +69,7 @@ namespace LordaVio.Shared.Domain.Application
 
                 DisponivelParaIndicar(lojaIndicacao);
 
-                var dadosCupom = _membroIndicacaoCupomService.Obter(new MembroIndicacaoCupomViewModel { Document = obj.Document, StoreId = obj.StoreId });
+                var dadosCupom = _membroIndicacaoCupomService.Obter(new MembroIndicacaoCupomViewModel { Document = obj.Document, StoreId = obj.StoreId, PartnerId = obj.PartnerId.Value, Language = obj.Language });
 
                 obj.Coupon = dadosCupom?.Cupom?.ToLowerCase();
 
@@ -182,7 +182,7 @@ namespace LordaVio.Shared.Domain.Application
         {
             if (obj == null || !obj.Ativo)
             {
-                throw new Exception(Shared.Packages.ResourceManager.RManagerLang.RegraIndicacaoNaoConfig(obj.Language));
+                throw new Exception(Shared.Packages.ResourceManager.RManagerLang.RegraIndicacaoNaoConfig(obj?.Language));
             }
         }
     }
