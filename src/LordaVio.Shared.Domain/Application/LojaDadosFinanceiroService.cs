@@ -120,7 +120,7 @@ namespace LordaVio.Shared.Domain.Application
         {
             var first = itemPlano.Prices.FirstOrDefault().ValueCents.ToString();
             var decimals = itemPlano.Prices.FirstOrDefault().ValueCents.ToString().Substring(first.Length - 2, 2);
-            return decimal.Parse(itemPlano.Prices.FirstOrDefault().ValueCents.ToString().Substring(0, first.Length - 2) + "," + decimals);
+            return decimal.Parse(itemPlano.Prices.FirstOrDefault().ValueCents.ToString().Substring(0, first.Length - 2) + "," + decimals, new System.Globalization.CultureInfo("pt-BR"));
         }
 
         private string Ciclo(string ciclo, string plano)

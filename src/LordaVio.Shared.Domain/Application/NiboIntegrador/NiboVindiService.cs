@@ -53,7 +53,7 @@ namespace LordaVio.Shared.Domain.Application.NiboIntegrador
         {
             get
             {
-                return Environment.GetEnvironmentVariable("FM-lordavioredis", EnvironmentVariableTarget.Machine).Split(',')[0];
+                return Environment.GetEnvironmentVariable("FM-lordavioredis").Split(',')[0];
             }
         }
         private static int _databaseName => 8;

@@ -43,22 +43,22 @@ namespace LordaVio.Shared.Domain.Application.Vindi
 
         public bool IsGiraLeadPlan(string id)
         {
-            return System.Environment.GetEnvironmentVariable("FM-plan_gira_lead", EnvironmentVariableTarget.Machine).Split(',').Any(x => x == id);
+            return System.Environment.GetEnvironmentVariable("FM-plan_gira_lead").Split(',').Any(x => x == id);
         }
 
         public bool IsGiraLeadProduct(string id)
         {
-            return System.Environment.GetEnvironmentVariable("FM-ploduct_gira_lead", EnvironmentVariableTarget.Machine).Split(',').Any(x => x == id);
+            return System.Environment.GetEnvironmentVariable("FM-ploduct_gira_lead").Split(',').Any(x => x == id);
         }
         
         public bool IsBufunfaProduct(string id)
         {
-            return System.Environment.GetEnvironmentVariable("FM-ploduct_bufunfa_extra", EnvironmentVariableTarget.Machine).Split(',').Any(x => x == id);
+            return System.Environment.GetEnvironmentVariable("FM-ploduct_bufunfa_extra").Split(',').Any(x => x == id);
         }
 	
 	    public bool IsBufunfaPlan(string id)
         {
-            return System.Environment.GetEnvironmentVariable("FM-plan_bufunfa_extra", EnvironmentVariableTarget.Machine).Split(',').Any(x => x == id);
+            return System.Environment.GetEnvironmentVariable("FM-plan_bufunfa_extra").Split(',').Any(x => x == id);
         }
     }
 }
