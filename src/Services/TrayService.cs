@@ -59,7 +59,7 @@ namespace LordaVio.Shared.Domain.Services
 
         private string CadastrarCupomValorCheio(FilterTrayViewModels obj, AddCouponTrayModels coupon)
         {
-            var membro = _membroGrupoRepository.ListarMembroPaiId(Settings.GrupoParceiroTrayId, obj.StoreId);
+            var membro = _membroGrupoRepository.ListarMembroPaiId(obj.StoreId, Settings.GrupoParceiroTrayId);
             if (membro == null)
             {
                 throw new Exception("Desculpe, ocorreu um erro. Tente novamente e caso o erro persista entre em contato com o suporte.");
@@ -90,7 +90,7 @@ namespace LordaVio.Shared.Domain.Services
 
         private string CadastrarCupomEmPorcentagem(FilterTrayViewModels obj, AddCouponTrayModels coupon)
         {
-            var membro = _membroGrupoRepository.ListarMembroPaiId(Settings.GrupoParceiroTrayId, obj.StoreId);
+            var membro = _membroGrupoRepository.ListarMembroPaiId(obj.StoreId, Settings.GrupoParceiroTrayId);
             if (membro == null)
             {
                 throw new Exception("Desculpe, ocorreu um erro. Tente novamente e caso o erro persista entre em contato com o suporte.");
@@ -120,7 +120,7 @@ namespace LordaVio.Shared.Domain.Services
 
         public string CadastrarCupomFreteGratis(FilterTrayViewModels obj, AddCouponTrayModels coupon)
         {
-            var membro = _membroGrupoRepository.ListarMembroPaiId(Settings.GrupoParceiroTrayId, obj.StoreId);
+            var membro = _membroGrupoRepository.ListarMembroPaiId(obj.StoreId, Settings.GrupoParceiroTrayId);
             if (membro == null)
             {
                 throw new Exception("Desculpe, ocorreu um erro. Tente novamente e caso o erro persista entre em contato com o suporte.");
@@ -157,7 +157,7 @@ namespace LordaVio.Shared.Domain.Services
                 throw new Exception("Nenhum prêmio encontrado.");
             }
 
-            var membro = _membroGrupoRepository.ListarMembroPaiId(Settings.GrupoParceiroTrayId, obj.StoreId);
+            var membro = _membroGrupoRepository.ListarMembroPaiId(obj.StoreId, Settings.GrupoParceiroTrayId);
             if (membro == null)
             {
                 throw new Exception("Desculpe, ocorreu um erro. Tente novamente e caso o erro persista entre em contato com o suporte.");

@@ -40,7 +40,7 @@ namespace LordaVio.Shared.Domain.Services
 
         private decimal ListarCreditoEmConta(FilterTrayCorpViewModels filtro)
         {
-            var grupoParceiro = _membroGrupoRepository.ListarMembroPaiId(Settings.GrupoParceiroTrayCorpId, filtro.StoreId);
+            var grupoParceiro = _membroGrupoRepository.ListarMembroPaiId(filtro.StoreId, Settings.GrupoParceiroTrayCorpId);
 
             if (grupoParceiro == null || string.IsNullOrWhiteSpace(grupoParceiro.ApiKeyParceiro))
                 throw new Exception("Nenhum token encontrado.");
@@ -55,7 +55,7 @@ namespace LordaVio.Shared.Domain.Services
 
         private CouponTrayCorpAddResultViewModels CadastrarCreditoEmConta(CouponTrayCorpAddViewModels obj)
         {
-            var grupoParceiro = _membroGrupoRepository.ListarMembroPaiId(Settings.GrupoParceiroTrayCorpId, obj.StoreId);
+            var grupoParceiro = _membroGrupoRepository.ListarMembroPaiId(obj.StoreId, Settings.GrupoParceiroTrayCorpId);
 
             if (grupoParceiro == null || string.IsNullOrWhiteSpace(grupoParceiro.ApiKeyParceiro))
                 throw new Exception("Nenhum token encontrado.");

@@ -64,7 +64,7 @@ namespace LordaVio.Shared.Domain.Services
                 codigoProduto = codigoProduto.Split('-')[0];
             }
 
-            var grupoMembro = _membroGrupoRepository.ListarMembroPaiId(Settings.GrupoParceiroNuvemId, storeId);
+            var grupoMembro = _membroGrupoRepository.ListarMembroPaiId(storeId, Settings.GrupoParceiroNuvemId);
             if (grupoMembro == null)
                 throw new Exception("Desculpe, ocorreu um erro. Tente novamente e caso o erro persista entre em contato com o suporte.");
 

@@ -136,7 +136,7 @@ namespace LordaVio.Shared.Domain.Services
 
         private string AdicionarCupomValorFixo(AddCouponDoocaModels obj)
         {
-            var mGrupo = _membroGrupoRepository.ListarMembroPaiId(Settings.GrupoParceiroDoocaId, obj.StoreId);
+            var mGrupo = _membroGrupoRepository.ListarMembroPaiId(obj.StoreId, Settings.GrupoParceiroDoocaId);
 
             if (mGrupo == null)
                 throw new Exception("Desculpe, ocorreu um erro. Tente novamente e caso o erro persista entre em contato com o suporte.");
@@ -156,7 +156,7 @@ namespace LordaVio.Shared.Domain.Services
 
         private string AdicionarCupomPorcentagem(AddCouponDoocaModels obj)
         {
-            var mGrupo = _membroGrupoRepository.ListarMembroPaiId(Settings.GrupoParceiroDoocaId, obj.StoreId);
+            var mGrupo = _membroGrupoRepository.ListarMembroPaiId(obj.StoreId, Settings.GrupoParceiroDoocaId);
 
             if (mGrupo == null)
                 throw new Exception("Desculpe, ocorreu um erro. Tente novamente e caso o erro persista entre em contato com o suporte.");
@@ -176,7 +176,7 @@ namespace LordaVio.Shared.Domain.Services
 
         private string AdicionarCupomFreteGratis(AddCouponDoocaModels obj)
         {
-            var mGrupo = _membroGrupoRepository.ListarMembroPaiId(Settings.GrupoParceiroDoocaId, obj.StoreId);
+            var mGrupo = _membroGrupoRepository.ListarMembroPaiId(obj.StoreId, Settings.GrupoParceiroDoocaId);
 
             if (mGrupo == null)
                 throw new Exception("Desculpe, ocorreu um erro. Tente novamente e caso o erro persista entre em contato com o suporte.");
@@ -196,7 +196,7 @@ namespace LordaVio.Shared.Domain.Services
 
         private string AdicionarCupomProduto(AddCouponDoocaModels obj)
         {
-            var mGrupo = _membroGrupoRepository.ListarMembroPaiId(Settings.GrupoParceiroDoocaId, obj.StoreId);
+            var mGrupo = _membroGrupoRepository.ListarMembroPaiId(obj.StoreId, Settings.GrupoParceiroDoocaId);
 
             if (mGrupo == null)
                 throw new Exception("Desculpe, ocorreu um erro. Tente novamente e caso o erro persista entre em contato com o suporte.");

@@ -44,7 +44,7 @@ namespace LordaVio.Shared.Domain.Application.Parceiro
             var cupom = new CupomAddBetalabsModels
             {
                 active = 1,
-                code = "coupon_only",
+                code = obj.Coupon,
                 description = obj.Description,
                 max_use = 1,
                 max_use_per_client = 1,
