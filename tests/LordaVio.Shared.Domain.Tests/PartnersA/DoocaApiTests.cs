@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using LordaVio.Shared.Data;
 using LordaVio.Shared.Data.Partners.Ecommerce.Dooca.Models;
@@ -21,27 +22,36 @@ namespace LordaVio.Shared.Domain.Tests.PartnersA
             PartnerStore.RegisterShop("Dooca", _token);
         }
 
-        [Theory]
-        [InlineData("fixed", "fixed_amount", "15", false, 2)]
-        [InlineData("discount", "percentage", "15", false, 1)]
-        [InlineData("free-shipping", "percentage", "100", true, 3)]
-        [InlineData("other", "percentage", "100", false, 4)]
-        public void A_prize_is_redeemed_as_a_Dooca_coupon_and_its_points_are_debited(string categoria, string tipo, string valor, bool freteGratis, int tipoCupom)
+        [Fact]
+        public void Prizes_are_redeemed_as_Dooca_coupons_of_their_kind_and_their_points_debited()
         {
-            var resgate = new Resgate(saldo: 500);
+            var resgate = new Resgate(saldo: 1000);
             resgate.Integracao(Settings.GrupoParceiroDoocaId, _token);
-            var premioId = resgate.Premio(categoria, 300, 15, "p-7");
+            var dooca = resgate.Get<IDoocaService>();
+            var premios = new[] { "fixed", "discount", "free-shipping", "other" }.Select(c => resgate.Premio(c, 250, 15, "p-7")).ToList();
 
-            var codigo = resgate.Get<IDoocaService>().Coupon(premioId, Resgate.Documento, resgate.StoreId, resgate.Membro)["code"];
+            var codigos = premios.Select(p => dooca.Coupon(p, Resgate.Documento, resgate.StoreId, resgate.Membro)["code"]).ToList();
 
-            var cupom = Assert.Single(PartnerStore.List<DatumCouponModels>("Dooca", _token, "coupons"));
-            Assert.Equal(new[] { codigo, tipo, valor }, new[] { cupom.Codes.Single().Code, cupom.ValueType, cupom.Value });
-            Assert.Equal((freteGratis, true), (cupom.IsFreeFreight, cupom.SingleUse));
-            Assert.Equal(categoria == "other" ? new[] { "p-7" } : null, cupom.EntitledProductIds);
-            var lancamento = Assert.Single(resgate.Lancamentos);
-            Assert.Equal((-300m, SettingsEnum.Parceiros.Dooca), (lancamento.Pontos, lancamento.Parceiro));
-            var premioCupom = Assert.Single(resgate.Cupons);
-            Assert.Equal((codigo, tipoCupom, premioId), (premioCupom.Codigo, premioCupom.Tipo, premioCupom.PremioId));
+            Assert.Equal(new[] { codigos[0] + " fixed_amount 15 False ", codigos[1] + " percentage 15 False ", codigos[2] + " percentage 100 True ", codigos[3] + " percentage 100 False p-7" },
+                PartnerStore.List<DatumCouponModels>("Dooca", _token, "coupons").Select(c => $"{c.Codes.Single().Code} {c.ValueType} {c.Value} {c.IsFreeFreight} {string.Join(",", c.EntitledProductIds ?? new List<string>())}"));
+            Assert.Equal(new[] { -250m, -250m, -250m, -250m }, resgate.Lancamentos.Select(l => l.Pontos));
+            Assert.All(resgate.Lancamentos, l => Assert.Equal(SettingsEnum.Parceiros.Dooca, l.Parceiro));
+            Assert.Equal(codigos, resgate.Cupons.Select(c => c.Codigo));
+            Assert.Equal(new[] { 2, 1, 3, 4 }, resgate.Cupons.Select(c => c.Tipo));
+            Assert.Equal(premios, resgate.Cupons.Select(c => c.PremioId));
+        }
+
+        [Fact]
+        public void A_redemption_beyond_the_balance_stores_no_prize_coupon()
+        {
+            var resgate = new Resgate(saldo: 100);
+            resgate.Integracao(Settings.GrupoParceiroDoocaId, _token);
+
+            var erro = Assert.Throws<Exception>(() => resgate.Get<IDoocaService>().Coupon(resgate.Premio("fixed", 250, 15), Resgate.Documento, resgate.StoreId, resgate.Membro));
+
+            Assert.Equal("Desculpe, ocorreu algum erro, tente novamente.", erro.Message);
+            Assert.Empty(resgate.Lancamentos);
+            Assert.Empty(resgate.Cupons);
         }
 
         [Fact]

@@ -24,28 +24,25 @@ namespace LordaVio.Shared.Domain.Tests.PartnersA
             PartnerStore.Add("Tray", Key, "products", new ObjectProductModels { Product = new DataProductModels { Id = "p-9", Name = "Caneca", Reference = "SKU-9" } });
         }
 
-        [Theory]
-        [InlineData("fixed", "$", "15", 2)]
-        [InlineData("discount", "%", "15", 1)]
-        [InlineData("free-shipping", "%", "0.00", 3)]
-        [InlineData("other", "%", "100.00", 4)]
-        public void A_prize_is_redeemed_as_a_Tray_coupon_and_its_points_are_debited(string categoria, string tipo, string valor, int tipoCupom)
+        [Fact]
+        public void Prizes_are_redeemed_as_Tray_coupons_of_their_kind_and_their_points_debited()
         {
-            var resgate = new Resgate(saldo: 500);
+            var resgate = new Resgate(saldo: 1000);
             resgate.Integracao(Settings.GrupoParceiroTrayId, _codigo, _endereco);
-            var premioId = resgate.Premio(categoria, 200, 15, "SKU-9");
+            var tray = resgate.Get<ITrayService>();
+            var premios = new[] { "fixed", "discount", "free-shipping", "other" }.Select(c => resgate.Premio(c, 200, 15, "SKU-9")).ToList();
 
-            var codigo = resgate.Get<ITrayService>().Coupon(premioId, Resgate.Documento, resgate.StoreId, resgate.Membro)["code"];
+            var codigos = premios.Select(p => tray.Coupon(p, Resgate.Documento, resgate.StoreId, resgate.Membro)["code"]).ToList();
 
-            var cupom = Assert.Single(PartnerStore.List<ObjectCouponModels>("Tray", Key, "coupons"));
-            Assert.Equal(new[] { codigo, tipo, valor }, new[] { cupom.DiscountCoupon.code, cupom.DiscountCoupon.type, cupom.DiscountCoupon.value });
-            Assert.StartsWith("5299", codigo);
-            Assert.Equal(categoria == "free-shipping", cupom.FreeShipping);
-            Assert.Equal(categoria == "other" ? new[] { "p-9" } : new string[0], cupom.DiscountCouponProduct.Select(p => p.product_id));
-            var lancamento = Assert.Single(resgate.Lancamentos);
-            Assert.Equal((-200m, SettingsEnum.TipoPontucacao.Resgate, SettingsEnum.Parceiros.TRAY), (lancamento.Pontos, lancamento.Tipo, lancamento.Parceiro));
-            var premioCupom = Assert.Single(resgate.Cupons);
-            Assert.Equal((codigo, tipoCupom, 15m, premioId, Guid.Parse(resgate.Membro.Id)), (premioCupom.Codigo, premioCupom.Tipo, premioCupom.Valor, premioCupom.PremioId, premioCupom.MembroId.Value));
+            Assert.Equal(new[] { codigos[0] + " $ 15 False ", codigos[1] + " % 15 False ", codigos[2] + " % 0.00 True ", codigos[3] + " % 100.00 False p-9" },
+                PartnerStore.List<ObjectCouponModels>("Tray", Key, "coupons").Select(c => $"{c.DiscountCoupon.code} {c.DiscountCoupon.type} {c.DiscountCoupon.value} {c.FreeShipping} {string.Join(",", c.DiscountCouponProduct.Select(p => p.product_id))}"));
+            Assert.All(codigos, c => Assert.StartsWith("5299", c));
+            Assert.Equal(new[] { -200m, -200m, -200m, -200m }, resgate.Lancamentos.Select(l => l.Pontos));
+            Assert.All(resgate.Lancamentos, l => Assert.Equal((SettingsEnum.TipoPontucacao.Resgate, SettingsEnum.Parceiros.TRAY), (l.Tipo, l.Parceiro)));
+            Assert.Equal(codigos, resgate.Cupons.Select(c => c.Codigo));
+            Assert.Equal(new[] { 2, 1, 3, 4 }, resgate.Cupons.Select(c => c.Tipo));
+            Assert.Equal(premios, resgate.Cupons.Select(c => c.PremioId));
+            Assert.All(resgate.Cupons, c => Assert.Equal((15m, Guid.Parse(resgate.Membro.Id)), (c.Valor, c.MembroId.Value)));
         }
 
         [Theory]

@@ -56,8 +56,14 @@ namespace LordaVio.Shared.Domain.Tests.PartnersA
             {
                 var constructor = type.GetConstructors().OrderByDescending(c => c.GetParameters().Length).FirstOrDefault()
                     ?? throw new InvalidOperationException(type + " has no public constructor");
-                try { result = constructor.Invoke(constructor.GetParameters().Select(p => p.Name == "apiKey" ? _apiKey : Get(p.ParameterType)).ToArray()); }
-                catch (InvalidOperationException e) { throw new InvalidOperationException(type.Name + " <- " + e.Message); }
+                try
+                {
+                    result = constructor.Invoke(constructor.GetParameters().Select(p => p.Name == "apiKey" ? _apiKey : Get(p.ParameterType)).ToArray());
+                }
+                catch (InvalidOperationException e)
+                {
+                    throw new InvalidOperationException(type.Name + " <- " + e.Message);
+                }
             }
 
             _building.Remove(type);
