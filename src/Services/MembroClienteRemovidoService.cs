@@ -111,8 +111,8 @@ namespace LordaVio.Shared.Domain.Services
                         Active = true
                     };
                     membro.PreencherListarPorDocumento(docStr);
-                    membro.PreencherId(membro);
                     membro.PreencherListarPorMembroPaiId(document.StoreId);
+                    membro.PreencherId(membro);
                     membro.DateRegister = Util.DataHoraBrasilia;
                     _membroClienteRemovidoRepository.Adicionar(membro);
                 }

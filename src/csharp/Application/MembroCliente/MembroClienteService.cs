@@ -316,7 +316,7 @@ namespace LordaVio.Shared.Domain.Application.MembrosCliente
                 throw new Exception(
                     "Desculpe seu usuário ainda não está cadastrado em nosso programa de fidelidade. Cadastre-se em nossa loja, aguarde até 24 horas e tente novamente por favor ;)");
 
-            return Login(resultado.Documento, resultado.Senha);
+            return Login(resultado.Documento, Util.DecryptOne(resultado.Senha));
         }
         #endregion
     }

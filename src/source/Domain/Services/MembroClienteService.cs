@@ -267,7 +267,7 @@ namespace LordaVio.Shared.Domain.Services
             if (membro == null || MembroClienteValidation.Validar(membro))
                 throw new Exception("Desculpe seu usuário ainda não está cadastrado em nosso programa de fidelidade. Cadastre-se em nossa loja, aguarde até 24 horas e tente novamente por favor ;)");
 
-            return Login(membro.Document, membro.Password);
+            return Login(membro.Document, membro.Password.DecryptOne());
         }
 
         public MembroCliente ObterPorMembroPaiId(Guid membroPaiId, string id)
