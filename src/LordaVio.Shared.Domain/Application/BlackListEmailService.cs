@@ -80,7 +80,7 @@ namespace LordaVio.Shared.Domain.Application
             var result = _blackListEmailRepository.ListarPaginado(obj, skip, limit);
             var count = _blackListEmailRepository.Count(obj);
 
-            return new Resultado(result, count, skip, limit);
+            return new Resultado(result, count, limit, skip);
         }
     }
 }

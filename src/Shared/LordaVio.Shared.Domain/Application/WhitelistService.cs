@@ -83,7 +83,7 @@ namespace LordaVio.Shared.Domain.Application
             var entities = _whitelistRepository.ListarPaginado(obj, skip, limit);
             var count = _whitelistRepository.Count(obj);
             
-            return new Resultado(entities, count, skip, limit);
+            return new Resultado(entities, limit, skip, count);
         }
     }
 }
