@@ -41,7 +41,7 @@ namespace LordaVio.Shared.Domain.Application
                 DataCadastro = Util.DataHoraBrasilia,
                 ResponsavelAlteracao = linguasViewModel.AccountManager,
                 Ingles = linguasViewModel.Ingles,
-                MembroPaiId = linguasViewModel.Id,
+                MembroPaiId = linguasViewModel.StoreId,
                 UserAgent = linguasViewModel.UserAgent,
                 Portugues = linguasViewModel.Portugues,
                 ResponsavelCadastro = linguasViewModel.AccountManager

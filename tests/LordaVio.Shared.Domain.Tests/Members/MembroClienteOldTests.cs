@@ -38,8 +38,6 @@ namespace LordaVio.Shared.Domain.Tests.Members
                 Firstname = "Ana", Lastname = "Dias", Name = "ana dias", Sex = 2
             };
 
-        private static bool EGuid(string id) => Guid.TryParse(id, out _);
-
         private static MembroCliente Nascido(string nome, int ano, int mes = 5, int dia = 17)
             => new MembroCliente { Firstname = nome, Birthdate = new DateTime(ano, mes, dia) };
 
@@ -90,7 +88,7 @@ namespace LordaVio.Shared.Domain.Tests.Members
             Assert.Equal("Registro já cadastrado.", erro.Message);
             _repo.Verify(r => r.Adicionar(It.IsAny<MembroCliente>()), Times.Once);
             _repo.Verify(r => r.Adicionar(It.Is<MembroCliente>(m => m.Document == "98765432100" && m.Email == "bia@loja.test" && m.Name == "bia dias"
-                && m.Password == "s3nha".EncryptOne() && m.BirthdateDayMonth == 1705 && m.Cellphone == "11988887777" && m.Profile == 3 && EGuid(m.Id))));
+                && m.Password == "s3nha".EncryptOne() && m.BirthdateDayMonth == 1705 && m.Cellphone == "11988887777" && m.Profile == 3 && Wiring.EGuid(m.Id))));
         }
 
         [Fact]
@@ -235,7 +233,7 @@ namespace LordaVio.Shared.Domain.Tests.Members
             service.Adicionar(new MembroClienteDescadastrado { StoreId = _loja, AccountManager = "suporte", Email = "bia@loja.test", Id = "sem-guid" });
             service.MigrarDoSqlParaMongo();
 
-            descadastrados.Verify(r => r.Adicionar(It.Is<MembroClienteDescadastrado>(x => x.Email == "bia@loja.test" && EGuid(x.Id) && x.DateRegister != default)));
+            descadastrados.Verify(r => r.Adicionar(It.Is<MembroClienteDescadastrado>(x => x.Email == "bia@loja.test" && Wiring.EGuid(x.Id) && x.DateRegister != default)));
             descadastrados.Verify(r => r.Adicionar(It.Is<IList<MembroClienteDescadastrado>>(l => l.Single().Id == contato.Id.ToString()
                 && l.Single().StoreId == _loja && l.Single().Email == "ana@loja.test" && l.Single().Removed && l.Single().AccountManager == "suporte")));
         }

@@ -24,6 +24,8 @@ namespace LordaVio.Shared.Domain.Tests.Members
     /// <summary>The real services the shop and LGPD tests share, wired as the caller's container wires them.</summary>
     internal static class Wiring
     {
+        public static bool EGuid(string id) => Guid.TryParse(id, out _);
+
         /// <summary>The logins of the apps (keyed by Aplicativo): Fidelidade (1) and GiraLead (2).</summary>
         public static ILojaAplicativoService[] Aplicativos(PostgreSql.ILojaRepository lojas, Sql.ILojaRepository lojasSql = null)
             => new ILojaAplicativoService[]
