@@ -33,6 +33,7 @@ namespace LordaVio.Shared.Domain.Tests.Members
         private readonly Mock<PostgreSql.ITemplateEmailRepository> _templates = new Mock<PostgreSql.ITemplateEmailRepository>();
         private readonly Mock<PostgreSql.ILojaDadosFinanceiroRepository> _financeiro = new Mock<PostgreSql.ILojaDadosFinanceiroRepository>();
         private readonly Mock<PostgreSql.IPremioRepository> _premios = new Mock<PostgreSql.IPremioRepository>();
+        private readonly Mock<PostgreSql.ILojaRecuperarSenhaRepository> _tokens = new Mock<PostgreSql.ILojaRecuperarSenhaRepository>();
         private readonly List<RegrasPostgreSql> _regras = new List<RegrasPostgreSql>();
         private readonly List<(LojaPostgreSql Loja, string Senha)> _gravadas = new List<(LojaPostgreSql, string)>();
         private readonly RabbitMqService _rabbit;
@@ -45,7 +46,7 @@ namespace LordaVio.Shared.Domain.Tests.Members
             _rabbit = new RabbitMqService(fila, fila);
             var regras = Wiring.Regras(Wiring.TabelaDeRegras(_regras).Object, _financeiro.Object);
             _service = new LojaService(_lojas.Object,
-                new LojaRecuperarSenhaService(Mock.Of<PostgreSql.ILojaRecuperarSenhaRepository>()),
+                new LojaRecuperarSenhaService(_tokens.Object),
                 new IntegracaoService(_integracoes.Object),
                 Wiring.Aplicativos(_lojas.Object),
                 Mock.Of<Sql.ILojaRepository>(),
@@ -84,7 +85,7 @@ namespace LordaVio.Shared.Domain.Tests.Members
         }
 
         private LojaPostgreSql Ativa(string usuario, string senha, SettingsEnum.Perfil perfil = SettingsEnum.Perfil.Loja)
-            => new LojaPostgreSql { Id = Guid.NewGuid(), Usuario = usuario, Email = usuario, Senha = senha.EncryptOne(), Perfil = perfil, RazaoSocial = "Loja Boa", Ativo = true };
+            => new LojaPostgreSql { Id = Guid.NewGuid(), Usuario = usuario, Email = usuario, Senha = senha.EncryptOne(), Perfil = perfil, RazaoSocial = "Loja Boa", Ativo = true, ResponsavelCadastro = "cadastro" };
 
         [Fact]
         public void Tray_shops_register_from_their_tray_data_and_queue_their_registration()
@@ -107,6 +108,56 @@ namespace LordaVio.Shared.Domain.Tests.Members
                 Assert.Equal((loja.Usuario, acesso.Password, loja.RazaoSocial), (mensagem.Usuario, mensagem.Senha, mensagem.RazaoSocial));
             }
             Assert.Equal(new[] { "81999990000", "81988881111" }, _gravadas.Select(g => g.Loja.Celular));
+        }
+
+        [Theory]
+        [InlineData("dooca")]
+        [InlineData("nuvem")]
+        [InlineData("bwcenter")]
+        public void Dooca_nuvemshop_and_bw_center_shops_are_stored_with_their_integration_and_app(string plataforma)
+        {
+            _lojas.Setup(r => r.ObterPorUsuario(It.IsAny<string>())).Returns((string u) => _gravadas.Select(g => g.Loja).FirstOrDefault(l => l.Usuario == u));
+            var token = Guid.NewGuid().ToString("N");
+            var pedido = new LojaRequest
+            {
+                Username = $"{plataforma}@loja.test", Email = $"{plataforma}@loja.test", Password = "abc12345", CompanyName = "Loja " + plataforma,
+                CompanyCnpj = "11.222.333/0001-44", AccountManager = plataforma, BirthDate = new DateTime(1980, 1, 2), FcmToken = token,
+                SecretKey = "segredo", Url = $"https://{plataforma}.loja.test", Subdominio = plataforma, ProductXml = "https://loja.test/feed.xml"
+            };
+            var (grupo, registrar) = plataforma switch
+            {
+                "dooca" => (Settings.GrupoParceiroDoocaId, (Action)(() => _service.AdicionarLojaDooca(pedido))),
+                "nuvem" => (Settings.GrupoParceiroNuvemId, () => _service.AdicionarLojaNuvem(pedido)),
+                _ => (Settings.GrupoParceiroBwCenterId, () => _service.AdicionarLojaBwCenter(pedido))
+            };
+
+            // The shop's pages come next, from the templates at url_cdn (a host the tests can't reach): what comes before is checked.
+            Record.Exception(registrar);
+
+            var (loja, senha) = Assert.Single(_gravadas);
+            Assert.Equal(($"{plataforma}@loja.test", grupo, "11222333000144", "abc12345".EncryptOne()), (loja.Usuario, loja.GrupoParceiroId, loja.Cnpj, senha));
+            _integracoes.Verify(r => r.Adicionar(It.Is<IntegracaoPostgreSql>(i => i.MembroPaiId == loja.Id && i.GrupoParceiroId == grupo && i.ApiKey == token
+                && i.Dominio == pedido.Url && i.ChaveSeguranca == (plataforma == "nuvem" ? "segredo" : null) && i.XmlProduto == (plataforma == "bwcenter" ? pedido.ProductXml : null))));
+            _apps.Verify(r => r.Adicionar(It.Is<MeusAplicativosPostgreSql>(a => a.MembroPaiId == loja.Id && a.Tipo == SettingsEnum.App.PainelLojista)));
+        }
+
+        [Fact]
+        public void The_owner_s_data_needs_the_accepted_regulation_and_the_owner_s_details()
+        {
+            var loja = Ativa("dona@loja.test", "segredo");
+            loja.Cpf = "12345678901";
+            _lojas.Setup(r => r.ObterPorId(It.Is<LojaPostgreSql>(q => q.Id == loja.Id))).Returns(loja);
+            LojaRequest Dados(bool aceito, string cidade) => new LojaRequest
+            {
+                Id = loja.Id, FirstName = "Dona", Lastname = "Maria", Email = "Dona@Loja.test", CellPhone = "(11) 95555-4444", Address = "Rua B", City = cidade,
+                District = "Centro", ZipCode = "01000-000", State = "SP", BirthDate = new DateTime(1975, 4, 3), AcceptedRegulation = aceito, AccountManager = "dona"
+            };
+
+            Assert.Equal("Aceite o regulamento para seguir.", Assert.Throws<Exception>(() => _service.AtualizarDadosDoResponsavel(Dados(false, "São Paulo"))).Message);
+            Assert.Equal("Campo obrigatório não informado: Cidade.", Assert.Throws<Exception>(() => _service.AtualizarDadosDoResponsavel(Dados(true, null))).Message);
+            _service.AtualizarDadosDoResponsavel(Dados(true, "São Paulo"));
+
+            _lojas.Verify(r => r.Atualizar(It.Is<LojaPostgreSql>(l => l.Id == loja.Id && l.Celular == "11955554444" && l.Email == "dona@loja.test" && l.Sobrenome == "Maria")), Times.Once);
         }
 
         [Fact]
@@ -174,6 +225,28 @@ namespace LordaVio.Shared.Domain.Tests.Members
             _service.AtualizarSenha(Troca("antiga", "nova-1"));
 
             _lojas.Verify(r => r.AtualizarSenha(It.Is<LojaPostgreSql>(l => l.Id == loja.Id && l.Senha == "nova-1".EncryptOne() && l.ResponsavelAlteracao == "dona")), Times.Once);
+        }
+
+        [Fact]
+        public void A_password_recovery_token_changes_the_password_once()
+        {
+            var loja = Ativa("dona@loja.test", "esquecida");
+            _lojas.Setup(r => r.ObterPorUsuario("dona@loja.test")).Returns(loja);
+            _lojas.Setup(r => r.ObterPorId(It.Is<LojaPostgreSql>(q => q.Id == loja.Id))).Returns(loja);
+            var tokens = new List<LojaRecuperarSenhaPostgreSql>();
+            _tokens.Setup(r => r.AdicionarOuAtualizar(It.IsAny<LojaRecuperarSenhaPostgreSql>())).Callback<LojaRecuperarSenhaPostgreSql>(t => { tokens.RemoveAll(x => x.Token == t.Token); tokens.Add(t); });
+            _tokens.Setup(r => r.Obter(It.IsAny<LojaRecuperarSenhaPostgreSql>())).Returns((LojaRecuperarSenhaPostgreSql q) => tokens.FirstOrDefault(t => t.Token == q.Token && t.Ativo == q.Ativo));
+            RecuperarSenhaViewModel Troca(string token) => new RecuperarSenhaViewModel { StoreId = loja.Id, Token = token, NewPassword = "nova-1", ConfirmNewPassword = "nova-1", AccountManager = "dona" };
+
+            // The e-mail that carries the token is built from a template at url_cdn (a host the tests can't reach): the token comes before it.
+            Record.Exception(() => _service.RecuperarSenha("Dona@Loja.test"));
+            var token = Assert.Single(tokens).Token;
+            _service.AtualizarSenhaPorToken(Troca(token));
+
+            _lojas.Verify(r => r.AtualizarSenha(It.Is<LojaPostgreSql>(l => l.Id == loja.Id && l.Senha == "nova-1".EncryptOne())), Times.Once);
+            Assert.False(tokens.Single().Ativo);
+            Assert.Equal("Token inválido", Assert.Throws<Exception>(() => _service.AtualizarSenhaPorToken(Troca(token))).Message);
+            Assert.Equal("Usuário não encontrado", Assert.Throws<Exception>(() => _service.RecuperarSenha("ninguem@loja.test")).Message);
         }
 
         [Fact]
