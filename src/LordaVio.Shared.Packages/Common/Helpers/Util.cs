@@ -40,7 +40,7 @@ namespace LordaVio.Shared.Packages.Common.Helpers
         private const string CaracteresSenha = "abcdefghijkmnpqrstuvwxyzABCDEFGHJKLMNPQRSTUVWXYZ23456789";
         private const string ParametrosUtm = "utm_source=lordavio&utm_medium=email&utm_campaign=fidelidade";
 
-        private static readonly HttpClient Http = new HttpClient();
+        private static readonly HttpClient Http = new HttpClient(new LordaVio.Shared.Packages.Common.Cdns.Services.CdnsHttpHandler());
 
         /// <summary>Text dates the partners send: Brazilian day-first forms and ISO forms, tried in this order.</summary>
         private static readonly string[] FormatosData =
@@ -526,10 +526,19 @@ namespace LordaVio.Shared.Packages.Common.Helpers
 
         #region Web
 
-        /// <summary>The text served at the URL (an HTML template, a feed...).</summary>
+        /// <summary>The text served at the URL (an HTML template, a feed...); null when nothing is there (404).</summary>
         public static string GetHtmlByUrl(string url)
         {
-            return Http.GetStringAsync(url).GetAwaiter().GetResult();
+            using (var resposta = Http.GetAsync(url).GetAwaiter().GetResult())
+            {
+                if (resposta.StatusCode == System.Net.HttpStatusCode.NotFound)
+                {
+                    return null;
+                }
+
+                resposta.EnsureSuccessStatusCode();
+                return resposta.Content.ReadAsStringAsync().GetAwaiter().GetResult();
+            }
         }
 
         /// <summary>The image at the URL as a data URI: "data:&lt;content type&gt;;base64,&lt;bytes&gt;".</summary>
