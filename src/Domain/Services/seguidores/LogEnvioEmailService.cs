@@ -73,14 +73,15 @@ namespace LordaVio.Shared.Domain.Services
 
                 foreach (var log in logsClicados)
                 {
-                    var membro = _membroClienteService.ObterPorEmail(log.MembroPaiId, log.Email);
+                    var membro = _membroClienteService.ObterPorEmail(log.MembroPaiId, log.Email, _language);
                     autoFaker.Add(new LogEnvioEmail { Email = log.Email, Documento = membro.Document, Nome = membro.Name });
                 }
 
-                ExcelHelper.FromDataTable(list, autoFaker);
                 offset += 1000;
                 continuar = logsClicados.Any();
             } while (continuar);
+
+            ExcelHelper.FromDataTable(list, autoFaker);
 
             ExcelHelper.Export(list, caminhoArquivoRelatorioClick, "Relatorio");
         }
