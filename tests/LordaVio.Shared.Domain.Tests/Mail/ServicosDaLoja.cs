@@ -10,7 +10,7 @@ namespace LordaVio.Shared.Domain.Tests.Mail
 {
     /// <summary>
     /// A shop's real services as a DI container builds them, over faked repositories (the caller's). Dependencies
-    /// that the tested paths never reach (billing, prizes, Tray login, RabbitMQ) are left out (null).
+    /// that the tested paths never reach (internal coupons, payment history, subscriptions, prizes, Tray login, RabbitMQ) are left out (null).
     /// </summary>
     internal class ServicosDaLoja
     {
@@ -21,8 +21,10 @@ namespace LordaVio.Shared.Domain.Tests.Mail
         public readonly Mock<ILojaQuizRepository> Quizzes = new Mock<ILojaQuizRepository>();
         public readonly Mock<ILojaIndicacaoRepository> Indicacoes = new Mock<ILojaIndicacaoRepository>();
         public readonly Mock<IIntegracaoRepository> Integracoes = new Mock<IIntegracaoRepository>();
+        public readonly Mock<ILojaDadosFinanceiroRepository> Financeiros = new Mock<ILojaDadosFinanceiroRepository>();
 
-        public RegrasService RegrasService => new RegrasService(Regras.Object, null);
+        public RegrasService RegrasService => new RegrasService(Regras.Object,
+            new LojaDadosFinanceiroService(Financeiros.Object, null, null, new IAssinaturaParceiroService[0], null));
         public LojaDetalheService LojaDetalheService => new LojaDetalheService(Detalhes.Object, RegrasService);
         public IntegracaoService IntegracaoService => new IntegracaoService(Integracoes.Object);
         public LojaQuizService LojaQuizService => new LojaQuizService(Quizzes.Object);
@@ -39,7 +41,7 @@ namespace LordaVio.Shared.Domain.Tests.Mail
             MeusAplicativosService,
             LojaDetalheService,
             Mock.Of<ITemplateEmailRepository>(),
-            Mock.Of<ILojaDadosFinanceiroRepository>(),
+            Financeiros.Object,
             new PreparaEmailService(),
             LojaQuizService,
             null,
