@@ -10,7 +10,8 @@ namespace LordaVio.Shared.Domain.Tests.Mail
 {
     /// <summary>
     /// A shop's real services as a DI container builds them, over faked repositories (the caller's). Dependencies
-    /// that the tested paths never reach (internal coupons, payment history, subscriptions, prizes, Tray login, RabbitMQ) are left out (null).
+    /// that the tested paths never reach (internal coupons, payment history, subscriptions, prizes, Tray login,
+    /// RabbitMQ, member unsubscribe/removal) are left out (null).
     /// </summary>
     internal class ServicosDaLoja
     {
@@ -22,6 +23,7 @@ namespace LordaVio.Shared.Domain.Tests.Mail
         public readonly Mock<ILojaIndicacaoRepository> Indicacoes = new Mock<ILojaIndicacaoRepository>();
         public readonly Mock<IIntegracaoRepository> Integracoes = new Mock<IIntegracaoRepository>();
         public readonly Mock<ILojaDadosFinanceiroRepository> Financeiros = new Mock<ILojaDadosFinanceiroRepository>();
+        public readonly Mock<IMembroClienteRepository> Membros = new Mock<IMembroClienteRepository>();
 
         public RegrasService RegrasService => new RegrasService(Regras.Object,
             new LojaDadosFinanceiroService(Financeiros.Object, null, null, new IAssinaturaParceiroService[0], null));
@@ -29,6 +31,9 @@ namespace LordaVio.Shared.Domain.Tests.Mail
         public IntegracaoService IntegracaoService => new IntegracaoService(Integracoes.Object);
         public LojaQuizService LojaQuizService => new LojaQuizService(Quizzes.Object);
         public LojaIndicacaoService LojaIndicacaoService => new LojaIndicacaoService(Indicacoes.Object);
+
+        public Application.MembrosCliente.MembroClienteService MembroClienteService
+            => new Application.MembrosCliente.MembroClienteService(new IMembroClienteTipoService[0], Membros.Object, null, null);
 
         public MeusAplicativosService MeusAplicativosService => new MeusAplicativosService(Aplicativos.Object,
             new Services.MeusAplicativosService(Mock.Of<Interfaces.Repositories.Sql.IMeusAplicativosRepository>()));
