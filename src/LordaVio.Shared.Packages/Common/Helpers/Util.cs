@@ -40,7 +40,7 @@ namespace LordaVio.Shared.Packages.Common.Helpers
         private const string CaracteresSenha = "abcdefghijkmnpqrstuvwxyzABCDEFGHJKLMNPQRSTUVWXYZ23456789";
         private const string ParametrosUtm = "utm_source=lordavio&utm_medium=email&utm_campaign=fidelidade";
 
-        private static readonly HttpClient Http = new HttpClient();
+        private static readonly HttpClient Http = new HttpClient(new Cdns.Services.CdnsHttpHandler());
 
         /// <summary>Text dates the partners send: Brazilian day-first forms and ISO forms, tried in this order.</summary>
         private static readonly string[] FormatosData =

@@ -42,6 +42,7 @@ namespace LordaVio.Shared.Domain.Application
                     Ativo = true,
                     Celular = model.Destination,
                     MembroPaiId = membroPaiId,
+                    ResponsavelCadastro = membroPaiId.ToString(),
                     Enviado = true,
                     ParceiroId = item.IdSms,
                 };
@@ -87,6 +88,7 @@ namespace LordaVio.Shared.Domain.Application
                         Ativo = true,
                         Celular = modelNew.Sms.Where(x => x.CorrelationId == item.CorrelationId).FirstOrDefault().Destination,
                         MembroPaiId = membroPaiId,
+                        ResponsavelCadastro = membroPaiId.ToString(),
                         Enviado = true,
                         ParceiroId = item.IdSms,
                     };

@@ -12,7 +12,7 @@ namespace LordaVio.Shared.Packages.Common.Cdns.Services
 {
     public class CdnsClient
     {
-        private static string Raiz => PastaLocal.Raiz("cdn_local", "lordavio-cdn");
+        internal static string Raiz => PastaLocal.Raiz("cdn_local", "lordavio-cdn");
 
         /// <summary>Keeps the file under Path/Name.Extension; Content is the file's base64 (images) or its text.</summary>
         public CdnsResult Post(CdnsModels model)
