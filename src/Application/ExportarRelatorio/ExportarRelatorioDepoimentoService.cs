@@ -47,7 +47,7 @@ namespace LordaVio.Shared.Domain.Application.ExportarRelatorio
                             dataRow["Punctuated"] = item.Pontuado;
                             dataRow["DateRegister"] = item.DataCadastro.ToString("dd/MM/yyyy HH:mm");
                             dataRow["Points"] = item.Pontos;
-                            dataRow["Testimony"] = item.Cupom?.Trim();
+                            dataRow["Testimony"] = item.Depoimento?.Trim();
                             dataRow["Approved"] = item.Aprovado;
                             dataTable.Rows.Add(dataRow);
                         }

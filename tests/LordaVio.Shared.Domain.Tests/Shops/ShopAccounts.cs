@@ -103,12 +103,12 @@ namespace LordaVio.Shared.Domain.Tests.Shops
             }
         }
 
-        /// <summary>The decoded HTML body of the one e-mail sent to the address (the library writes UTF-8 bodies as base64).</summary>
-        public static string Corpo(string endereco)
-        {
-            var eml = TestEnvironment.MailsTo(endereco).Single();
-            var corpo = eml.Substring(eml.IndexOf("\r\n\r\n", StringComparison.Ordinal) + 4);
-            return Encoding.UTF8.GetString(Convert.FromBase64String(Regex.Replace(corpo, "\\s", "")));
-        }
+        /// <summary>The decoded HTML bodies of the e-mails sent to the address (the library writes UTF-8 bodies as base64).</summary>
+        public static List<string> Corpos(string endereco)
+            => TestEnvironment.MailsTo(endereco)
+                .Select(eml => Encoding.UTF8.GetString(Convert.FromBase64String(Regex.Replace(eml.Substring(eml.IndexOf("\r\n\r\n", StringComparison.Ordinal) + 4), "\\s", ""))))
+                .ToList();
+
+        public static string Corpo(string endereco) => Corpos(endereco).Single();
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Moq;
 
 namespace LordaVio.Shared.Domain.Tests.Shops
@@ -18,19 +17,11 @@ namespace LordaVio.Shared.Domain.Tests.Shops
             .Where(x => x.IsClass && !x.IsAbstract && !x.IsGenericTypeDefinition).ToArray();
 
         private readonly Dictionary<Type, object> _instancias = new Dictionary<Type, object>();
-        private readonly Dictionary<Type, Type> _escolhas = new Dictionary<Type, Type>();
         private readonly Dictionary<Type, Mock> _fakes = new Dictionary<Type, Mock>();
         private readonly HashSet<Type> _emCurso = new HashSet<Type>();
 
         /// <summary>The api key the outside clients (billing...) are made with.</summary>
         public string ChaveApi { get; } = "api-" + Guid.NewGuid().ToString("N");
-
-        /// <summary>The implementation to use where the library has more than one.</summary>
-        public ShopsContainer Use<TInterface, TClass>() where TClass : TInterface
-        {
-            _escolhas[typeof(TInterface)] = typeof(TClass);
-            return this;
-        }
 
         /// <summary>An instance the caller hands in itself (e.g. its RabbitMQ repositories).</summary>
         public ShopsContainer Add<T>(T instancia)
@@ -76,14 +67,10 @@ namespace LordaVio.Shared.Domain.Tests.Shops
             }
             else if (tipo.IsInterface)
             {
-                if (!_escolhas.TryGetValue(tipo, out var classe))
-                {
-                    var classes = Tipos.Where(tipo.IsAssignableFrom).ToList();
-                    if (classes.Count != 1)
-                        throw new InvalidOperationException($"{tipo.Name}: {classes.Count} implementations, choose one with Use<,>()");
-                    classe = classes[0];
-                }
-                instancia = Resolver(classe);
+                var classes = Tipos.Where(tipo.IsAssignableFrom).ToList();
+                if (classes.Count != 1)
+                    throw new InvalidOperationException($"{tipo.Name}: {classes.Count} implementations, ask for the class");
+                instancia = Resolver(classes[0]);
             }
             else
             {

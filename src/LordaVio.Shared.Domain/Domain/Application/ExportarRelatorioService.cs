@@ -172,7 +172,7 @@ namespace LordaVio.Shared.Domain.Application
                     var fileUrlS3 = $"{item.MembroPaiId}/{item.Tipo}/{Guid.NewGuid().ToString().Replace("-", "")}.xlsx";
                     var filePath = path + fileUrlS3;
 
-                    while (_rabbitMqService.Receive<IEnumerable<MotorDePontoPostgreSql>>(channel, new SendRabbitMq
+                    while (_rabbitMqService.Receive<IEnumerable<object>>(channel, new SendRabbitMq
                     {
                         Queue = rabbitConnectionViewModel.QueueCustomizada($"{item.Tipo.ToUpperCase()}-{item.MembroPaiId}")
                     }).Any())
