@@ -18,6 +18,8 @@ using Moq;
 using Newtonsoft.Json;
 using Xunit;
 
+using LordaVio.Shared.Domain.Tests.Support;
+
 namespace LordaVio.Shared.Domain.Tests.Mail
 {
     public class DisparoTemporarioTests

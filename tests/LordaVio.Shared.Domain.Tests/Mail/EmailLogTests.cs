@@ -19,6 +19,8 @@ using Newtonsoft.Json;
 using Xunit;
 using IMembroClienteMongoRepository = LordaVio.Shared.Domain.Interfaces.Repositories.Mongo.IMembroClienteRepository;
 
+using LordaVio.Shared.Domain.Tests.Support;
+
 namespace LordaVio.Shared.Domain.Tests.Mail
 {
     public class EmailLogTests

@@ -9,6 +9,8 @@ using LordaVio.Shared.Packages.Common.Helpers;
 using LordaVio.Shared.Packages.Common.Mail;
 using Xunit;
 
+using LordaVio.Shared.Domain.Tests.Support;
+
 namespace LordaVio.Shared.Domain.Tests.Mail
 {
     public class PreparaEmailTests
@@ -179,9 +181,9 @@ namespace LordaVio.Shared.Domain.Tests.Mail
             var loja = _service.EsqueciSenha(new PreparaEmailViewModel { EsqueciSenha = new EsqueciSenhaPreparaEmailViewModel { Loja = _loja, Token = "tok-123", Assunto = "Nova senha" } });
             var doAtendente = _service.EsqueciSenhaAtentende(new PreparaEmailViewModel { EsqueciSenha = new EsqueciSenhaPreparaEmailViewModel { Atendente = atendente, Token = "tok-456", Assunto = "Nova senha" } });
 
-            Assert.Equal("<p>Olá Clara,</p><a href='https://painel.lordavio.test/nova-senha/tok-123'>nova senha</a>", loja.Body);
+            Assert.Equal("<p>Olá Clara,</p><a href=\"https://painel.lordavio.test/nova-senha/tok-123\">nova senha</a>", loja.Body);
             Assert.Equal(("SAC@Aurora.test", "Nova senha", _loja.Id.ToString()), (loja.To, loja.Subject, loja.StoreId));
-            Assert.Equal("<p>Olá Rita,</p><a href='https://painel.lordavio.test/nova-senha/tok-456'>nova senha</a>", doAtendente.Body);
+            Assert.Equal("<p>Olá Rita,</p><a href=\"https://painel.lordavio.test/nova-senha/tok-456\">nova senha</a>", doAtendente.Body);
             Assert.Equal(("rita@aurora.test", atendente.Id.ToString()), (doAtendente.To, doAtendente.MemberId));
         }
 
@@ -197,7 +199,7 @@ namespace LordaVio.Shared.Domain.Tests.Mail
             var acoes = _service.AcoesDiarias(new PreparaEmailViewModel { AcoesDiarias = new AcoesDiariasPreparaEmailViewModel { Email = "time@lordavio.test", Nome = "Time", Assunto = "Ações" } });
             var bemVindoLoja = _service.BemVindoLoja(new BemVindoLojaPreparaEmailViewModel { Loja = _loja, Assunto = "Bem-vinda" });
 
-            Assert.Equal(("report-send", "<p>Seu relatório está pronto: %link%</p>"), (relatorio.Type, relatorio.Body));
+            Assert.Equal(("report-send", "<p>Ola %nome%, seu relatorio de %nome-relatorio%: <a href=\"%link%\">baixar</a></p>"), (relatorio.Type, relatorio.Body));
             Assert.Equal(("diretoria@lordavio.test", "Report diário", "<h1>Dashboard diário</h1><p>%total%</p>"), (diario.To, diario.Subject, diario.Body));
             Assert.Equal(("time@lordavio.test", "Time", "<h1>Ações diárias</h1><p>%nome%: %total%</p>"), (acoes.To, acoes.ToName, acoes.Body));
             Assert.Equal(("dono@aurora.test", "senha-do-painel"), (bemVindoLoja.To, bemVindoLoja.Password));

@@ -15,6 +15,8 @@ using Newtonsoft.Json;
 using Xunit;
 using IAutorizacaoService = LordaVio.Shared.Domain.Interfaces.Services.IAutorizacaoService;
 
+using LordaVio.Shared.Domain.Tests.Support;
+
 namespace LordaVio.Shared.Domain.Tests.Shops
 {
     public class PasswordRecoveryTests
@@ -23,7 +25,7 @@ namespace LordaVio.Shared.Domain.Tests.Shops
 
         public PasswordRecoveryTests()
         {
-            ShopMail.Template("esqueci-senha-v2", "<p>Ola %nome%, troque sua senha: <a href=\"%token-senha%\">aqui</a></p>");
+            CdnArquivos.Publicar();
         }
 
         private IRecuperarSenhaService Recuperar => _contas.Container.Get<IRecuperarSenhaService>();
@@ -42,7 +44,7 @@ namespace LordaVio.Shared.Domain.Tests.Shops
             var token = TokenDoEmail(loja.Email);
             Recuperar.AlterarSenha(NovaSenha(loja.Id, token, "nova-senha-2"));
 
-            Assert.Contains("Ola Marta", ShopMail.Corpo(loja.Email));
+            Assert.Contains("Olá Marta", ShopMail.Corpo(loja.Email));
             Assert.Equal(Util.EncryptOne("nova-senha-2"), loja.Senha);
             Assert.Equal((loja.Id, false), (_contas.Tokens.Single().MembroPaiId, _contas.Tokens.Single().Ativo));
             Assert.Equal("Token inválido", Assert.Throws<Exception>(() => Recuperar.AlterarSenha(NovaSenha(loja.Id, token, "outra-3"))).Message);
@@ -60,7 +62,7 @@ namespace LordaVio.Shared.Domain.Tests.Shops
                 Email = atendente.Email, Token = TokenDoEmail(atendente.Email), NewPassword = "nova-senha-2", ConfirmNewPassword = "nova-senha-2", AccountManager = atendente.Email
             });
 
-            Assert.Contains("Ola PEDRO", ShopMail.Corpo(atendente.Email));
+            Assert.Contains("Olá PEDRO", ShopMail.Corpo(atendente.Email));
             Assert.Equal(Util.EncryptOne("nova-senha-2"), atendente.Senha);
             Assert.Equal(Util.EncryptOne("loja1"), loja.Senha);
             Assert.False(_contas.Tokens.Single().Ativo);

@@ -19,6 +19,8 @@ using Moq;
 using RabbitMQ.Client;
 using Xunit;
 
+using LordaVio.Shared.Domain.Tests.Support;
+
 namespace LordaVio.Shared.Domain.Tests.Shops
 {
     public class ReportExportTests
@@ -53,7 +55,7 @@ namespace LordaVio.Shared.Domain.Tests.Shops
 
         public ReportExportTests()
         {
-            ShopMail.Template("template-report", "<p>Ola %nome%, seu relatorio de %nome-relatorio%: <a href=\"%link%\">baixar</a></p>");
+            CdnArquivos.Publicar();
             _loja = _contas.NovaLoja("senha");
             _loja.RazaoSocial = "Loja " + _loja.Id.ToString("N");
             _contas.Container.Add<ISendRepository>(_fila).Add<IReceiveRepository>(_fila);

@@ -90,19 +90,6 @@ namespace LordaVio.Shared.Domain.Tests.Shops
     /// <summary>E-mail templates put on the CDN stand-in and the e-mails read back from the pickup folder.</summary>
     internal static class ShopMail
     {
-        private static readonly object Trava = new object();
-
-        /// <summary>Puts a template under files/production/full/template/email/ unless one is there already.</summary>
-        public static void Template(string nome, string html)
-        {
-            lock (Trava)
-            {
-                var chave = "files/production/full/template/email/" + nome + ".html";
-                if (new CdnsClient().Get(chave) == null)
-                    new CdnsClient().Post(new CdnsModels { Path = "files/production/full/template/email", Name = nome, Extension = "html", Content = html });
-            }
-        }
-
         /// <summary>The decoded HTML bodies of the e-mails sent to the address (the library writes UTF-8 bodies as base64).</summary>
         public static List<string> Corpos(string endereco)
             => TestEnvironment.MailsTo(endereco)

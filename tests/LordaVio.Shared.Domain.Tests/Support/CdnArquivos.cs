@@ -5,13 +5,13 @@ using LordaVio.Shared.Packages.Common.Cdns.Services;
 using LordaVio.Shared.Packages.Common.Helpers;
 using LordaVio.Shared.Packages.Common.Models;
 
-namespace LordaVio.Shared.Domain.Tests.Mail
+namespace LordaVio.Shared.Domain.Tests.Support
 {
     /// <summary>
     /// The company's templates as the CDN serves them (published once through the CDN stand-in), and reading back
     /// what a service published there. Each key is published once, so test classes sharing a template never race.
     /// </summary>
-    internal static class CdnArquivos
+    public static class CdnArquivos
     {
         private const string Email = "files/production/full/template/email/";
         private const string Usa = "files/production/full/template/usa/";
@@ -31,8 +31,8 @@ namespace LordaVio.Shared.Domain.Tests.Mail
             { Usa + "nps-padrao-v2-usa.html", NpsPadraoUsa },
             { Email + "bem-vindo-padrao-v2.html", BemVindoPadrao },
             { Usa + "bem-vindo-padrao-v2-usa.html", BemVindoPadraoUsa },
-            { Email + "esqueci-senha-v2.html", "<p>Olá %nome%,</p> <a href='https://painel.lordavio.test/nova-senha/%token-senha%'>nova senha</a>" },
-            { Email + "template-report.html", "<p>Seu relatório está pronto: %link%</p>" },
+            { Email + "esqueci-senha-v2.html", "<p>Olá %nome%,</p> <a href=\"https://painel.lordavio.test/nova-senha/%token-senha%\">nova senha</a>" },
+            { Email + "template-report.html", "<p>Ola %nome%, seu relatorio de %nome-relatorio%: <a href=\"%link%\">baixar</a></p>" },
             { Email + "dashboard-diario.html", "<h1>Dashboard diário</h1> <p>%total%</p>" },
             { Email + "template-report-acoes-diarias-interno.html", "<h1>Ações diárias</h1> <p>%nome%: %total%</p>" },
             { Email + "template-bem-vindo-loja.html", "<p>Olá %nome%, acesse o painel: %link%</p>" },
