@@ -39,7 +39,7 @@ namespace LordaVio.Shared.Domain.Application
             Util.IsNullWithMessage(obj.Document, _localizers["lbdocumentoinvalido"]);
 
             MembroClientePostgreSql membro;
-            if (Util.IsEmail(obj.ByEmail))
+            if (Util.IsEmail(obj.Document))
             {
                 membro = _membroClienteService.ObterPorEmail(new MembroClientePostgreSql
                 {

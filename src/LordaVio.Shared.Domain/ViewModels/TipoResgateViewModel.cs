@@ -8,6 +8,7 @@ namespace LordaVio.Shared.Domain.ViewModels
         public TipoResgateViewModel()
         {
             Tipo = new TipoResgateTipoViewModel();
+            Request = new MotorDePontoPostgreSql();
         }
 
         public MotorDePontoPostgreSql Request { get; set; }

@@ -313,7 +313,7 @@ namespace LordaVio.Shared.Domain.Application
                 var membro = _membroClienteService.ObterPorEmail(new MembroClientePostgreSql
                 {
                     MembroPaiId = obj.StoreId,
-                    Documento = obj.Document.ToLowerCase(),
+                    Email = obj.Document.ToLowerCase(),
                     Ativo = true,
                     Language = obj.Language
                 });
