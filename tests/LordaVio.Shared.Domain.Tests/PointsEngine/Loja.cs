@@ -1,4 +1,6 @@
+using LordaVio.Shared.Domain.Application.DisparoTemporario;
 using LordaVio.Shared.Domain.Entities.PostgreSql;
+using LordaVio.Shared.Domain.Interfaces.Application;
 using LordaVio.Shared.Domain.Interfaces.Repositories.PostgreSql;
 using LordaVio.Shared.Domain.ViewModels;
 using LordaVio.Shared.Packages.Common.Enums;
@@ -20,6 +22,7 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
         public readonly Wiring Wiring = new Wiring();
         public readonly List<MotorDePontoPostgreSql> Extrato = new List<MotorDePontoPostgreSql>();
         public readonly List<PremioPostgreSql> Premios = new List<PremioPostgreSql>();
+        public readonly List<MotorDePontoCreditoPostgreSql> Creditos = new List<MotorDePontoCreditoPostgreSql>();
         public readonly List<MembroClientePostgreSql> Membros = new List<MembroClientePostgreSql>();
         public readonly RegrasFidelidadePostgreSql Regras = new RegrasFidelidadePostgreSql
         {
@@ -43,8 +46,14 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
 
         public Loja()
         {
+            Wiring.Use<IDisparoTemporarioService, DisparoTemporarioResgateService>();
             var motor = Wiring.Repo<IMotorDePontoRepository>();
-            motor.Setup(r => r.Adicionar(It.IsAny<MotorDePontoPostgreSql>())).Callback<MotorDePontoPostgreSql>(Extrato.Add);
+            motor.Setup(r => r.Adicionar(It.IsAny<MotorDePontoPostgreSql>())).Callback<MotorDePontoPostgreSql>(x =>
+            {
+                if (Extrato.Any(e => e.Chave == x.Chave))
+                    throw new Exception("duplicate key value violates unique constraint \"chave_unica\"");
+                Extrato.Add(x);
+            });
             motor.Setup(r => r.SaldoPendenteAprovar(It.IsAny<MotorDePontoPostgreSql>()))
                 .Returns<MotorDePontoPostgreSql>(q => new MotorDePontoSaldoViewModel { Saldo = Do(q).Sum(x => x.Pontos) });
             motor.Setup(r => r.ListarTodos(It.IsAny<MotorDePontoPostgreSql>()))
@@ -53,6 +62,15 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
                 .Returns<MotorDePontoPostgreSql>(q => new MotorDePontoPostgreSql { TotalRegistros = Do(q).Count() });
             motor.Setup(r => r.Obter(It.IsAny<MotorDePontoPostgreSql>()))
                 .Returns<MotorDePontoPostgreSql>(q => Extrato.FirstOrDefault(x => x.Chave == q.Chave));
+
+            var creditos = Wiring.Repo<IMotorDePontoCreditoRepository>();
+            creditos.Setup(r => r.Adicionar(It.IsAny<MotorDePontoCreditoPostgreSql>())).Callback<MotorDePontoCreditoPostgreSql>(x =>
+            {
+                Creditos.RemoveAll(c => c.Chave == x.Chave);
+                Creditos.Add(x);
+            });
+            creditos.Setup(r => r.Obter(It.IsAny<MotorDePontoCreditoPostgreSql>()))
+                .Returns<MotorDePontoCreditoPostgreSql>(q => Creditos.FirstOrDefault(c => c.Chave == q.Chave));
 
             Wiring.Repo<IRegrasRepository>().Setup(r => r.Obter(It.Is<RegrasPostgreSql>(q => q.MembroPaiId == Id)))
                 .Returns(() => new RegrasPostgreSql { MembroPaiId = Id, Ativo = true, Configuracao = JsonConvert.SerializeObject(Regras) });

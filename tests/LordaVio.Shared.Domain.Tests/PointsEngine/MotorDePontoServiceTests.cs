@@ -1,4 +1,3 @@
-using LordaVio.Shared.Domain.Application.DisparoTemporario;
 using LordaVio.Shared.Domain.Filtros;
 using LordaVio.Shared.Domain.Interfaces.Application;
 using LordaVio.Shared.Domain.Interfaces.Repositories.PostgreSql;
@@ -19,7 +18,6 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
         private static (Loja loja, IMotorDePontoService motor) Montar()
         {
             var loja = new Loja();
-            loja.Wiring.Use<IDisparoTemporarioService, DisparoTemporarioResgateService>();
             return (loja, loja.Get<IMotorDePontoService>());
         }
 
