@@ -16,10 +16,12 @@ namespace LordaVio.Shared.Domain.Application.MotorDePontoChave
 
         public void PreencherChave(MotorDePontoViewModel obj)
         {
+            Preencher(obj);
         }
 
         public void PreencherChave(MotorDePontoViewModel obj, MotorDePontoPostgreSql request)
         {
+            Preencher(obj, request);
         }
 
         private void Preencher(MotorDePontoViewModel obj, MotorDePontoPostgreSql request = null)
