@@ -42,10 +42,10 @@ namespace LordaVio.Shared.Packages.Common.Configurations
         public static readonly Guid GrupoParceiroBis2BisId = new Guid("6c0f0000-0000-4000-8000-000000000027");
         public static readonly Guid GrupoParceiroEccosysId = new Guid("6c0f0000-0000-4000-8000-000000000028");
 
-        public static readonly Guid PremioCategoriaIdPorcentagem = new Guid("9a7e0000-0000-4000-8000-000000000001");
-        public static readonly Guid PremioCategoriaIdFixo = new Guid("9a7e0000-0000-4000-8000-000000000002");
+        public static readonly Guid PremioCategoriaIdPorcentagem = new Guid("9b51065c-e126-4e58-8574-11fa7ab6d73b");
+        public static readonly Guid PremioCategoriaIdFixo = new Guid("5deab305-a72d-44e3-8248-0ace49c7e8c6");
         public static readonly Guid PremioCategoriaIdFreteGratis = new Guid("9a7e0000-0000-4000-8000-000000000003");
-        public static readonly Guid PremioCategoriaIdProduto = new Guid("9a7e0000-0000-4000-8000-000000000004");
+        public static readonly Guid PremioCategoriaIdProduto = new Guid("15f24a30-1d0e-4eff-80da-e997dfb921f8");
         public static readonly Guid PremioCategoriaIdProdutoManual = new Guid("9a7e0000-0000-4000-8000-000000000005");
         public static readonly Guid PremioCategoriaIdCashback = new Guid("9a7e0000-0000-4000-8000-000000000006");
         public static readonly Guid PremioCategoriaIdOutros = new Guid("9a7e0000-0000-4000-8000-000000000007");
