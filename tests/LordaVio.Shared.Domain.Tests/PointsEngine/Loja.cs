@@ -80,7 +80,7 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
             var premios = Wiring.Repo<IPremioRepository>();
             premios.Setup(r => r.Adicionar(It.IsAny<PremioPostgreSql>())).Callback<PremioPostgreSql>(Premios.Add);
             premios.Setup(r => r.ObterAtivoPor(It.IsAny<PremioPostgreSql>()))
-                .Returns<PremioPostgreSql>(q => Premios.FirstOrDefault(p => p.Id == q.Id && p.MembroPaiId == q.MembroPaiId));
+                .Returns<PremioPostgreSql>(q => Premios.FirstOrDefault(p => p.Id == q.Id && p.MembroPaiId == q.MembroPaiId && p.Ativo));
             premios.Setup(r => r.ObterId(It.IsAny<PremioPostgreSql>())).Returns<PremioPostgreSql>(q => Premios.FirstOrDefault(p => p.Id == q.Id));
 
             Wiring.Repo<IMembroClienteRepository>().Setup(r => r.Obter(It.IsAny<MembroClientePostgreSql>()))
