@@ -51,7 +51,7 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
             motor.Setup(r => r.Adicionar(It.IsAny<MotorDePontoPostgreSql>())).Callback<MotorDePontoPostgreSql>(x =>
             {
                 if (Extrato.Any(e => e.Chave == x.Chave))
-                    throw new Exception("duplicate key value violates unique constraint \"chave_unica\"");
+                    throw new Npgsql.PostgresException("duplicate key value violates unique constraint \"chave_unica\"", "ERROR", "ERROR", "23505");
                 Extrato.Add(x);
             });
             motor.Setup(r => r.SaldoPendenteAprovar(It.IsAny<MotorDePontoPostgreSql>()))

@@ -58,7 +58,7 @@ namespace LordaVio.Shared.Domain.Application.MotorDePonto
             if (Saldo.SaldoDePontoAtual <= 0)
                 throw new Exception("Desculpe, seu saldo é insuficiente para realizar este estorno.");
 
-            if (request.Pontos == 0 || request.Pontos > Saldo.SaldoDePontoAtual)
+            if (request.Pontos == 0 || -request.Pontos > Saldo.SaldoDePontoAtual)
                 throw new Exception("Desculpe, seu saldo é insuficiente para realizar este estorno.");
 
             _motorDePontoRepository.Adicionar(request);
