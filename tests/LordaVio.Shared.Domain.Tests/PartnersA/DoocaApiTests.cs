@@ -10,6 +10,8 @@ using LordaVio.Shared.Packages.Common.Configurations;
 using LordaVio.Shared.Packages.Common.Enums;
 using Xunit;
 
+using LordaVio.Shared.Domain.Tests.Support;
+
 namespace LordaVio.Shared.Domain.Tests.PartnersA
 {
     /// <summary>Job 46: the Dooca API client (prize coupons, the widget in the shop's body).</summary>
@@ -58,7 +60,7 @@ namespace LordaVio.Shared.Domain.Tests.PartnersA
         public void The_widget_is_appended_to_the_shops_body_switched_off_and_back_on()
         {
             PartnerStore.Add("Dooca", _token, "settings", new StoreInfoModels { AppendToBody = "<script src='chat.js'></script>" });
-            var wiring = new Wiring();
+            var wiring = new Container();
             PartnerOnboardingTests.Regras(wiring, "pro");
             var dooca = wiring.Parceiro(Settings.GrupoParceiroDoocaId);
             var storeId = Guid.NewGuid();

@@ -5,6 +5,8 @@ using LordaVio.Shared.Data.Partners.Ecommerce.LojaIntegrada.Models;
 using LordaVio.Shared.Domain.Interfaces.Services;
 using Xunit;
 
+using LordaVio.Shared.Domain.Tests.Support;
+
 namespace LordaVio.Shared.Domain.Tests.PartnersA
 {
     /// <summary>Job 45: the Loja Integrada API client (coupons and whether they were used).</summary>
@@ -15,7 +17,7 @@ namespace LordaVio.Shared.Domain.Tests.PartnersA
         {
             var chave = "li-" + Guid.NewGuid().ToString("N");
             PartnerStore.RegisterShop("LojaIntegrada", chave);
-            var loja = new Wiring().Get<ILojaIntegradaService>();
+            var loja = new Container().Get<ILojaIntegradaService>();
 
             var ana = loja.CupomAdicionar(chave, new CupomAddModels { codigo = "ANA10", tipo = "fixo", valor = "10", ativo = true });
             var bia = loja.CupomAdicionar(chave, new CupomAddModels { codigo = "BIA15", tipo = "porcentagem", valor = "15", ativo = true });

@@ -12,6 +12,8 @@ using Xunit;
 using Ecommerce = LordaVio.Shared.Data.Partners.Ecommerce;
 using Erp = LordaVio.Shared.Data.Partners.ERP;
 
+using LordaVio.Shared.Domain.Tests.Support;
+
 namespace LordaVio.Shared.Domain.Tests.PartnersA
 {
     /// <summary>Job 40: a referral coupon, the widget script, a customer or a credit handed to each shop platform's IParceiroService.</summary>
@@ -45,7 +47,7 @@ namespace LordaVio.Shared.Domain.Tests.PartnersA
         public void Referral_coupons_are_created_on_the_shop_platform(string platform, string fixedType, string percentType)
         {
             var (integration, key) = Shop(platform);
-            var parceiro = new Wiring().Parceiro(Parceiros[platform]);
+            var parceiro = new Container().Parceiro(Parceiros[platform]);
 
             parceiro.Adicionar(Coupon(integration, "ana", SettingsEnum.TipoCupom.Price, 15));
             parceiro.Adicionar(Coupon(integration, "bia", SettingsEnum.TipoCupom.Percent, 10));
@@ -61,7 +63,7 @@ namespace LordaVio.Shared.Domain.Tests.PartnersA
         public void BWCenter_coupons_are_made_for_the_members_document()
         {
             var (integration, key) = Shop("BWCenter");
-            var parceiro = new Wiring().Parceiro(Settings.GrupoParceiroBwCenterId);
+            var parceiro = new Container().Parceiro(Settings.GrupoParceiroBwCenterId);
 
             parceiro.Adicionar(Coupon(integration, "ana", SettingsEnum.TipoCupom.Price, 15));
             parceiro.Adicionar(Coupon(integration, "bia", SettingsEnum.TipoCupom.Percent, 10));
@@ -79,7 +81,7 @@ namespace LordaVio.Shared.Domain.Tests.PartnersA
         public void Betalabs_coupons_carry_the_members_code_and_a_price_group()
         {
             var (integration, key) = Shop("Betalabs");
-            var parceiro = new Wiring().Parceiro(Settings.GrupoParceiroBetalabsId);
+            var parceiro = new Container().Parceiro(Settings.GrupoParceiroBetalabsId);
 
             parceiro.Adicionar(Coupon(integration, "ana", SettingsEnum.TipoCupom.Price, 15));
             parceiro.Adicionar(Coupon(integration, "bia", SettingsEnum.TipoCupom.Percent, 10));
@@ -93,7 +95,7 @@ namespace LordaVio.Shared.Domain.Tests.PartnersA
         public void Vtex_coupons_of_one_shop_share_the_promotion_made_for_the_first()
         {
             var (integration, key) = Shop("Vtex");
-            var wiring = new Wiring();
+            var wiring = new Container();
             var promocoes = new List<PromocaoVtexPostgreSql>();
             var repo = wiring.Repo<IPromocaoVtexRepository>();
             repo.Setup(r => r.Adicionar(It.IsAny<PromocaoVtexPostgreSql>())).Callback<PromocaoVtexPostgreSql>(promocoes.Add);
@@ -124,7 +126,7 @@ namespace LordaVio.Shared.Domain.Tests.PartnersA
         public void The_widget_script_is_put_on_the_shop_then_switched_off(string platform)
         {
             var (integration, key) = Shop(platform);
-            var wiring = new Wiring();
+            var wiring = new Container();
             var storeId = Guid.NewGuid();
             LojaScriptPostgreSql salvo = null;
             var lojaScripts = wiring.Repo<ILojaScriptRepository>();
@@ -149,7 +151,7 @@ namespace LordaVio.Shared.Domain.Tests.PartnersA
         [Fact]
         public void A_TrayCorp_credit_is_the_points_converted_to_money()
         {
-            var wiring = new Wiring();
+            var wiring = new Container();
             var creditos = new List<MotorDePontoCreditoPostgreSql>();
             wiring.Repo<IMotorDePontoCreditoRepository>().Setup(r => r.Adicionar(It.IsAny<MotorDePontoCreditoPostgreSql>())).Callback<MotorDePontoCreditoPostgreSql>(creditos.Add);
             var parceiro = wiring.Parceiro(Settings.GrupoParceiroTrayCorpId);
@@ -194,7 +196,7 @@ namespace LordaVio.Shared.Domain.Tests.PartnersA
         {
             var storeId = Guid.NewGuid();
 
-            var membro = new Wiring().Parceiro(parceiro).Adicionar(new ClienteParceiroViewModel { MembroPaiId = storeId, ResponsavelCadastro = "importacao", Data = cliente });
+            var membro = new Container().Parceiro(parceiro).Adicionar(new ClienteParceiroViewModel { MembroPaiId = storeId, ResponsavelCadastro = "importacao", Data = cliente });
 
             Assert.Equal(new[] { storeId.ToString(), documento, nome, "importacao", "True" }, new[] { membro.MembroPaiId.ToString(), membro.Documento, membro.Nome, membro.ResponsavelCadastro, membro.Ativo.ToString() });
             Assert.Equal(new[] { "ana.souza@example.com" }, membro.Emails);
@@ -224,7 +226,7 @@ namespace LordaVio.Shared.Domain.Tests.PartnersA
         {
             var storeId = Guid.NewGuid();
 
-            var membro = new Wiring().Parceiro(parceiro).AdicionarOld(new ClienteParceiroViewModel { MembroPaiId = storeId, ResponsavelCadastro = "importacao", Data = cliente });
+            var membro = new Container().Parceiro(parceiro).AdicionarOld(new ClienteParceiroViewModel { MembroPaiId = storeId, ResponsavelCadastro = "importacao", Data = cliente });
 
             Assert.Equal(new[] { storeId.ToString(), "52998224725", "Ana Souza", "importacao", "1705" }, new[] { membro.StoreId, membro.Document, membro.Name, membro.AccountManager, membro.BirthdateDayMonth.ToString() });
             Assert.Equal(new[] { "ana.souza@example.com" }, membro.Emails);
@@ -256,7 +258,7 @@ namespace LordaVio.Shared.Domain.Tests.PartnersA
         [MemberData(nameof(ClientesSemDocumento))]
         public void A_customer_without_CPF_or_CNPJ_is_not_onboarded(Guid parceiro, object cliente, string mensagem)
         {
-            var servico = new Wiring().Parceiro(parceiro);
+            var servico = new Container().Parceiro(parceiro);
             var dados = new ClienteParceiroViewModel { MembroPaiId = Guid.NewGuid(), ResponsavelCadastro = "importacao", Data = cliente };
 
             if (mensagem == null)
@@ -327,7 +329,7 @@ namespace LordaVio.Shared.Domain.Tests.PartnersA
         }
 
         /// <summary>The shop's loyalty rules, on the given plan.</summary>
-        internal static void Regras(Wiring wiring, string plano)
+        internal static void Regras(Container wiring, string plano)
         {
             wiring.Repo<IRegrasRepository>().Setup(r => r.Obter(It.IsAny<RegrasPostgreSql>())).Returns(() =>
             {

@@ -7,6 +7,8 @@ using LordaVio.Shared.Domain.Interfaces.Repositories.Sql;
 using LordaVio.Shared.Packages.Common.Configurations;
 using Moq;
 
+using LordaVio.Shared.Domain.Tests.Support;
+
 namespace LordaVio.Shared.Domain.Tests.PartnersA
 {
     /// <summary>
@@ -26,7 +28,7 @@ namespace LordaVio.Shared.Domain.Tests.PartnersA
             ["other"] = Settings.PremioCategoriaIdProduto,
         };
 
-        public readonly Wiring Wiring = new Wiring();
+        public readonly Container Container = new Container();
         public readonly Guid StoreId = Guid.NewGuid();
         public readonly MembroCliente Membro;
         public readonly List<MotorDePonto> Lancamentos = new List<MotorDePonto>();
@@ -35,13 +37,13 @@ namespace LordaVio.Shared.Domain.Tests.PartnersA
         public Resgate(decimal saldo)
         {
             Membro = new MembroCliente { Id = Guid.NewGuid().ToString(), Email = $"ana-{StoreId:N}@example.com", Firstname = "Ana", StoreId = StoreId.ToString(), Document = Documento };
-            var motor = Wiring.Repo<IMotorDePontoRepository>();
+            var motor = Container.Repo<IMotorDePontoRepository>();
             motor.Setup(r => r.Saldo(It.Is<MotorDePonto>(m => m.MembroPaiId == StoreId && m.Documento == Documento))).Returns(() => saldo + Lancamentos.Sum(l => l.Pontos));
             motor.Setup(r => r.Adicionar(It.IsAny<MotorDePonto>())).Callback<MotorDePonto>(Lancamentos.Add);
-            Wiring.Repo<IPremioCupomRepository>().Setup(r => r.Adicionar(It.IsAny<PremioCupom>())).Callback<PremioCupom>(Cupons.Add);
+            Container.Repo<IPremioCupomRepository>().Setup(r => r.Adicionar(It.IsAny<PremioCupom>())).Callback<PremioCupom>(Cupons.Add);
         }
 
-        public T Get<T>() => Wiring.Get<T>();
+        public T Get<T>() => Container.Get<T>();
 
         public Guid Premio(string categoria, decimal pontos, decimal valorCupom, string produto = null)
         {
@@ -50,14 +52,14 @@ namespace LordaVio.Shared.Domain.Tests.PartnersA
                 Id = Guid.NewGuid(), MembroPaiId = StoreId, Nome = "Vale " + categoria, Descricao = "Use no carrinho", PremioCategoriaId = Categorias[categoria],
                 Pontos = pontos, ValorCupom = valorCupom, Sku = produto, CodigoProduto = produto, Ativo = true
             };
-            Wiring.Repo<IPremioRepository>().Setup(r => r.Obter(premio.Id)).Returns(premio);
+            Container.Repo<IPremioRepository>().Setup(r => r.Obter(premio.Id)).Returns(premio);
             return premio.Id;
         }
 
         /// <summary>The shop's link to the platform (its keys there).</summary>
         public void Integracao(Guid parceiro, string apiKey, string subdominio = null, string lojaId = null)
         {
-            Wiring.Repo<IMembroGrupoRepository>().Setup(r => r.ListarMembroPaiId(StoreId, parceiro))
+            Container.Repo<IMembroGrupoRepository>().Setup(r => r.ListarMembroPaiId(StoreId, parceiro))
                 .Returns(new MembroGrupo { MembroId = StoreId, GrupoParceiroId = parceiro, ApiKeyParceiro = apiKey, SubdominioParceiro = subdominio, LojaId = lojaId, Ativo = true });
         }
     }

@@ -8,6 +8,8 @@ using LordaVio.Shared.Packages.Common.Configurations;
 using LordaVio.Shared.Packages.Common.Enums;
 using Xunit;
 
+using LordaVio.Shared.Domain.Tests.Support;
+
 namespace LordaVio.Shared.Domain.Tests.PartnersA
 {
     /// <summary>Job 42: the Tray API client (prize coupons, orders, the shop's login).</summary>
@@ -69,7 +71,7 @@ namespace LordaVio.Shared.Domain.Tests.PartnersA
         {
             for (var i = 1; i <= 35; i++)
                 PartnerStore.Add("Tray", Key, "orders", new DataOrderTrayModels { Id = i.ToString(), Total = i + ".90", OrderStatus = new Domain.ViewModels.OrderStatusOrderModels { Id = (i % 3).ToString(), Status = "s" + i % 3 } });
-            var tray = new Wiring().Get<ITrayService>();
+            var tray = new Container().Get<ITrayService>();
 
             var pagina = tray.OrderFilter(Parametro(2));
             var status = tray.OrderFilterStatus(Parametro(1));
@@ -83,7 +85,7 @@ namespace LordaVio.Shared.Domain.Tests.PartnersA
         public void A_shop_logs_in_with_its_code_and_shows_its_registration()
         {
             PartnerStore.Add("Tray", Key, "info", new InfoModels { Id = "9001", CompanyName = "Loja da Ana", Cnpj = "11222333000181", City = "Recife" });
-            var tray = new Wiring().Get<ITrayParceiroService>();
+            var tray = new Container().Get<ITrayParceiroService>();
 
             var login = tray.Login(_endereco, _codigo);
             var recusado = tray.Login(_endereco, "outro-codigo");

@@ -9,6 +9,8 @@ using LordaVio.Shared.Packages.Common.Configurations;
 using Moq;
 using Xunit;
 
+using LordaVio.Shared.Domain.Tests.Support;
+
 namespace LordaVio.Shared.Domain.Tests.PartnersA
 {
     /// <summary>Job 43: the TrayCorp API client (cashback credited on the customer's current account).</summary>
@@ -24,7 +26,7 @@ namespace LordaVio.Shared.Domain.Tests.PartnersA
             if (clienteNaTrayCorp)
                 PartnerStore.Add("TrayCorp", _token, "customers", new CustomerModels { UsuarioId = 1, Nome = "Ana", Email = resgate.Membro.Email });
             if (porcentagem.HasValue)
-                resgate.Wiring.Repo<IPontosMaisDinheiroCheckoutRepository>().Setup(r => r.ListarPor(resgate.StoreId))
+                resgate.Container.Repo<IPontosMaisDinheiroCheckoutRepository>().Setup(r => r.ListarPor(resgate.StoreId))
                     .Returns(new PontosMaisDinheiroCheckout { MembroPaiId = resgate.StoreId, PorcentagemConversao = porcentagem.Value, ValorMaximo = valorMaximo });
             return resgate;
         }

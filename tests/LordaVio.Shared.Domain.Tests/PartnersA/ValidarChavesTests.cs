@@ -8,12 +8,14 @@ using Xunit;
 using Ecommerce = LordaVio.Shared.Data.Partners.Ecommerce;
 using Erp = LordaVio.Shared.Data.Partners.ERP;
 
+using LordaVio.Shared.Domain.Tests.Support;
+
 namespace LordaVio.Shared.Domain.Tests.PartnersA
 {
     /// <summary>Job 41: checking the partner API keys a shop gives, platform by platform.</summary>
     public class ValidarChavesTests
     {
-        private readonly IValidarChavesService _servico = new Wiring().Get<IValidarChavesService>();
+        private readonly IValidarChavesService _servico = new Container().Get<IValidarChavesService>();
         private readonly string _id = Guid.NewGuid().ToString("N");
 
         [Fact]

@@ -15,6 +15,8 @@ using System.Linq;
 using System.Text;
 using Xunit;
 
+using LordaVio.Shared.Domain.Tests.Support;
+
 namespace LordaVio.Shared.Domain.Tests.PointsEngine
 {
     /// <summary>
@@ -41,15 +43,15 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
 
             public Fila()
             {
-                Loja.Wiring.Put<ISendRepository>(new Envio());
-                var repo = Loja.Wiring.Repo<IPremioAprovarRepository>();
+                Loja.Container.Put<ISendRepository>(new Envio());
+                var repo = Loja.Container.Repo<IPremioAprovarRepository>();
                 repo.Setup(r => r.ObterPorId(It.IsAny<PremioAprovarPostgreSql>())).Returns<PremioAprovarPostgreSql>(q => Resgates.FirstOrDefault(x => x.Id == q.Id));
                 repo.Setup(r => r.Atualizar(It.IsAny<PremioAprovarPostgreSql>())).Callback<PremioAprovarPostgreSql>(x =>
                 {
                     var atual = Resgates.First(r => r.Id == x.Id);
                     (atual.PreAprovado, atual.Aprovado, atual.ResponsavelAlteracao) = (x.PreAprovado, x.Aprovado, x.ResponsavelAlteracao);
                 });
-                Loja.Wiring.Repo<IPremioAprovarDetalheRepository>().Setup(r => r.Adicionar(It.IsAny<PremioAprovarDetalhePostgreSql>())).Callback<PremioAprovarDetalhePostgreSql>(Detalhes.Add);
+                Loja.Container.Repo<IPremioAprovarDetalheRepository>().Setup(r => r.Adicionar(It.IsAny<PremioAprovarDetalhePostgreSql>())).Callback<PremioAprovarDetalhePostgreSql>(Detalhes.Add);
             }
 
             public PremioAprovarPostgreSql Resgate(string documento, decimal saldo, string premio)

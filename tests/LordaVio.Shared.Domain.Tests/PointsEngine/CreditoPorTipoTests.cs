@@ -10,6 +10,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
+using LordaVio.Shared.Domain.Tests.Support;
+
 namespace LordaVio.Shared.Domain.Tests.PointsEngine
 {
     /// <summary>Job 2: crediting each event type (IMotorDePontoInternoService keyed by Tipo), reached through the façade.</summary>
@@ -60,7 +62,7 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
                 case "QuemIndico":
                     vm.GivenIndication = "amigo@lordavio.test";
                     vm.Points = 35;
-                    loja.Wiring.Repo<ILojaIndicacaoRepository>().Setup(r => r.Obter(It.Is<LojaIndicacaoPostgreSql>(q => q.MembroPaiId == loja.Id)))
+                    loja.Container.Repo<ILojaIndicacaoRepository>().Setup(r => r.Obter(It.Is<LojaIndicacaoPostgreSql>(q => q.MembroPaiId == loja.Id)))
                         .Returns(new LojaIndicacaoPostgreSql { MembroPaiId = loja.Id, Ativo = true });
                     break;
                 case "Pesquisa":
@@ -125,7 +127,7 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
             loja.Regras.Gamificacao.Clear();
             vm.IndicatorStore = null;
             vm.QuestionStore = null;
-            loja.Wiring.Repo<ILojaIndicacaoRepository>().Reset();
+            loja.Container.Repo<ILojaIndicacaoRepository>().Reset();
 
             var resultado = Pontuar(loja, metodo, vm);
 
@@ -167,7 +169,7 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
         public void Indicacao_paga_a_faixa_do_total_de_indicacoes_do_membro(long indicacoes, decimal pontos)
         {
             var loja = new Loja();
-            loja.Wiring.Repo<IMotorDePontoRepository>().Setup(r => r.TotalIndicacoes(It.Is<MotorDePontoPostgreSql>(q => q.Documento == "52998224725" && q.MembroPaiId == loja.Id)))
+            loja.Container.Repo<IMotorDePontoRepository>().Setup(r => r.TotalIndicacoes(It.Is<MotorDePontoPostgreSql>(q => q.Documento == "52998224725" && q.MembroPaiId == loja.Id)))
                 .Returns(indicacoes);
 
             Assert.Equal(pontos, Pontuar(loja, "Indicacao", Evento(loja, "Indicacao")).PontosGanhos);

@@ -8,6 +8,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
+using LordaVio.Shared.Domain.Tests.Support;
+
 namespace LordaVio.Shared.Domain.Tests.PointsEngine
 {
     /// <summary>Job 10: the scheduled points e-mails (balance, birthday and welcome triggers).</summary>
@@ -16,7 +18,7 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
         [Fact]
         public void Disparos_do_dia_sao_preparados_gravados_e_marcados()
         {
-            var wiring = new Wiring();
+            var wiring = new Container();
             var loja = Guid.NewGuid();
             var aniversarios = new List<MotorDePontoDisparoAniversarioPostgreSql>();
             var repo = wiring.Repo<IMotorDePontoDisparoAniversarioRepository>();
@@ -50,7 +52,7 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
         [InlineData("bem-vindo", null, "conexão perdida")]
         public void Erro_do_banco_vira_mensagem_do_usuario(string disparo, string estadoSql, string mensagem)
         {
-            var wiring = new Wiring();
+            var wiring = new Container();
             Exception erro = estadoSql == null ? new Exception("conexão perdida") : new PostgresException("falha", "ERROR", "ERROR", estadoSql);
             wiring.Repo<IMotorDePontoDisparoAniversarioRepository>().Setup(r => r.Adicionar(It.IsAny<MotorDePontoDisparoAniversarioPostgreSql>())).Throws(erro);
             wiring.Repo<IMotorDePontoDisparoBemVindoRepository>().Setup(r => r.AtualizarEnviadoEmail(It.IsAny<MotorDePontoDisparoBemVindoPostgreSql>())).Throws(erro);

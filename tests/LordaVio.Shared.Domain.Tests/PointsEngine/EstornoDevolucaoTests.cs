@@ -9,6 +9,8 @@ using System;
 using System.Linq;
 using Xunit;
 
+using LordaVio.Shared.Domain.Tests.Support;
+
 namespace LordaVio.Shared.Domain.Tests.PointsEngine
 {
     /// <summary>Job 7: reversal of points (EstornoService through the façade), refund of a coupon's value, and the shop-credit ledger.</summary>
@@ -94,7 +96,7 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
             Assert.Equal((true, false, "worker", 10m), (creditado.Creditado, creditado.Estornado, creditado.ResponsavelAlteracao, creditado.Credito));
             Assert.Equal((false, true, "gerente"), (estornado.Creditado, estornado.Estornado, estornado.ResponsavelAlteracao));
             Assert.NotNull(estornado.DataAlteracao);
-            loja.Wiring.Repo<IMotorDePontoCreditoRepository>().Setup(r => r.Listar(It.Is<MotorDePontoCreditoPostgreSql>(q => q.MembroPaiId == loja.Id && q.Creditado && !q.Estornado)))
+            loja.Container.Repo<IMotorDePontoCreditoRepository>().Setup(r => r.Listar(It.Is<MotorDePontoCreditoPostgreSql>(q => q.MembroPaiId == loja.Id && q.Creditado && !q.Estornado)))
                 .Returns(() => loja.Creditos.Where(x => x.Creditado && !x.Estornado).ToList());
             Assert.Equal("resgate-1", Assert.Single(creditos.Listar(new MotorDePontosCreditoViewModel { StoreId = loja.Id, Credited = true })).Chave);
         }

@@ -10,6 +10,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
+using LordaVio.Shared.Domain.Tests.Support;
+
 namespace LordaVio.Shared.Domain.Tests.PointsEngine
 {
     /// <summary>
@@ -19,7 +21,7 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
     internal sealed class Loja
     {
         public readonly Guid Id = Guid.NewGuid();
-        public readonly Wiring Wiring = new Wiring();
+        public readonly Container Container = new Container();
         public readonly List<MotorDePontoPostgreSql> Extrato = new List<MotorDePontoPostgreSql>();
         public readonly List<PremioPostgreSql> Premios = new List<PremioPostgreSql>();
         public readonly List<MotorDePontoCreditoPostgreSql> Creditos = new List<MotorDePontoCreditoPostgreSql>();
@@ -46,8 +48,8 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
 
         public Loja()
         {
-            Wiring.Use<IDisparoTemporarioService, DisparoTemporarioResgateService>();
-            var motor = Wiring.Repo<IMotorDePontoRepository>();
+            Container.Use<IDisparoTemporarioService, DisparoTemporarioResgateService>();
+            var motor = Container.Repo<IMotorDePontoRepository>();
             motor.Setup(r => r.Adicionar(It.IsAny<MotorDePontoPostgreSql>())).Callback<MotorDePontoPostgreSql>(x =>
             {
                 if (Extrato.Any(e => e.Chave == x.Chave))
@@ -63,7 +65,7 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
             motor.Setup(r => r.Obter(It.IsAny<MotorDePontoPostgreSql>()))
                 .Returns<MotorDePontoPostgreSql>(q => Extrato.FirstOrDefault(x => x.Chave == q.Chave));
 
-            var creditos = Wiring.Repo<IMotorDePontoCreditoRepository>();
+            var creditos = Container.Repo<IMotorDePontoCreditoRepository>();
             creditos.Setup(r => r.Adicionar(It.IsAny<MotorDePontoCreditoPostgreSql>())).Callback<MotorDePontoCreditoPostgreSql>(x =>
             {
                 Creditos.RemoveAll(c => c.Chave == x.Chave);
@@ -72,18 +74,18 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
             creditos.Setup(r => r.Obter(It.IsAny<MotorDePontoCreditoPostgreSql>()))
                 .Returns<MotorDePontoCreditoPostgreSql>(q => Creditos.FirstOrDefault(c => c.Chave == q.Chave));
 
-            Wiring.Repo<IRegrasRepository>().Setup(r => r.Obter(It.Is<RegrasPostgreSql>(q => q.MembroPaiId == Id)))
+            Container.Repo<IRegrasRepository>().Setup(r => r.Obter(It.Is<RegrasPostgreSql>(q => q.MembroPaiId == Id)))
                 .Returns(() => new RegrasPostgreSql { MembroPaiId = Id, Ativo = true, Configuracao = JsonConvert.SerializeObject(Regras) });
-            Wiring.Repo<ILojaDadosFinanceiroRepository>().Setup(r => r.Obter(It.Is<LojaDadosFinanceiroPostgreSql>(q => q.MembroPaiId == Id)))
+            Container.Repo<ILojaDadosFinanceiroRepository>().Setup(r => r.Obter(It.Is<LojaDadosFinanceiroPostgreSql>(q => q.MembroPaiId == Id)))
                 .Returns(() => new LojaDadosFinanceiroPostgreSql { MembroPaiId = Id, Ativo = true, PlanoId = "pro", DataValidade = DateTime.Today.AddMonths(1) });
 
-            var premios = Wiring.Repo<IPremioRepository>();
+            var premios = Container.Repo<IPremioRepository>();
             premios.Setup(r => r.Adicionar(It.IsAny<PremioPostgreSql>())).Callback<PremioPostgreSql>(Premios.Add);
             premios.Setup(r => r.ObterAtivoPor(It.IsAny<PremioPostgreSql>()))
                 .Returns<PremioPostgreSql>(q => Premios.FirstOrDefault(p => p.Id == q.Id && p.MembroPaiId == q.MembroPaiId && p.Ativo));
             premios.Setup(r => r.ObterId(It.IsAny<PremioPostgreSql>())).Returns<PremioPostgreSql>(q => Premios.FirstOrDefault(p => p.Id == q.Id));
 
-            Wiring.Repo<IMembroClienteRepository>().Setup(r => r.Obter(It.IsAny<MembroClientePostgreSql>()))
+            Container.Repo<IMembroClienteRepository>().Setup(r => r.Obter(It.IsAny<MembroClientePostgreSql>()))
                 .Returns<MembroClientePostgreSql>(q => Membros.FirstOrDefault(m => m.MembroPaiId == q.MembroPaiId
                     && (q.Documento == null || m.Documento == q.Documento) && (q.Email == null || m.Email == q.Email)));
         }
@@ -91,7 +93,7 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
         private IEnumerable<MotorDePontoPostgreSql> Do(MotorDePontoPostgreSql q)
             => Extrato.Where(x => x.MembroPaiId == q.MembroPaiId && x.Documento == q.Documento);
 
-        public T Get<T>() => Wiring.Get<T>();
+        public T Get<T>() => Container.Get<T>();
 
         public MembroClientePostgreSql Membro(string documento, string nome)
         {

@@ -12,6 +12,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
+using LordaVio.Shared.Domain.Tests.Support;
+
 namespace LordaVio.Shared.Domain.Tests.PointsEngine
 {
     /// <summary>Job 9: the legacy engine (Interfaces.Services.IMotorDePontoService, SQL Server/Mongo generation).</summary>
@@ -23,20 +25,20 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
         private sealed class Legado
         {
             public readonly Guid Loja = Guid.NewGuid();
-            public readonly Wiring Wiring = new Wiring();
+            public readonly Container Container = new Container();
             public readonly List<MotorDePonto> Lancamentos = new List<MotorDePonto>();
             public readonly Premio Premio;
-            public IMotorDePontoService Motor => Wiring.Get<IMotorDePontoService>();
+            public IMotorDePontoService Motor => Container.Get<IMotorDePontoService>();
 
             public Legado()
             {
                 Premio = new Premio { Id = Guid.NewGuid(), MembroPaiId = Loja, Nome = "Vale compras", Pontos = 120 };
-                var motor = Wiring.Repo<Interfaces.Repositories.Sql.IMotorDePontoRepository>();
+                var motor = Container.Repo<Interfaces.Repositories.Sql.IMotorDePontoRepository>();
                 motor.Setup(r => r.Adicionar(It.IsAny<MotorDePonto>())).Callback<MotorDePonto>(Lancamentos.Add).Returns(1);
                 motor.Setup(r => r.Saldo(It.IsAny<MotorDePonto>())).Returns<MotorDePonto>(q => Lancamentos.Where(x => x.MembroPaiId == q.MembroPaiId && x.Documento == q.Documento).Sum(x => x.Pontos));
-                Wiring.Repo<Interfaces.Repositories.Mongo.IMembroClienteRepository>().Setup(r => r.Obter(It.Is<MembroCliente>(q => q.Document == Documento)))
+                Container.Repo<Interfaces.Repositories.Mongo.IMembroClienteRepository>().Setup(r => r.Obter(It.Is<MembroCliente>(q => q.Document == Documento)))
                     .Returns(new MembroCliente { Id = Guid.NewGuid().ToString(), StoreId = Loja.ToString(), Document = Documento, Firstname = "Ana", CnpjCompany = Cnpj, Email = "ana@lordavio.test", Password = "x", Active = true });
-                Wiring.Repo<Interfaces.Repositories.Sql.IPremioRepository>().Setup(r => r.Obter(Premio.Id)).Returns(Premio);
+                Container.Repo<Interfaces.Repositories.Sql.IPremioRepository>().Setup(r => r.Obter(Premio.Id)).Returns(Premio);
             }
 
             public MotorDePonto Pedido(decimal valor = 0) => new MotorDePonto { MembroPaiId = Loja, Documento = "529.982.247-25", ResponsavelCadastro = "api", ValorReais = valor };
@@ -78,8 +80,8 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
         {
             var legado = new Legado();
             legado.Lancamentos.Add(new MotorDePonto { MembroPaiId = legado.Loja, Documento = Documento, Pontos = 50 });
-            legado.Wiring.Repo<IPerguntaNpsRepository>().Setup(r => r.ListarPor(legado.Loja)).Returns(new PerguntaNps { Pontos = 10, Periodo = 30 });
-            legado.Wiring.Repo<Interfaces.Repositories.Sql.IMotorDePontoRepository>().Setup(r => r.UltimaPontuacaoPor(It.Is<MotorDePonto>(q => q.Tipo == SettingsEnum.TipoPontucacao.Pesquisa)))
+            legado.Container.Repo<IPerguntaNpsRepository>().Setup(r => r.ListarPor(legado.Loja)).Returns(new PerguntaNps { Pontos = 10, Periodo = 30 });
+            legado.Container.Repo<Interfaces.Repositories.Sql.IMotorDePontoRepository>().Setup(r => r.UltimaPontuacaoPor(It.Is<MotorDePonto>(q => q.Tipo == SettingsEnum.TipoPontucacao.Pesquisa)))
                 .Returns(new MotorDePonto { Chave = "nps", DataCadastro = Util.DataHoraBrasilia.AddDays(-10) });
             var pedido = legado.Pedido(20);
             (pedido.PremioId, pedido.RespostaId) = (legado.Premio.Id, "resposta-9");
@@ -103,7 +105,7 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
         {
             var legado = new Legado();
             legado.Lancamentos.Add(new MotorDePonto { MembroPaiId = legado.Loja, Documento = Documento, Pontos = 380 });
-            legado.Wiring.Repo<IPontosMaisDinheiroCheckoutRepository>().Setup(r => r.ListarPor(legado.Loja))
+            legado.Container.Repo<IPontosMaisDinheiroCheckoutRepository>().Setup(r => r.ListarPor(legado.Loja))
                 .Returns(new PontosMaisDinheiroCheckout { PorcentagemConversao = 10, ValorMinimo = minimo, ValorMaximo = maximo });
 
             if (reais == null)

@@ -10,6 +10,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
+using LordaVio.Shared.Domain.Tests.Support;
+
 namespace LordaVio.Shared.Domain.Tests.PointsEngine
 {
     /// <summary>Job 1: the new engine's façade (Interfaces.Application.IMotorDePontoService).</summary>
@@ -113,7 +115,7 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
             Assert.False(lancamento.Aprovado);
             Assert.Equal("gerente", lancamento.ResponsavelAlteracao);
             Assert.EndsWith(Environment.NewLine + "Pedido cancelado", lancamento.DescricaoCurta);
-            loja.Wiring.Repo<IMotorDePontoRepository>().Verify(r => r.AprovarOuReprovar(lancamento), Times.Once);
+            loja.Container.Repo<IMotorDePontoRepository>().Verify(r => r.AprovarOuReprovar(lancamento), Times.Once);
         }
 
         [Fact]
@@ -131,7 +133,7 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
         {
             var (loja, motor) = Montar();
             MotorDePontoFiltro filtro = null;
-            loja.Wiring.Repo<IMotorDePontoRepository>().Setup(r => r.ReportDiarioInteracoes(It.IsAny<MotorDePontoFiltro>()))
+            loja.Container.Repo<IMotorDePontoRepository>().Setup(r => r.ReportDiarioInteracoes(It.IsAny<MotorDePontoFiltro>()))
                 .Callback<MotorDePontoFiltro>(f => filtro = f).Returns(new MotorDePontoReportDiarioInteracoesViewModel { BemVindo = 3 });
 
             Assert.Equal(3, motor.ReportDiarioInteracoes(new DateTime(2024, 5, 17, 15, 42, 0)).BemVindo);

@@ -11,6 +11,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
+using LordaVio.Shared.Domain.Tests.Support;
+
 namespace LordaVio.Shared.Domain.Tests.PointsEngine
 {
     /// <summary>
@@ -70,7 +72,7 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
                 new CupomExternoPostgreSql { Id = Guid.NewGuid(), MembroPaiId = loja.Id, Codigo = "jet-dez", Tipo = "fixo", Valor = 10, Ativo = true },
                 new CupomExternoPostgreSql { Id = Guid.NewGuid(), MembroPaiId = loja.Id, Codigo = "jet-vinte", Tipo = "fixo", Valor = 20, Ativo = true }
             };
-            var cupons = loja.Wiring.Repo<ICupomExternoRepository>();
+            var cupons = loja.Container.Repo<ICupomExternoRepository>();
             cupons.Setup(r => r.Obter(It.IsAny<CupomExternoPostgreSql>())).Returns<CupomExternoPostgreSql>(q => estoque.FirstOrDefault(c =>
                 c.MembroPaiId == q.MembroPaiId && c.Tipo == q.Tipo && c.Valor == q.Valor && c.Resgatado == q.Resgatado && c.Ativo == q.Ativo));
             var resgate = Resgate(loja, Settings.GrupoParceiroJetNeoId, premio);

@@ -14,6 +14,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
+using LordaVio.Shared.Domain.Tests.Support;
+
 namespace LordaVio.Shared.Domain.Tests.PointsEngine
 {
     /// <summary>
@@ -43,10 +45,10 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
                 PartnerStore.RegisterShop("TrayCorp", TrayCorp.ApiKey);
                 PartnerStore.Add("TrayCorp", TrayCorp.ApiKey, "customers", new Data.Partners.Ecommerce.TrayCorp.Models.CustomerModels { UsuarioId = 7, Email = Loja.Membros[0].Email });
                 PartnerStore.Add("Tray", Tray.SubdominioParceiro + "|" + Tray.ApiKey, "products", new ObjectProductModels { Product = new DataProductModels { Id = "1234", Name = "Caneca" } });
-                Loja.Wiring.Repo<IIntegracaoRepository>().Setup(r => r.Obter(It.Is<IntegracaoPostgreSql>(q => q.MembroPaiId == Loja.Id)))
+                Loja.Container.Repo<IIntegracaoRepository>().Setup(r => r.Obter(It.Is<IntegracaoPostgreSql>(q => q.MembroPaiId == Loja.Id)))
                     .Returns<IntegracaoPostgreSql>(q => new[] { Tray, TrayCorp }.FirstOrDefault(i => i.GrupoParceiroId == q.GrupoParceiroId));
-                Loja.Wiring.Repo<IPremioCupomLogRepository>().Setup(r => r.Adicionar(It.IsAny<PremioCupomLogPostgreSql>())).Callback<PremioCupomLogPostgreSql>(Cupons.Add);
-                Loja.Wiring.Repo<IPremioAprovarRepository>().Setup(r => r.Adicionar(It.IsAny<PremioAprovarPostgreSql>())).Callback<PremioAprovarPostgreSql>(Aprovacoes.Add);
+                Loja.Container.Repo<IPremioCupomLogRepository>().Setup(r => r.Adicionar(It.IsAny<PremioCupomLogPostgreSql>())).Callback<PremioCupomLogPostgreSql>(Cupons.Add);
+                Loja.Container.Repo<IPremioAprovarRepository>().Setup(r => r.Adicionar(It.IsAny<PremioAprovarPostgreSql>())).Callback<PremioAprovarPostgreSql>(Aprovacoes.Add);
             }
 
             private IntegracaoPostgreSql Integracao(Guid grupo, string subdominio, string apiKey)
@@ -158,7 +160,7 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
         {
             var cenario = new Cenario(500);
             var disparos = new List<DisparoTemporarioPostgreSql>();
-            cenario.Loja.Wiring.Repo<IDisparoTemporarioResgateRepository>().Setup(r => r.Adicionar(It.IsAny<DisparoTemporarioPostgreSql>())).Callback<DisparoTemporarioPostgreSql>(disparos.Add);
+            cenario.Loja.Container.Repo<IDisparoTemporarioResgateRepository>().Setup(r => r.Adicionar(It.IsAny<DisparoTemporarioPostgreSql>())).Callback<DisparoTemporarioPostgreSql>(disparos.Add);
             var membro = cenario.Loja.Membros[0];
             membro.Senha = null;
             var resgate = cenario.Loja.Get<IEnumerable<IMotorDePontoInternoService>>().Single(x => x.Tipo == SettingsEnum.TipoPontucacao.Resgate);

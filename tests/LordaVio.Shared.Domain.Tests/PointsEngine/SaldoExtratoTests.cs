@@ -9,6 +9,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
+using LordaVio.Shared.Domain.Tests.Support;
+
 namespace LordaVio.Shared.Domain.Tests.PointsEngine
 {
     /// <summary>Job 8: a member's balance (with level) and statement (IMotorDePontoSaldoService).</summary>
@@ -41,9 +43,9 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
             loja.Regras.Customizacao = new RegrasCustomizacaoFidelidadePostgreSql { NomePontos = "moedas" };
             var nivelMembro = new NivelMembroPostgreSql { MembroPaiId = loja.Id, Documento = Documento, Ativo = true };
             nivelMembro.PreencherConfiguracao(new ConfiguracaoNivelClientePostgreSql { Descricao = "Ouro", Ordem = 3, Pontos = 300 });
-            loja.Wiring.Repo<INivelMembroRepository>().Setup(r => r.Obter(It.Is<NivelMembroPostgreSql>(q => q.Documento == Documento && q.MembroPaiId == loja.Id)))
+            loja.Container.Repo<INivelMembroRepository>().Setup(r => r.Obter(It.Is<NivelMembroPostgreSql>(q => q.Documento == Documento && q.MembroPaiId == loja.Id)))
                 .Returns(temNivel ? nivelMembro : null);
-            loja.Wiring.Repo<ILojaNivelRepository>().Setup(r => r.Obter(It.Is<LojaNivelPostgreSql>(q => q.MembroPaiId == loja.Id && q.Nivel == 1)))
+            loja.Container.Repo<ILojaNivelRepository>().Setup(r => r.Obter(It.Is<LojaNivelPostgreSql>(q => q.MembroPaiId == loja.Id && q.Nivel == 1)))
                 .Returns(new LojaNivelPostgreSql { MembroPaiId = loja.Id, Nivel = 1, Nome = "Bronze", Pontos = 0, Ativo = true });
 
             var saldo = loja.Get<IMotorDePontoSaldoService>().ObterSaldo(new MotorDePontoViewModel { StoreId = loja.Id, Document = "529.982.247-25", LevelValid = true, ValidMember = true });

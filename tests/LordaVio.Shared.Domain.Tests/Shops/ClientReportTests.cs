@@ -7,11 +7,13 @@ using LordaVio.Shared.Domain.Interfaces.Services;
 using Moq;
 using Xunit;
 
+using LordaVio.Shared.Domain.Tests.Support;
+
 namespace LordaVio.Shared.Domain.Tests.Shops
 {
     public class ClientReportTests
     {
-        private readonly ShopsContainer _container = new ShopsContainer();
+        private readonly Container _container = new Container();
         private readonly List<RelatorioCliente> _tabela = new List<RelatorioCliente>();
         private readonly List<IDictionary<string, string>> _filtros = new List<IDictionary<string, string>>();
         private readonly Guid _lojaId = Guid.NewGuid();

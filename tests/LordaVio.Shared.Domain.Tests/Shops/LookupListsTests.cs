@@ -10,11 +10,13 @@ using Moq;
 using Xunit;
 using IEnumsServiceLegado = LordaVio.Shared.Domain.Interfaces.Services.IEnumsService;
 
+using LordaVio.Shared.Domain.Tests.Support;
+
 namespace LordaVio.Shared.Domain.Tests.Shops
 {
     public class LookupListsTests
     {
-        private readonly ShopsContainer _container = new ShopsContainer();
+        private readonly Container _container = new Container();
 
         [Fact]
         public void A_lookup_value_is_written_to_each_language_table_and_listed_by_group_from_the_caller_language()

@@ -58,7 +58,7 @@ namespace LordaVio.Shared.Domain.Tests.Shops
             CdnArquivos.Publicar();
             _loja = _contas.NovaLoja("senha");
             _loja.RazaoSocial = "Loja " + _loja.Id.ToString("N");
-            _contas.Container.Add<ISendRepository>(_fila).Add<IReceiveRepository>(_fila);
+            _contas.Container.Put<ISendRepository>(_fila).Put<IReceiveRepository>(_fila);
             var id = _loja.Id;
 
             var pedidos = _contas.Container.Repo<IExportarRelatorioRepository>();

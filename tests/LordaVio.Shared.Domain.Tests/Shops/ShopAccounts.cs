@@ -23,7 +23,7 @@ namespace LordaVio.Shared.Domain.Tests.Shops
     /// </summary>
     internal sealed class ShopAccounts
     {
-        public ShopsContainer Container { get; } = new ShopsContainer();
+        public Container Container { get; } = new Container();
         public List<LojaPostgreSql> Lojas { get; } = new List<LojaPostgreSql>();
         public List<AtendentePostgreSql> Atendentes { get; } = new List<AtendentePostgreSql>();
         public List<UsuarioInternoPostgreSql> Internos { get; } = new List<UsuarioInternoPostgreSql>();

@@ -11,11 +11,13 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
+using LordaVio.Shared.Domain.Tests.Support;
+
 namespace LordaVio.Shared.Domain.Tests.Shops
 {
     public class ShopDashboardTests
     {
-        private readonly ShopsContainer _container = new ShopsContainer();
+        private readonly Container _container = new Container();
         private readonly Guid _lojaId = Guid.NewGuid();
 
         private IDashboardService Servico => _container.Get<IDashboardService>();

@@ -9,11 +9,13 @@ using LordaVio.Shared.Domain.Interfaces.Repositories.PostgreSql;
 using Moq;
 using Xunit;
 
+using LordaVio.Shared.Domain.Tests.Support;
+
 namespace LordaVio.Shared.Domain.Tests.Shops
 {
     public class ShopSmsTests
     {
-        private readonly ShopsContainer _container = new ShopsContainer();
+        private readonly Container _container = new Container();
         private readonly List<LojaSmsPostgreSql> _gravados = new List<LojaSmsPostgreSql>();
         private readonly string _token = "sms-" + Guid.NewGuid().ToString("N");
         private readonly Guid _lojaId = Guid.NewGuid();

@@ -3,14 +3,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace LordaVio.Shared.Domain.Tests.PointsEngine
+namespace LordaVio.Shared.Domain.Tests.Support
 {
     /// <summary>
     /// Builds the library's services as the caller's DI container does: every service interface gets the library's
     /// class that implements it (or the one chosen with Use), an IEnumerable gets all of them (the keyed lists),
     /// one instance per type; the caller's repositories (Interfaces.Repositories.*) are Moq fakes.
     /// </summary>
-    internal sealed class Wiring
+    public sealed class Container
     {
         private static readonly Type[] Classes = typeof(Application.MotorDePontoService).Assembly.GetTypes()
             .Where(t => t.IsClass && !t.IsAbstract && !t.ContainsGenericParameters && t.IsPublic).ToArray();
@@ -22,19 +22,21 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
         /// <summary>The key the outside services' clients (stubs/) are made with, as the caller reads it from its settings.</summary>
         public string ApiKey { get; set; } = "chave-" + Guid.NewGuid().ToString("N");
 
-        public Wiring Use<TService, TClass>() where TClass : TService
+        public Container Use<TService, TClass>() where TClass : TService
         {
             _choices[typeof(TService)] = typeof(TClass);
             return this;
         }
 
-        public Wiring Put<T>(T instance)
+        public Container Put<T>(T instance)
         {
             _made[typeof(T)] = instance;
             return this;
         }
 
         public T Get<T>() => (T)Resolve(typeof(T));
+
+        public object Get(Type type) => Resolve(type);
 
         public Mock<T> Repo<T>() where T : class
         {
@@ -66,7 +68,7 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
 
             if (t.IsInterface && IsRepository(t))
             {
-                var mock = (Mock)typeof(Wiring).GetMethod(nameof(Repo)).MakeGenericMethod(t).Invoke(this, null);
+                var mock = (Mock)typeof(Container).GetMethod(nameof(Repo)).MakeGenericMethod(t).Invoke(this, null);
                 return _made[t] = mock.Object;
             }
 
