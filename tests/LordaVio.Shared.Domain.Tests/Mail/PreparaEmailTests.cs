@@ -201,7 +201,7 @@ namespace LordaVio.Shared.Domain.Tests.Mail
 
             Assert.Equal(("report-send", "<p>Ola %nome%, seu relatorio de %nome-relatorio%: <a href=\"%link%\">baixar</a></p>"), (relatorio.Type, relatorio.Body));
             Assert.Equal(("diretoria@lordavio.test", "Report diário", "<h1>Dashboard diário</h1><p>%total%</p>"), (diario.To, diario.Subject, diario.Body));
-            Assert.Equal(("time@lordavio.test", "Time", "<h1>Ações diárias</h1><p>%nome%: %total%</p>"), (acoes.To, acoes.ToName, acoes.Body));
+            Assert.Equal(("time@lordavio.test", "Time", "<h1>Ações diárias</h1><p>%nome%: %total%</p>%html%"), (acoes.To, acoes.ToName, acoes.Body));
             Assert.Equal(("dono@aurora.test", "senha-do-painel"), (bemVindoLoja.To, bemVindoLoja.Password));
             Assert.StartsWith("<p>Olá Loja Aurora, acesse o painel: ", bemVindoLoja.Body);
         }

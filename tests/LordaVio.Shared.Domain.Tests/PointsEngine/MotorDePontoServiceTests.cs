@@ -1,10 +1,13 @@
+using LordaVio.Shared.Domain.Entities.PostgreSql;
 using LordaVio.Shared.Domain.Filtros;
 using LordaVio.Shared.Domain.Interfaces.Application;
 using LordaVio.Shared.Domain.Interfaces.Repositories.PostgreSql;
 using LordaVio.Shared.Domain.ViewModels;
 using LordaVio.Shared.Packages.Common.Configurations;
 using LordaVio.Shared.Packages.Common.Enums;
+using LordaVio.Shared.Packages.Common.Mail;
 using Moq;
+using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -139,6 +142,32 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
             Assert.Equal(3, motor.ReportDiarioInteracoes(new DateTime(2024, 5, 17, 15, 42, 0)).BemVindo);
             Assert.Equal(new DateTime(2024, 5, 17, 0, 0, 0, 1), filtro.DataInicial);
             Assert.Equal(new DateTime(2024, 5, 17, 23, 59, 59, 999), filtro.DataFinal);
+        }
+
+        [Fact]
+        public void Relatorio_diario_de_acoes_soma_as_acoes_de_cada_loja_e_guarda_o_disparo()
+        {
+            var (loja, motor) = Montar();
+            CdnArquivos.Publicar();
+            var dia = new DateTime(2024, 5, 17);
+            Guid azul = Guid.NewGuid(), verde = Guid.NewGuid();
+            loja.Container.Repo<IMotorDePontoRepository>().Setup(r => r.AcoesDiarias(dia)).Returns(new[]
+            {
+                new MotorDePontoAcaoDiariaViewModel { Id = azul, RazaoSocial = "Loja Azul", Tipo = "Compra", Total = 3 },
+                new MotorDePontoAcaoDiariaViewModel { Id = azul, RazaoSocial = "Loja Azul", Tipo = "Cadastro", Total = 2 },
+                new MotorDePontoAcaoDiariaViewModel { Id = verde, RazaoSocial = "Loja Verde", Tipo = "Compra", Total = 4 }
+            });
+            DisparoTemporarioPostgreSql disparo = null;
+            loja.Container.Repo<Interfaces.Repositories.PostgreSql.DisparoTemporario.IDisparoTemporarioResgateRepository>().Setup(r => r.Adicionar(It.IsAny<DisparoTemporarioPostgreSql>())).Callback<DisparoTemporarioPostgreSql>(d => disparo = d);
+
+            motor.EnviarRelatorioDiario(dia);
+
+            var corpo = JsonConvert.DeserializeObject<SendDefaultModels>(disparo.Template).Body;
+            Assert.StartsWith("<h1>Ações diárias</h1><p>LordaVio: 2</p>", corpo);
+            Assert.Contains("<strong>LOJA AZUL</strong><br />Compra: <strong>3</strong><br />Cadastro: <strong>2</strong>", corpo);
+            Assert.Contains("Total de Compra: <strong>7</strong>", corpo);
+            Assert.Contains("Total de ações: <strong>9</strong>", corpo);
+            Assert.Equal((10, Settings.LojaTesteId), (disparo.Tipo, disparo.MembroPaiId));
         }
     }
 }

@@ -34,7 +34,7 @@ namespace LordaVio.Shared.Domain.Tests.Support
             { Email + "esqueci-senha-v2.html", "<p>Olá %nome%,</p> <a href=\"https://painel.lordavio.test/nova-senha/%token-senha%\">nova senha</a>" },
             { Email + "template-report.html", "<p>Ola %nome%, seu relatorio de %nome-relatorio%: <a href=\"%link%\">baixar</a></p>" },
             { Email + "dashboard-diario.html", "<h1>Dashboard diário</h1> <p>%total%</p>" },
-            { Email + "template-report-acoes-diarias-interno.html", "<h1>Ações diárias</h1> <p>%nome%: %total%</p>" },
+            { Email + "template-report-acoes-diarias-interno.html", "<h1>Ações diárias</h1> <p>%nome%: %total%</p>%html%" },
             { Email + "template-bem-vindo-loja.html", "<p>Olá %nome%, acesse o painel: %link%</p>" },
             { Email + "template-convite-comunidade.html", "<section>%html%</section>" }
         };
