@@ -4,8 +4,6 @@ using System.Data;
 using LordaVio.Shared.Domain.Interfaces.Application;
 using LordaVio.Shared.Domain.Entities.PostgreSql;
 
-using LordaVio.Shared.Data.RabbitMq;
-using LordaVio.Shared.Packages.Common.Helpers;
 using RabbitMQ.Client;
 
 namespace LordaVio.Shared.Domain.Application.ExportarRelatorio
@@ -115,38 +113,8 @@ namespace LordaVio.Shared.Domain.Application.ExportarRelatorio
 
         public void Exportar(ExportarRelatorioPostgreSql exportar, IModel channel, string queue)
         {
-            var offset = 0;
-
-            while (true)
-            {
-                try
-                {
-                    var itens = _membroClienteService.Listar(new MembroClientePostgreSql
-                    {
-                        MembroPaiId = exportar.MembroPaiId,
-                        Offset = offset,
-                        Limit = 100
-                    });
-
-                    _rabbitMqService.Send(channel, new SendRabbitMq
-                    {
-                        Queue = queue,
-                        RoutingKey = queue,
-                        Message = Util.ObjectToJsonString(itens)
-                    });
-
-                    offset = offset + 100;
-                    Console.WriteLine($"{offset}");
-                    if (!itens.Any())
-                    {
-                        break;
-                    }
-                }
-                catch (Exception exception)
-                {
-                    Console.WriteLine(exception.Message);
-                }
-            }
+            FilaDeExportacao.Enviar(_rabbitMqService, channel, queue, 0, 100,
+                (offset, limit) => _membroClienteService.Listar(new MembroClientePostgreSql { MembroPaiId = exportar.MembroPaiId, Offset = offset, Limit = limit }));
         }
     }
 }

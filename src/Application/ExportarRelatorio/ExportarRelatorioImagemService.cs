@@ -3,8 +3,6 @@ using System.Linq;
 using System.Data;
 using LordaVio.Shared.Domain.Interfaces.Application;
 using LordaVio.Shared.Domain.Entities.PostgreSql;
-using LordaVio.Shared.Data.RabbitMq;
-using LordaVio.Shared.Packages.Common.Helpers;
 using RabbitMQ.Client;
 
 namespace LordaVio.Shared.Domain.Application.ExportarRelatorio
@@ -75,34 +73,8 @@ namespace LordaVio.Shared.Domain.Application.ExportarRelatorio
 
         public void Exportar(ExportarRelatorioPostgreSql exportar, IModel channel, string queue)
         {
-            var offset = exportar.Offset > 0 ? exportar.Offset : 0;
-            var limit = exportar.Limit > 0 ? exportar.Limit : 100;
-
-            while (true)
-            {
-                try
-                {
-                    var itens = _gamificacaoService.ListarParaRelatorio(exportar.MembroPaiId, Packages.Common.Enums.SettingsEnum.TipoGamificacao.FOTO_ENVIADA, offset, limit).ToList();
-
-                    _rabbitMqService.Send(channel, new SendRabbitMq
-                    {
-                        Queue = queue,
-                        RoutingKey = queue,
-                        Message = Util.ObjectToJsonString(itens)
-                    });
-
-                    offset = offset + limit;
-                    Console.WriteLine($"{offset}");
-                    if (!itens.Any())
-                    {
-                        break;
-                    }
-                }
-                catch (Exception exception)
-                {
-                    Console.WriteLine(exception.Message);
-                }
-            }
+            FilaDeExportacao.Enviar(_rabbitMqService, channel, queue, exportar.Offset > 0 ? exportar.Offset : 0, exportar.Limit > 0 ? exportar.Limit : 100,
+                (offset, limit) => _gamificacaoService.ListarParaRelatorio(exportar.MembroPaiId, Packages.Common.Enums.SettingsEnum.TipoGamificacao.FOTO_ENVIADA, offset, limit));
         }
     }
 }

@@ -4,8 +4,6 @@ using System.Data;
 using LordaVio.Shared.Domain.Interfaces.Application;
 using LordaVio.Shared.Domain.Entities.PostgreSql;
 using LordaVio.Shared.Domain.ViewModels;
-using LordaVio.Shared.Data.RabbitMq;
-using LordaVio.Shared.Packages.Common.Helpers;
 using RabbitMQ.Client;
 
 namespace LordaVio.Shared.Domain.Application.ExportarRelatorio
@@ -82,38 +80,8 @@ namespace LordaVio.Shared.Domain.Application.ExportarRelatorio
 
         public void Exportar(ExportarRelatorioPostgreSql exportar, IModel channel, string queue)
         {
-            var model = new QuizRespostaViewModel
-            {
-                StoreId = exportar.MembroPaiId,
-                Offset = exportar.Offset > 0 ? exportar.Offset : 0,
-                Limit = exportar.Limit > 0 ? exportar.Limit : 100
-            };
-
-            while (true)
-            {
-                try
-                {
-                    var itens = _quizRespostaService.ListarParaExportar(model).ToList();
-
-                    _rabbitMqService.Send(channel, new SendRabbitMq
-                    {
-                        Queue = queue,
-                        RoutingKey = queue,
-                        Message = Util.ObjectToJsonString(itens)
-                    });
-
-                    model.Offset += model.Limit;
-                    Console.WriteLine($"{model.Offset}");
-                    if (!itens.Any())
-                    {
-                        break;
-                    }
-                }
-                catch (Exception exception)
-                {
-                    Console.WriteLine(exception.Message);
-                }
-            }
+            FilaDeExportacao.Enviar(_rabbitMqService, channel, queue, exportar.Offset > 0 ? exportar.Offset : 0, exportar.Limit > 0 ? exportar.Limit : 100,
+                (offset, limit) => _quizRespostaService.ListarParaExportar(new QuizRespostaViewModel { StoreId = exportar.MembroPaiId, Offset = offset, Limit = limit }));
         }
     }
 }

@@ -7,8 +7,6 @@ using LordaVio.Shared.Domain.Interfaces.Application;
 using LordaVio.Shared.Domain.Entities.PostgreSql;
 using LordaVio.Shared.Domain.Interfaces.Repositories.PostgreSql;
 using LordaVio.Shared.Packages.Common.Enums;
-using LordaVio.Shared.Data.RabbitMq;
-using LordaVio.Shared.Packages.Common.Helpers;
 using RabbitMQ.Client;
 
 namespace LordaVio.Shared.Domain.Application.ExportarRelatorio
@@ -108,39 +106,8 @@ namespace LordaVio.Shared.Domain.Application.ExportarRelatorio
 
         public void Exportar(ExportarRelatorioPostgreSql exportar, IModel channel, string queue)
         {
-            var model = new MotorDePontoPostgreSql
-            {
-                MembroPaiId = exportar.MembroPaiId,
-                ResponsavelCadastro = exportar.ResponsavelCadastro,
-                Limit = exportar.Limit == 0 ? 100 : exportar.Limit,
-                Offset = exportar.Offset > 0 ? exportar.Offset : 0
-            };
-
-            while (true)
-            {
-                try
-                {
-                    var itens = _motorDePontoRepository.ListarParaExportar(model);
-
-                    _rabbitMqService.Send(channel, new SendRabbitMq
-                    {
-                        Queue = queue,
-                        RoutingKey = queue,
-                        Message = Util.ObjectToJsonString(itens)
-                    });
-
-                    model.Offset += model.Limit;
-                    Console.WriteLine($"{model.Offset}");
-                    if (!itens.Any())
-                    {
-                        break;
-                    }
-                }
-                catch (Exception exception)
-                {
-                    Console.WriteLine(exception.Message);
-                }
-            }
+            FilaDeExportacao.Enviar(_rabbitMqService, channel, queue, exportar.Offset > 0 ? exportar.Offset : 0, exportar.Limit == 0 ? 100 : exportar.Limit,
+                (offset, limit) => _motorDePontoRepository.ListarParaExportar(new MotorDePontoPostgreSql { MembroPaiId = exportar.MembroPaiId, ResponsavelCadastro = exportar.ResponsavelCadastro, Offset = offset, Limit = limit }));
         }
     }
 }
