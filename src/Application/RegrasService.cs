@@ -32,12 +32,17 @@ namespace LordaVio.Shared.Domain.Application
         {
             obj.Fields = Util.IsNull(obj.Fields) ? "*" : obj.Fields;
 
-            return _regrasRepository.Listar(new RegrasPostgreSql
+            var result = _regrasRepository.Listar(new RegrasPostgreSql
             {
                 Campos = obj.Fields,
                 Offset = obj.Offset,
                 Limit = obj.Limit
             });
+
+            foreach (var x in result)
+                x.PreencherResultado(x);
+
+            return result;
         }
 
         public RegrasPostgreSql Obter(RegraViewModel obj)

@@ -12,6 +12,7 @@ using LordaVio.Shared.Packages.Common.Helpers;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace LordaVio.Shared.Domain.Services
@@ -70,7 +71,7 @@ namespace LordaVio.Shared.Domain.Services
                 code = GerarCupomHelper.GerarPor(coupon.Document),
                 type = "$",
                 description = coupon.Description,
-                value = coupon.Value.ToString().Replace(".", "").Replace(",", ".")
+                value = coupon.Value.ToString(CultureInfo.InvariantCulture)
 
             };
             _couponService.CouponAdd(new ParameterModels()
@@ -101,7 +102,7 @@ namespace LordaVio.Shared.Domain.Services
                 code = GerarCupomHelper.GerarPor(coupon.Document),
                 type = "%",
                 description = coupon.Description,
-                value = coupon.Value.ToString().Replace(".", "").Replace(",", ".")
+                value = coupon.Value.ToString(CultureInfo.InvariantCulture)
             };
             _couponService.CouponAdd(new ParameterModels()
             {

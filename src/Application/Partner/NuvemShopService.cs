@@ -9,6 +9,7 @@ using LordaVio.Shared.Packages.Common.Enums;
 using LordaVio.Shared.Packages.Common.Helpers;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace LordaVio.Shared.Domain.Application.Parceiro
@@ -162,7 +163,7 @@ namespace LordaVio.Shared.Domain.Application.Parceiro
 
             insert.start_date = Util.DataHoraBrasilia.ToString("yyyy-MM-dd");
             insert.end_date = Util.DataHoraBrasilia.AddYears(15).ToString("yyyy-MM-dd");
-            insert.value = obj.Store.Resultado.ValorCupom.ToString().Replace(".", "").Replace(",", ".");
+            insert.value = obj.Store.Resultado.ValorCupom.ToString(CultureInfo.InvariantCulture);
             insert.type = obj.Store.Resultado.TipoCupom == ValueDefaultEnum.Absolute ? "absolute" : "percentage";
 
             var result = _nuvemShopService.CouponCreate(obj.Integration.ApiKey, obj.Integration.ChaveSeguranca, insert);

@@ -58,7 +58,9 @@ public class PremioAprovarService : BaseService, IPremioAprovarService
             DataAlteracao = premioAprovarViewModel.DataChange,
             ResponsavelAlteracao = premioAprovarViewModel.ResponsibleForChange,
             Aprovado = premioAprovarViewModel.Approved,
-            Id = premioAprovarViewModel.Id
+            Id = premioAprovarViewModel.Id,
+            MembroPaiId = premioAprovarViewModel.StoreId,
+            ResponsavelCadastro = premioAprovarViewModel.AccountManager
         };
         PremioAprovarPostgreSqlValidation.Validar(premio);
         _premioAprovarRepository.Atualizar(premio);

@@ -56,8 +56,8 @@ namespace LordaVio.Shared.Domain.Services
             pg = pa * pg;
             pagina = pg.ToString();
 
-            var faixaInicio = !string.IsNullOrWhiteSpace(faixa) ? faixa.Split('-').Min().ToString() : "0";
-            var faixaFim = !string.IsNullOrWhiteSpace(faixa) ? faixa.Split('-').Max().ToString() : "1000000";
+            var faixaInicio = !string.IsNullOrWhiteSpace(faixa) ? faixa.Split('-').Min(int.Parse).ToString() : "0";
+            var faixaFim = !string.IsNullOrWhiteSpace(faixa) ? faixa.Split('-').Max(int.Parse).ToString() : "1000000";
 
             var filtro = new Dictionary<string, string>
             {

@@ -44,6 +44,9 @@ namespace LordaVio.Shared.Domain.Application
                 ParameterAuth = new Data.Partners.Ecommerce.Tray.Models.ParameterAuthModels(code: code, apiAddress: apiAddress)
             });
 
+            if (result == null)
+                return null;
+
             var viewModel = new TrayInfoViewModel();
             viewModel.PreencherViewModel(result);
 

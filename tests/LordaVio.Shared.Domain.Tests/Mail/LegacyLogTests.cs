@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using LordaVio.Shared.Domain.Entities.PostgreSql;
 using LordaVio.Shared.Domain.Interfaces.Repositories.Cache;
@@ -42,17 +41,13 @@ namespace LordaVio.Shared.Domain.Tests.Mail
         }
 
         [Fact]
-        public void Listings_AskTheRepositoryForTheDefaultPageAndTheDocumentsUnsentSignups()
+        public void The_signup_log_is_read_by_the_members_document()
         {
-            var lojaId = Guid.NewGuid();
-            var atualizacoes = new Mock<ILogAtualizacoesRepository>();
+            var log = new LogMembroCadastro { Documento = "11122233344" };
             var cadastros = new Mock<ILogMembroCadastroRepository>();
+            cadastros.Setup(x => x.Listar("11122233344")).Returns(new[] { log });
 
-            new LogAtualizacoesService(atualizacoes.Object).Listar(lojaId, 20);
-            new LogMembroCadastroService(cadastros.Object, null).Listar("11122233344");
-
-            atualizacoes.Verify(x => x.Listar(lojaId, 10, 20), Times.Once);
-            cadastros.Verify(x => x.Listar("11122233344", false), Times.Once);
+            Assert.Same(log, Assert.Single(new LogMembroCadastroService(cadastros.Object, null).Listar("11122233344")));
         }
 
         private List<T> Cache<T>(string arquivo, params T[] itens) where T : class

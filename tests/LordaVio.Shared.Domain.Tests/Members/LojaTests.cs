@@ -176,6 +176,15 @@ namespace LordaVio.Shared.Domain.Tests.Members
         }
 
         [Fact]
+        public void An_unknown_tray_shop_is_not_registered()
+        {
+            var erro = Assert.Throws<Exception>(() => _service.AdicionarLojaTray(new LojaRequest { Subdominio = "https://desconhecida.tray.test", FcmToken = Guid.NewGuid().ToString("N") }));
+
+            Assert.Equal("Nenhuma loja encontrada.", erro.Message);
+            Assert.Empty(_gravadas);
+        }
+
+        [Fact]
         public void A_registration_with_a_username_in_use_is_refused_and_a_new_one_is_queued()
         {
             _lojas.Setup(r => r.ObterPorUsuario("usada@loja.test")).Returns(Ativa("usada@loja.test", "x"));

@@ -21,19 +21,22 @@ namespace LordaVio.Shared.Domain.Tests.Misc
 
         public WorkerTests()
         {
+            // the caller's table keeps each shop's rules as the JSON in Configuracao
+            RegrasPostgreSql Linha(Guid loja, RegrasFidelidadePostgreSql regras)
+            {
+                var linha = new RegrasPostgreSql { MembroPaiId = loja };
+                linha.PreencherConfiguracao(regras);
+                return linha;
+            }
             _loja.Regras.Setup(x => x.Listar(It.Is<RegrasPostgreSql>(r => r.Offset == 0 && r.Limit == 1000))).Returns(new[]
             {
-                new RegrasPostgreSql
+                Linha(_aurora, new RegrasFidelidadePostgreSql
                 {
-                    MembroPaiId = _aurora,
-                    Regras = new RegrasFidelidadePostgreSql
-                    {
-                        Customizacao = new RegrasCustomizacaoFidelidadePostgreSql { Ativo = true },
-                        PontosNoCatalogo = new RegrasPontosNoCatalogoFidelidadePostgreSql { Ativo = true },
-                        PontosMaisDinheiro = new RegrasPontosMaisDinheiroFidelidadePostgreSql { Ativo = true }
-                    }
-                },
-                new RegrasPostgreSql { MembroPaiId = _boreal, Regras = new RegrasFidelidadePostgreSql() }
+                    Customizacao = new RegrasCustomizacaoFidelidadePostgreSql { Ativo = true },
+                    PontosNoCatalogo = new RegrasPontosNoCatalogoFidelidadePostgreSql { Ativo = true },
+                    PontosMaisDinheiro = new RegrasPontosMaisDinheiroFidelidadePostgreSql { Ativo = true }
+                }),
+                Linha(_boreal, new RegrasFidelidadePostgreSql())
             });
             _loja.Regras.Setup(x => x.Listar(It.Is<RegrasPostgreSql>(r => r.Offset == 1000))).Returns(new RegrasPostgreSql[0]);
             _loja.Quizzes.Setup(x => x.Obter(It.Is<LojaQuizPostgreSql>(q => q.MembroPaiId == _aurora && q.Tipo == (int)SettingsEnum.TipoQuiz.Resgatar))).Returns(new LojaQuizPostgreSql { Ativo = false });

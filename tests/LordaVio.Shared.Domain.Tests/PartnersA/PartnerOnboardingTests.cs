@@ -37,24 +37,24 @@ namespace LordaVio.Shared.Domain.Tests.PartnersA
         };
 
         [Theory]
-        [InlineData("Tray", "$", "%")]
-        [InlineData("NuvemShop", "absolute", "percentage")]
-        [InlineData("LojaIntegrada", "fixo", "porcentagem")]
-        [InlineData("Dooca", "fixed_amount", "percentage")]
-        [InlineData("WBuy", "3", "2")]
-        [InlineData("WooCommerce", "fixed_cart", "percent")]
-        [InlineData("Ecom", "fixed", "percentage")]
-        public void Referral_coupons_are_created_on_the_shop_platform(string platform, string fixedType, string percentType)
+        [InlineData("Tray", "$", "%", "12.50")]
+        [InlineData("NuvemShop", "absolute", "percentage", "12.50")]
+        [InlineData("LojaIntegrada", "fixo", "porcentagem", "12.50")]
+        [InlineData("Dooca", "fixed_amount", "percentage", "12.50")]
+        [InlineData("WBuy", "3", "2", "12.50")]
+        [InlineData("WooCommerce", "fixed_cart", "percent", "12.50")]
+        [InlineData("Ecom", "fixed", "percentage", "12")] // E-Com Plus takes whole reais
+        public void Referral_coupons_are_created_on_the_shop_platform(string platform, string fixedType, string percentType, string fixedValue)
         {
             var (integration, key) = Shop(platform);
             var parceiro = new Container().Parceiro(Parceiros[platform]);
 
-            parceiro.Adicionar(Coupon(integration, "ana", SettingsEnum.TipoCupom.Price, 15));
+            parceiro.Adicionar(Coupon(integration, "ana", SettingsEnum.TipoCupom.Price, 12.50m));
             parceiro.Adicionar(Coupon(integration, "bia", SettingsEnum.TipoCupom.Percent, 10));
 
             Assert.Equal(new[]
             {
-                new[] { "ana", fixedType, "15" },
+                new[] { "ana", fixedType, fixedValue },
                 new[] { "bia", percentType, "10" }
             }, Coupons(platform, key));
         }

@@ -32,11 +32,11 @@ namespace LordaVio.Shared.Domain.Tests.PartnersA
             var resgate = new Resgate(saldo: 1000);
             resgate.Integracao(Settings.GrupoParceiroTrayId, _codigo, _endereco);
             var tray = resgate.Get<ITrayService>();
-            var premios = new[] { "fixed", "discount", "free-shipping", "other" }.Select(c => resgate.Premio(c, 200, 15, "SKU-9")).ToList();
+            var premios = new[] { "fixed", "discount", "free-shipping", "other" }.Select(c => resgate.Premio(c, 200, 12.50m, "SKU-9")).ToList();
 
             var codigos = premios.Select(p => tray.Coupon(p, Resgate.Documento, resgate.StoreId, resgate.Membro)["code"]).ToList();
 
-            Assert.Equal(new[] { codigos[0] + " $ 15 False ", codigos[1] + " % 15 False ", codigos[2] + " % 0.00 True ", codigos[3] + " % 100.00 False p-9" },
+            Assert.Equal(new[] { codigos[0] + " $ 12.50 False ", codigos[1] + " % 12.50 False ", codigos[2] + " % 0.00 True ", codigos[3] + " % 100.00 False p-9" },
                 PartnerStore.List<ObjectCouponModels>("Tray", Key, "coupons").Select(c => $"{c.DiscountCoupon.code} {c.DiscountCoupon.type} {c.DiscountCoupon.value} {c.FreeShipping} {string.Join(",", c.DiscountCouponProduct.Select(p => p.product_id))}"));
             Assert.All(codigos, c => Assert.StartsWith("5299", c));
             Assert.Equal(new[] { -200m, -200m, -200m, -200m }, resgate.Lancamentos.Select(l => l.Pontos));
@@ -44,7 +44,7 @@ namespace LordaVio.Shared.Domain.Tests.PartnersA
             Assert.Equal(codigos, resgate.Cupons.Select(c => c.Codigo));
             Assert.Equal(new[] { 2, 1, 3, 4 }, resgate.Cupons.Select(c => c.Tipo));
             Assert.Equal(premios, resgate.Cupons.Select(c => c.PremioId));
-            Assert.All(resgate.Cupons, c => Assert.Equal((15m, Guid.Parse(resgate.Membro.Id)), (c.Valor, c.MembroId.Value)));
+            Assert.All(resgate.Cupons, c => Assert.Equal((12.50m, Guid.Parse(resgate.Membro.Id)), (c.Valor, c.MembroId.Value)));
         }
 
         [Theory]

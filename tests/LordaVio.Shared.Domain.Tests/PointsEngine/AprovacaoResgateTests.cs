@@ -85,6 +85,17 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
         }
 
         [Fact]
+        public void Atualizar_grava_a_aprovacao_do_resgate()
+        {
+            var fila = new Fila();
+            var resgate = fila.Resgate("52998224725", 500, "Caneca");
+
+            fila.Loja.Get<IPremioAprovarService>().Atualizar(new PremioAprovarViewModel { Id = resgate.Id, StoreId = fila.Loja.Id, AccountManager = "gerente@loja.test", ResponsibleForChange = "gerente@loja.test", Approved = true });
+
+            Assert.Equal((true, "gerente@loja.test"), (resgate.Aprovado, resgate.ResponsavelAlteracao));
+        }
+
+        [Fact]
         public void Reprovar_desfaz_os_resgates_e_avisa_a_fila_de_reprovados()
         {
             var fila = new Fila();

@@ -45,10 +45,10 @@ namespace LordaVio.Shared.Domain.Tests.Shops
             Servico.Adicionar(new RelatorioCliente { StoreId = _lojaId, Name = "bruno", Document = "99988877766", Age = 20 });
             Servico.Remover(_tabela[1]);
 
-            var pagina = Servico.Listar(_lojaId, nome: "ana", cpf: "123.456.789", faixa: "19-30", pagina: "1", totalPorPagina: "4");
+            var pagina = Servico.Listar(_lojaId, nome: "ana", cpf: "123.456.789", faixa: "5-30", pagina: "1", totalPorPagina: "4");
 
-            Assert.Equal(new[] { "ana 6", "ana 7", "ana 8", "ana 9" }, pagina.Select(x => x.Name));
-            Assert.Equal(("123456789", "19", "30", "4"), (_filtros[0]["Cpf"], _filtros[0]["FaixaInicio"], _filtros[0]["FaixaFim"], _filtros[0]["Pagina"]));
+            Assert.Equal(new[] { "ana 5", "ana 6", "ana 7", "ana 8" }, pagina.Select(x => x.Name));
+            Assert.Equal(("123456789", "5", "30", "4"), (_filtros[0]["Cpf"], _filtros[0]["FaixaInicio"], _filtros[0]["FaixaFim"], _filtros[0]["Pagina"]));
             Assert.Equal(12, Servico.Listar(_lojaId, nome: "", totalPorPagina: "50", pagina: "0").Count());
         }
 

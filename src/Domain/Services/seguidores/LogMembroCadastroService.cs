@@ -40,7 +40,7 @@ namespace LordaVio.Shared.Domain.Services
 
         public IList<LogMembroCadastro> Listar(string documento)
         {
-            return _logMembroCadastroRepository.Listar(documento, false).ToList();
+            return _logMembroCadastroRepository.Listar(documento).ToList();
         }
 
         public IList<LogMembroCadastro> Listar(Guid membroPaiId, string documento)

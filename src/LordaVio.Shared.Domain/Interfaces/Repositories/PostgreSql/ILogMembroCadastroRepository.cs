@@ -10,6 +10,7 @@ namespace LordaVio.Shared.Domain.Interfaces.Repositories.PostgreSql
         IEnumerable<LogMembroCadastro> Listar(int limit, int offset);
         IEnumerable<LogMembroCadastro> Listar(Guid membroPaiId);
         IEnumerable<LogMembroCadastro> Listar(Guid membroPaiId, string documento);
+        IEnumerable<LogMembroCadastro> Listar(string documento);
         IEnumerable<LogMembroCadastro> Listar();
         void Remover(LogMembroCadastro obj);
         int AdicionarOuAtualizar(LogMembroCadastro obj);  

@@ -10,6 +10,7 @@ using LordaVio.Shared.Domain.ViewModels;
 using System;
 using System.Dynamic;
 using System.Collections.Generic;
+using System.Globalization;
 using Dominio = LordaVio.Shared.Domain.Interfaces.Services;
 
 namespace LordaVio.Shared.Domain.Application.Parceiro
@@ -45,7 +46,7 @@ namespace LordaVio.Shared.Domain.Application.Parceiro
                     code = obj.Coupon,
                     type = obj.Store.Resultado.TipoCupom == 0 ? "$" : "%",
                     description = obj.Description,
-                    value = obj.Store.Resultado.ValorCupom.ToString().Replace(".", "").Replace(",", ".")
+                    value = obj.Store.Resultado.ValorCupom.ToString(CultureInfo.InvariantCulture)
                 }
             };
             _trayService.CouponAdd(userToken, parametros);

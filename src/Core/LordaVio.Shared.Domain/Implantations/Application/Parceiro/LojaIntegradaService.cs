@@ -8,6 +8,7 @@ using LordaVio.Shared.Packages.Common.Configurations;
 using LordaVio.Shared.Packages.Common.Enums;
 using LordaVio.Shared.Packages.Common.Helpers;
 using System;
+using System.Globalization;
 
 namespace LordaVio.Shared.Domain.Application.Parceiro
 {
@@ -41,7 +42,7 @@ namespace LordaVio.Shared.Domain.Application.Parceiro
                 quantidade_por_cliente = 1,
                 tipo = obj.Store.Resultado.TipoCupom == 0 ? "fixo" : "porcentagem",
                 quantidade_usada = 0,
-                valor = obj.Store.Resultado.ValorCupom.ToString().Replace(".", "").Replace(",", ".")
+                valor = obj.Store.Resultado.ValorCupom.ToString(CultureInfo.InvariantCulture)
             };
             _lojaIntegradaService.CupomAdicionar(obj.Integration.ApiKey, cupomIntegrado);
         }

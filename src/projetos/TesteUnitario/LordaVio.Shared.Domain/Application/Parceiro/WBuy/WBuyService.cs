@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using LordaVio.Shared.Data.Partners.Ecommerce.WBuy.Models;
 using LordaVio.Shared.Domain.Entities;
@@ -31,7 +32,7 @@ namespace LordaVio.Shared.Domain.Application.Parceiro
         {
             var data = new CupomSendModels
             {
-                valor = obj.Store.Resultado.ValorCupom.ToString().Replace(".", "").Replace(",", "."),
+                valor = obj.Store.Resultado.ValorCupom.ToString(CultureInfo.InvariantCulture),
                 cupom = obj.Coupon
             };
 

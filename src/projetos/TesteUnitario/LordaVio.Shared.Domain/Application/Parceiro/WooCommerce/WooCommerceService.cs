@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using LordaVio.Shared.Data.Partners.Ecommerce.WooCommerce.Models;
 using LordaVio.Shared.Domain.Entities;
 using LordaVio.Shared.Domain.Entities.PostgreSql;
@@ -28,7 +29,7 @@ namespace LordaVio.Shared.Domain.Application.Parceiro
             var data = new CouponModels
             {
                 code = obj.Coupon,
-                amount = obj.Store.Resultado.ValorCupom.ToString().Replace(".", "").Replace(",", "."),
+                amount = obj.Store.Resultado.ValorCupom.ToString(CultureInfo.InvariantCulture),
                 individual_use = true,
                 usage_limit = "1",
                 usage_limit_per_user = "1"
