@@ -67,6 +67,10 @@ namespace LordaVio.Shared.Domain.Services
         }
         public void Remove(string membroPaiId, string email)
         {
+            var res = ObterPor(membroPaiId, email);
+
+            if (res != null)
+                _membroClienteDescadastradoRepository.Deletar(res._id);
         }
 
         [Obsolete("Quando não estiver mais sendo usado remover")]

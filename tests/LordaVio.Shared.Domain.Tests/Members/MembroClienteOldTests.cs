@@ -6,6 +6,7 @@ using LordaVio.Shared.Domain.Entities;
 using LordaVio.Shared.Domain.Entities.PostgreSql;
 using LordaVio.Shared.Domain.Services;
 using LordaVio.Shared.Packages.Common.Helpers;
+using MongoDB.Bson;
 using Moq;
 using Newtonsoft.Json;
 using Xunit;
@@ -236,6 +237,25 @@ namespace LordaVio.Shared.Domain.Tests.Members
             descadastrados.Verify(r => r.Adicionar(It.Is<MembroClienteDescadastrado>(x => x.Email == "bia@loja.test" && Wiring.EGuid(x.Id) && x.DateRegister != default)));
             descadastrados.Verify(r => r.Adicionar(It.Is<IList<MembroClienteDescadastrado>>(l => l.Single().Id == contato.Id.ToString()
                 && l.Single().StoreId == _loja && l.Single().Email == "ana@loja.test" && l.Single().Removed && l.Single().AccountManager == "suporte")));
+        }
+
+        [Fact]
+        public void An_unsubscribed_email_removed_from_one_shop_stays_unsubscribed_in_the_other()
+        {
+            var guardados = new List<MembroClienteDescadastrado>();
+            var descadastrados = new Mock<Mongo.IMembroClienteDescadastradoRepository>();
+            descadastrados.Setup(r => r.Adicionar(It.IsAny<MembroClienteDescadastrado>())).Callback<MembroClienteDescadastrado>(guardados.Add);
+            descadastrados.Setup(r => r.Obter(It.IsAny<MembroClienteDescadastrado>())).Returns<MembroClienteDescadastrado>(f => guardados.FirstOrDefault(x => x.StoreId == f.StoreId && x.Email == f.Email));
+            descadastrados.Setup(r => r.Deletar(It.IsAny<ObjectId>())).Callback<ObjectId>(id => guardados.RemoveAll(x => x._id == id));
+            var service = new MembroClienteDescadastradoService(descadastrados.Object, null);
+            var outraLoja = Guid.NewGuid().ToString();
+            foreach (var loja in new[] { _loja, outraLoja })
+                service.Adicionar(new MembroClienteDescadastrado { StoreId = loja, AccountManager = "suporte", Email = "ana@loja.test" });
+
+            service.Remove(_loja, "Ana@Loja.test");
+
+            Assert.Null(service.ObterPor(_loja, "ana@loja.test"));
+            Assert.NotNull(service.ObterPor(outraLoja, "ana@loja.test"));
         }
 
         [Fact]
