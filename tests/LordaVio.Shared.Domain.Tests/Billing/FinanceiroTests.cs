@@ -88,10 +88,11 @@ namespace LordaVio.Shared.Domain.Tests.Billing
             var loja = ContaIugu.Loja("Loja Rosa", "fidelidade");
             loja.CouponCode = "BEMVINDO";
 
-            financeiro.Lojas.Adicionar(loja);
+            var link = financeiro.Lojas.Adicionar(loja);
 
             var fatura = financeiro.Iugu.Assinaturas.Listar().Items.Single().RecentInvoices.Single();
             Assert.Equal("R$ 179,91", fatura.Total);
+            Assert.Equal("https://faturas.iugu.com/" + fatura.Id, link);
             Assert.Equal(new[] { ("Programa 500 clientes", 19990), ("CUPOM DE DESCONTO - (bemvindo)", -1999) }, fatura.Items.Select(x => (x.Description, x.PriceCents)));
             Assert.Equal("BEMVINDO", financeiro.Iugu.Lojas.Ler(x => x.MembroPaiId == loja.StoreId).CodigoCupom);
         }

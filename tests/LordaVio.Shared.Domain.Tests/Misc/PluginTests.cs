@@ -110,7 +110,7 @@ namespace LordaVio.Shared.Domain.Tests.Misc
             var regulamento = "Regras do Clube Aurora da loja aurora em https://aurora.test: 2.5 Moedas a cada R$ 1,50";
             Assert.Equal(regulamento, CdnArquivos.Ler($"{pasta}settings/v2/regulation.html"));
             Assert.Equal("<p>LGPD Aurora</p>", CdnArquivos.Ler($"{pasta}settings/v2/lgpd.html"));
-            Assert.Equal("Ajuda da loja", CdnArquivos.Ler($"{pasta}settings/v2/help.html"));
+            Assert.Equal("Ajuda Mar Azul", CdnArquivos.Ler($"{pasta}settings/v2/help.html"));
             foreach (var parceiro in parceiros.Take(2))
             {
                 Assert.Equal($"<div id='w-{parceiro}' data-store='{_lojaId}'><h1>Clube Aurora</h1><p>Ol&#225;!</p><section>{regulamento}</section><span class=''>Cupom premiado 30</span><i>loja aurora right</i></div>",
@@ -177,7 +177,7 @@ namespace LordaVio.Shared.Domain.Tests.Misc
             _loja.Detalhes.Setup(x => x.Obter(It.Is<LojaDetalhePostgreSql>(d => d.MembroPaiId == _lojaId))).Returns(new LojaDetalhePostgreSql
             {
                 MembroPaiId = _lojaId, Regulamento = "Regras do %nome-programa% da %sualoja% em %seusite%: %total-pontos-por% %nome-pontos% a cada R$ %a-cada-real%",
-                RegulamentoUsa = "Rules of %nome-programa%", Ajuda = "Ajuda da loja", AjudaUsa = "Help", Lgpd = "lgpd", GdprUsa = "GDPR", ContatoEmailCliente = "sac@aurora.test"
+                RegulamentoUsa = "Rules of %nome-programa%", Ajuda = "Ajuda Mar Azul", AjudaUsa = "Help", Lgpd = "lgpd", GdprUsa = "GDPR", ContatoEmailCliente = "sac@aurora.test"
             });
             _configuracoes.Setup(x => x.Obter(It.Is<ConfiguracaoGeral>(c => c.Chave == "politica-de-privacidade-lgpd"))).Returns(new ConfiguracaoGeral { Valor = "<p>LGPD Aurora</p>" });
         }

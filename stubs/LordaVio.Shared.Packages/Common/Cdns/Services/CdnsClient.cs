@@ -14,13 +14,15 @@ namespace LordaVio.Shared.Packages.Common.Cdns.Services
     {
         internal static string Raiz => PastaLocal.Raiz("cdn_local", "lordavio-cdn");
 
-        /// <summary>Keeps the file under Path/Name.Extension; Content is the file's base64 (images) or its text.</summary>
+        private static readonly string[] Imagens = { "png", "jpg", "jpeg", "gif", "webp", "bmp", "ico", "svg" };
+
+        /// <summary>Keeps the file under Path/Name.Extension; Content is the file's base64 (images, by their extension) or its text.</summary>
         public CdnsResult Post(CdnsModels model)
         {
             var nome = string.IsNullOrWhiteSpace(model.Extension) ? model.Name : $"{model.Name}.{model.Extension.TrimStart('.')}";
             var chave = $"{(model.Path ?? "").Trim('/')}/{nome}".TrimStart('/');
 
-            File.WriteAllBytes(PastaLocal.ArquivoNovo(Raiz, chave), Conteudo(model.Content ?? ""));
+            File.WriteAllBytes(PastaLocal.ArquivoNovo(Raiz, chave), Conteudo(model.Content ?? "", Path.GetExtension(nome)));
 
             return Resultado(chave);
         }
@@ -42,10 +44,11 @@ namespace LordaVio.Shared.Packages.Common.Cdns.Services
                 .ToList();
         }
 
-        private static byte[] Conteudo(string conteudo)
+        /// <summary>An image's base64 decoded; any other file's text as UTF-8.</summary>
+        private static byte[] Conteudo(string conteudo, string extensao)
         {
             var bytes = new byte[conteudo.Length];
-            return conteudo.Length > 0 && Convert.TryFromBase64String(conteudo, bytes, out var tamanho)
+            return Imagens.Contains(extensao.TrimStart('.').ToLowerInvariant()) && conteudo.Length > 0 && Convert.TryFromBase64String(conteudo, bytes, out var tamanho)
                 ? bytes.Take(tamanho).ToArray()
                 : Encoding.UTF8.GetBytes(conteudo);
         }

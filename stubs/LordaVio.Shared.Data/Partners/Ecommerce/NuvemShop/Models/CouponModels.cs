@@ -35,7 +35,7 @@ namespace LordaVio.Shared.Data.Partners.Ecommerce.NuvemShop.Models
 
         public string Value { get; set; }
 
-        /// <summary>False when the shop refused the coupon.</summary>
-        public bool Success { get; set; }
+        /// <summary>True unless the shop refused the coupon.</summary>
+        public bool Success { get; set; } = true;
     }
 }

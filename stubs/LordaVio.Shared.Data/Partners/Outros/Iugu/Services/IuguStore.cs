@@ -34,13 +34,14 @@ namespace LordaVio.Shared.Data.Partners.Outros.Iugu.Services
         internal static string Valor(decimal valor)
             => "R$ " + valor.ToString("#,0.00", Reais);
 
-        /// <summary>A pending invoice of the items for the customer, due today.</summary>
+        /// <summary>A pending invoice of the items for the customer, due today, with the address of its payment page.</summary>
         internal static FaturaDetalheModels NovaFatura(string apiKey, ItemClienteModels cliente, string assinaturaId, List<ItemFaturaModels> itens)
         {
             var agora = DateTime.Now;
+            var id = NovoId();
             return Adicionar(apiKey, "invoices", new FaturaDetalheModels
             {
-                Id = NovoId(),
+                Id = id,
                 CustomerId = cliente.Id,
                 CustomerName = cliente.Name,
                 Email = cliente.Email,
@@ -48,6 +49,7 @@ namespace LordaVio.Shared.Data.Partners.Outros.Iugu.Services
                 PayerCpfCnpj = cliente.CpfCnpj,
                 SubscriptionId = assinaturaId,
                 Status = "pending",
+                SecureUrl = "https://faturas.iugu.com/" + id,
                 DueDate = Data(agora),
                 Total = Valor(itens.Sum(x => x.PriceCents * x.Quantity) / 100m),
                 CreatedAtIso = agora,
