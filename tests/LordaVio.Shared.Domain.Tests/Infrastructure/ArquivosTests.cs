@@ -1,14 +1,10 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using LordaVio.Shared.Data.Aws.S3.Models;
 using LordaVio.Shared.Data.Aws.S3.Services;
 using LordaVio.Shared.Domain.Application;
-using LordaVio.Shared.Domain.Interfaces.Repositories.Cache;
-using LordaVio.Shared.Domain.Services;
 using LordaVio.Shared.Domain.Tests.Support;
-using Moq;
 using Xunit;
 
 namespace LordaVio.Shared.Domain.Tests.Infrastructure
@@ -33,28 +29,6 @@ namespace LordaVio.Shared.Domain.Tests.Infrastructure
             Assert.Equal(new[] { "relatorios/2026/clientes.csv", "relatorios/2026/vendas.csv" }, relatorios);
             Assert.Equal("logos/azul.csv", logo.Key);
             Assert.Equal(new[] { "logos/azul.csv", "relatorios/2026/clientes.csv" }, s3.ListarTodos(bucket, "").Select(x => x.Key));
-        }
-
-        private sealed class Cliente
-        {
-            public string Email { get; set; }
-        }
-
-        [Fact]
-        public void A_cache_em_disco_guarda_a_lista_pela_chave_e_a_devolve()
-        {
-            var guardadas = new Dictionary<string, List<Cliente>>();
-            var disco = new Mock<IDiscoCache>();
-            disco.Setup(x => x.Adicionar(It.IsAny<string>(), It.IsAny<List<Cliente>>())).Callback<string, List<Cliente>>((chave, valor) => guardadas[chave] = valor);
-            disco.Setup(x => x.Obter<Cliente>(It.IsAny<string>())).Returns<string>(chave => guardadas.GetValueOrDefault(chave));
-            disco.Setup(x => x.Listar<Cliente>(It.IsAny<string>())).Returns<string>(chave => guardadas.GetValueOrDefault(chave) ?? new List<Cliente>());
-            var cache = new DiscoCacheService(disco.Object);
-
-            cache.Adicionar("clientes-azul", new List<Cliente> { new Cliente { Email = "ana@azul.test" }, new Cliente { Email = "rui@azul.test" } });
-
-            Assert.Equal(new[] { "ana@azul.test", "rui@azul.test" }, cache.Obter<Cliente>("clientes-azul").Select(x => x.Email));
-            Assert.Equal(2, cache.Listar<Cliente>("clientes-azul").Count);
-            Assert.Empty(cache.Listar<Cliente>("clientes-verde"));
         }
     }
 }

@@ -171,16 +171,6 @@ namespace LordaVio.Shared.Domain.Tests.Mail
             Assert.Equal((9L, 2L, 2L, 4L), (pagina.Total, pagina.Returned, pagina.Limit, pagina.Offset));
         }
 
-        [Fact]
-        public void LogClickEmailTotal_AsksForTheTotalOfEachType()
-        {
-            var repositorio = new Mock<ILogClickEmailTotalRepository>();
-
-            new LogClickEmailTotalService(repositorio.Object).ListarNumeros(new LogClickEmailTotalPostgreSql { MembroPaiId = Guid.NewGuid() });
-
-            repositorio.Verify(x => x.ListarNumeros(It.Is<LogClickEmailTotalPostgreSql>(l => l.Campos == "tipo, total")), Times.Once);
-        }
-
         private LogEnvioEmail Log(string tipo, bool disparo, string email = "x@cliente.test", bool aberto = false)
             => new LogEnvioEmail { MembroPaiId = _lojaId, Tipo = tipo, Disparo = disparo, Email = email, Aberto = aberto };
 

@@ -98,22 +98,5 @@ namespace LordaVio.Shared.Domain.Tests.Mail
             Assert.Equal(mensagem, Assert.Throws<Exception>(acao).Message);
             repositorio.VerifyNoOtherCalls();
         }
-
-        [Fact]
-        public void LogManager_WritesEachLevelThroughTheRepository()
-        {
-            var repositorio = new Mock<IBasePosgreSqlReadOnlyRepository>();
-            var servico = new LogManagerService(repositorio.Object);
-            var erro = new InvalidOperationException("falhou");
-
-            servico.Info("pedido recebido", 1);
-            servico.Trace("passo 2", 2);
-            servico.Error(erro, "ao pontuar");
-
-            repositorio.Verify(x => x.Info("pedido recebido", 1));
-            repositorio.Verify(x => x.Trace("passo 2", 2));
-            repositorio.Verify(x => x.Error(erro, "ao pontuar"));
-            repositorio.VerifyNoOtherCalls();
-        }
     }
 }

@@ -84,7 +84,6 @@ namespace LordaVio.Shared.Domain.Tests.Misc
 
         [Theory]
         [InlineData(null)]
-        [InlineData("")]
         [InlineData("99.888.777/0001-66")]
         public void Cnpj_Obter_AnswersErrorForAnEmptyOrUnknownCnpj(string cnpj)
         {

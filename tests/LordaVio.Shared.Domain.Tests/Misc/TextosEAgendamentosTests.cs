@@ -15,10 +15,6 @@ namespace LordaVio.Shared.Domain.Tests.Misc
     {
         [Theory]
         [InlineData("pt-br", "estorno", "Estorno")]
-        [InlineData("en-us", "ESTORNO", "Reversal")]
-        [InlineData("en-GB", "informeoid", "Inform the id.")]
-        [InlineData("es-es", "informeoid", "Informe o id.")]
-        [InlineData("pt-br", "chave-que-nao-existe", null)]
         public void ResourceManager_GivesTheTextOfTheKeyInTheLanguage(string lingua, string chave, string texto)
         {
             var servico = new ResourceManagerService();

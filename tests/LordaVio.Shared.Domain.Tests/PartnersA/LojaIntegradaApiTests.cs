@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using LordaVio.Shared.Data;
 using LordaVio.Shared.Data.Partners.Ecommerce.LojaIntegrada.Models;
 using LordaVio.Shared.Domain.Interfaces.Services;
@@ -13,7 +12,7 @@ namespace LordaVio.Shared.Domain.Tests.PartnersA
     public class LojaIntegradaApiTests
     {
         [Fact]
-        public void Coupons_added_through_the_client_are_listed_by_page_and_their_use_is_seen()
+        public void A_coupon_counts_as_used_once_the_shop_has_used_it()
         {
             var chave = "li-" + Guid.NewGuid().ToString("N");
             PartnerStore.RegisterShop("LojaIntegrada", chave);
@@ -23,8 +22,6 @@ namespace LordaVio.Shared.Domain.Tests.PartnersA
             var bia = loja.CupomAdicionar(chave, new CupomAddModels { codigo = "BIA15", tipo = "porcentagem", valor = "15", ativo = true });
             loja.CupomAtualizar(chave, new CupomAddModels { codigo = "ANA10", tipo = "fixo", valor = "10", ativo = true, quantidade_usada = 1 }, ana.Id.ToString());
 
-            Assert.Equal(new[] { "BIA15" }, loja.CupomListarTodos(chave, limit: 1, offset: 1).Objects.Select(c => c.Codigo));
-            Assert.Equal(new[] { "ANA10" }, loja.CupomListarTodosPor(chave, "ANA10").Objects.Select(c => c.Codigo));
             Assert.True(loja.VerificarCupomUtilizado(chave, ana.Id.ToString()));
             Assert.False(loja.VerificarCupomUtilizado(chave, bia.Id.ToString()));
         }

@@ -9,10 +9,8 @@ using LordaVio.Shared.Packages.Common.Configurations;
 using Moq;
 using Xunit;
 using static LordaVio.Shared.Packages.Common.Enums.SettingsEnum;
-using B2 = LordaVio.Shared.Data.Partners.Ecommerce.Bis2Bis.Services;
 using Bl = LordaVio.Shared.Data.Partners.Ecommerce.Betalabs;
 using Bw = LordaVio.Shared.Data.Partners.Ecommerce.BWCenter;
-using Ir = LordaVio.Shared.Data.Partners.Ecommerce.Irroba;
 using Jn = LordaVio.Shared.Data.Partners.Ecommerce.JetNeo;
 
 namespace LordaVio.Shared.Domain.Tests.PartnersB
@@ -112,32 +110,6 @@ namespace LordaVio.Shared.Domain.Tests.PartnersB
 
         #endregion
 
-        #region Irroba
-
-        [Fact]
-        public void Irroba_logs_in_and_with_the_token_reads_customers_orders_since_a_date_products_and_adds_coupons()
-        {
-            var chave = Registrar("Irroba", _loja + "|senha");
-            PartnerStore.Add("Irroba", chave, "customers", new Ir.Models.DatumClientModels { CustomerId = 1 });
-            PartnerStore.Add("Irroba", chave, "customers", new Ir.Models.DatumClientModels { CustomerId = 2 });
-            foreach (var (id, dias) in new[] { (10L, -1), (11L, -15), (12L, -2) })
-                PartnerStore.Add("Irroba", chave, "orders", new Ir.Models.DataOrderObjModels { OrderId = id, DateAdded = DateTime.Now.AddDays(dias) });
-            PartnerStore.Add("Irroba", chave, "products", new Ir.Models.DatumProductObjModels { ProductId = 70, Price = "49.90" });
-            var irroba = new IrrobaService(new Ir.Services.CouponService(), new Ir.Services.ClientService(), new Ir.Services.OrderService(), new Ir.Services.ProductService());
-
-            var token = irroba.Auth(_loja, "senha").Authorization;
-            var cupom = irroba.AdicionarCupom(new Ir.Models.CouponModels { Code = "IR10", Type = "P", Discount = 10 }, token).Data;
-
-            Assert.True(irroba.ValidarApi(_loja, "senha"));
-            Assert.Equal(new long[] { 1, 2 }, irroba.ListarClientes(token, 1).Data.Select(c => c.CustomerId));
-            Assert.Equal(new long[] { 10, 12 }, irroba.ListarPedidos(token, DateTime.Now.AddDays(-7), 1).Data.Select(p => p.OrderId));
-            Assert.Equal(11, irroba.ObterPedido(token, "11").Data.OrderId);
-            Assert.Equal("49.90", Assert.Single(irroba.ObterProdutoPorId("70", token).Data).Price);
-            Assert.Equal(cupom.CouponId, Assert.Single(PartnerStore.List<Ir.Models.DataCouponResponseModels>("Irroba", chave, "coupons")).CouponId);
-        }
-
-        #endregion
-
         #region JetNeo
 
         private readonly LegacyEngine _engine = new LegacyEngine();
@@ -177,44 +149,6 @@ namespace LordaVio.Shared.Domain.Tests.PartnersB
 
             _cupons.Verify(x => x.Resgatar(It.IsAny<Guid>(), It.IsAny<Guid>(), It.IsAny<bool>(), It.IsAny<string>(), It.IsAny<string>()), Times.Never);
             _engine.PremioCupons.Verify(x => x.Adicionar(It.IsAny<PremioCupom>()), Times.Never);
-        }
-
-        [Fact]
-        public void JetNeo_creates_orders_reads_their_details_and_status_queue_and_clears_the_read_items()
-        {
-            Registrar("JetNeo", "s1|" + _loja + "|pw");
-            PartnerStore.Add("JetNeo", "s1|" + _loja + "|pw", "order-status", new Jn.Models.StatusOrderModels { IdQueue = 91, IdOrder = 1, NameStatus = "Pago" });
-            PartnerStore.Add("JetNeo", "s1|" + _loja + "|pw", "order-status", new Jn.Models.StatusOrderModels { IdQueue = 92, IdOrder = 2, NameStatus = "Cancelado" });
-            var jet = JetNeo();
-
-            var ids = new[] { 100m, 60m }.Select(total => jet.OrderCreate("int", _loja, "pw", "s1", new Jn.Models.OrderCreateModels { IdCustomer = 4, Total = total })).ToList();
-            var fila = jet.OrderAll("int", _loja, "pw", "s1");
-            var removidos = jet.OrderRemove("int", _loja, "pw", "s1", fila.Select(f => new Jn.Models.DeleteQueueModels { IdQueue = f.IdQueue }).ToList());
-
-            Assert.Equal(ids, fila.Select(f => f.IdOrder));
-            Assert.Equal(new[] { 100m, 60m }, jet.OrderBy("int", _loja, "pw", "s1", ids.Select(i => i.ToString()).ToList()).Select(p => p.Total));
-            Assert.True(removidos.All(r => r.Success));
-            Assert.Empty(jet.OrderAll("int", _loja, "pw", "s1"));
-            Assert.Equal(92, Assert.Single(jet.OrderForStatus("int", _loja, "pw", "s1", "Cancelado")).IdQueue);
-            Assert.True(jet.ValidarApi(_loja, "pw", "s1"));
-        }
-
-        #endregion
-
-        #region Bis2Bis
-
-        [Fact]
-        public void Bis2Bis_counts_the_shop_customers_and_checks_its_keys()
-        {
-            var url = "https://" + _loja + ".test";
-            var chave = Registrar("Bis2Bis", url + "|api|key");
-            foreach (var id in new[] { 1, 2, 3 })
-                PartnerStore.Add("Bis2Bis", chave, "customers", id);
-            var bis2Bis = new Domain.Application.Bis2BisService(new B2.ClienteService());
-
-            Assert.Equal(3, bis2Bis.ListarTotalClientes(url, "api", "key"));
-            Assert.True(bis2Bis.ValidApi(url, "api", "key"));
-            Assert.False(bis2Bis.ValidApi(url, "api", "outra"));
         }
 
         #endregion

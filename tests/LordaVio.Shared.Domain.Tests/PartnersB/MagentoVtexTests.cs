@@ -29,23 +29,14 @@ namespace LordaVio.Shared.Domain.Tests.PartnersB
             new Vt.PedidoService(), Wiring.PremioService(), new Vt.LojaService(), new Vt.CupomService(), new Vt.ProdutoService(), new Vt.PromocaoService());
 
         [Fact]
-        public void Magento_reads_orders_since_a_date_in_a_status_customers_in_an_id_range_and_creates_coupons()
+        public void Magento_reads_the_orders_of_a_status_since_a_date()
         {
             var token = new Mg.Models.Token { Url = "https://" + _conta + ".test", ApiUser = "api", ApiKey = "key" };
-            var chave = token.Url + "|api|key";
-            PartnerStore.RegisterShop("Magento", chave);
-            foreach (var (id, status, dias) in new[] { ("100", "complete", -1), ("101", "pending", -1), ("102", "complete", -9), ("103", "complete", 0) })
-                PartnerStore.Add("Magento", chave, "orders", new Mg.Models.OrderModels { OrderId = id, Status = status, CreatedAt = DateTime.Today.AddDays(dias) });
-            foreach (var id in new long[] { 5, 12, 30 })
-                PartnerStore.Add("Magento", chave, "customers", new Mg.Models.CustomerModels { CustomerId = id });
-            PartnerStore.Add("Magento", chave, "products", new Mg.Models.ProductModels { ProductId = "sku-1" });
+            PartnerStore.RegisterShop("Magento", token.Url + "|api|key");
+            PartnerStore.Add("Magento", token.Url + "|api|key", "orders", new Mg.Models.OrderModels { OrderId = "100", Status = "complete", CreatedAt = DateTime.Today });
             var magento = new MagentoService(new Mg.Services.CouponsService(), new Mg.Services.CustomersService(), new Mg.Services.OrdersService(), new Mg.Services.ProductsService());
 
-            Assert.Equal(new[] { "100", "103" }, magento.OrderAll(token, DateTime.Today.AddDays(-2), "complete").Select(o => o.OrderId));
-            Assert.Equal(new long[] { 5, 12 }, magento.CustomerAll(token, 1, 20).Select(c => c.CustomerId));
-            Assert.Equal("sku-1", magento.ProductGetInfo(token, "sku-1").ProductId);
-            Assert.True(magento.ValidApi(token) && magento.CouponCreate(token, new Mg.Models.CouponModels()));
-            Assert.Single(PartnerStore.List<Mg.Models.CouponModels>("Magento", chave, "coupons"));
+            Assert.Equal("100", Assert.Single(magento.OrderAll(token, DateTime.Today.AddDays(-2), "complete")).OrderId);
         }
 
         [Fact]

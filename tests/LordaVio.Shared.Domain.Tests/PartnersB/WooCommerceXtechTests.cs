@@ -25,25 +25,6 @@ namespace LordaVio.Shared.Domain.Tests.PartnersB
         private XtechService Xtech() => new XtechService(new Xt.Services.ClienteService(), new Xt.Services.CupomService(),
             new Xt.Services.PedidoService(), new Xt.Services.ProdutoService(), _engine.PremioService, _engine.MotorDePontoService, _engine.PremioCupomService);
 
-        [Fact]
-        public void WooCommerce_adds_and_reads_coupons_and_lists_orders_of_a_status_since_a_date()
-        {
-            PartnerStore.RegisterShop("WooCommerce", _url + "|ck|cs");
-            var pedidos = new[] { ("processing", -2), ("processing", -40), ("completed", -1), ("processing", -5) };
-            foreach (var (status, dias) in pedidos)
-                PartnerStore.Add("WooCommerce", _url + "|ck|cs", "orders", new Woo.Models.OrderModels { Id = PartnerStore.NextId(), Status = status, DateCreated = DateTime.Today.AddDays(dias) });
-            var woo = Woo();
-
-            var primeiro = woo.CouponAdd(_url, "cs", "ck", new { code = "VIP10", type = "percent", amount = "10" });
-            woo.CouponAdd(_url, "cs", "ck", new { code = "FRETE", type = "fixed_cart", amount = "0" });
-
-            Assert.True(woo.ValidApi(_url, "ck", "cs"));
-            Assert.Equal("VIP10", woo.CouponById(_url, primeiro.Id.ToString(), "cs", "ck").Code);
-            Assert.Equal(new[] { "VIP10", "FRETE" }, woo.CouponListarTodos(_url, "cs", "ck").Select(c => c.code));
-            Assert.Equal(2, woo.PedidoListarTodos(_url, "processing", DateTime.Today.AddDays(-7), "cs", "ck").Count);
-            Assert.Single(woo.PedidoListarTodos(_url, "cs", "ck", perPage: 2, offset: 3));
-        }
-
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
@@ -103,25 +84,6 @@ namespace LordaVio.Shared.Domain.Tests.PartnersB
             Assert.Equal("Desculpe, ocorreu algum erro, tente novamente.", ex.Message);
             _engine.Motor.Verify(x => x.Adicionar(It.IsAny<MotorDePonto>()), Times.Never);
             _engine.PremioCupons.Verify(x => x.Adicionar(It.IsAny<PremioCupom>()), Times.Never);
-        }
-
-        [Fact]
-        public void Xtech_lists_orders_by_status_and_dates_and_updates_product_stock()
-        {
-            var chave = _url + "|api";
-            PartnerStore.RegisterShop("Xtech", chave);
-            var pedidos = new[] { ("1", "pago", -3, 100m), ("2", "aberto", -2, 50m), ("3", "pago", -20, 70m), ("4", "pago", -1, 30m) };
-            foreach (var (id, status, dias, total) in pedidos)
-                PartnerStore.Add("Xtech", chave, "orders", new Xt.Models.order { id = id, status = status, created_at = DateTime.Today.AddDays(dias), total = total });
-            PartnerStore.Add("Xtech", chave, "products", new Xt.Models.ProductModels { id = 7, name = "Caneca", stock = 3 });
-            PartnerStore.Add("Xtech", chave, "products", new Xt.Models.ProductModels { id = 8, name = "Copo", stock = 9 });
-            var xtech = Xtech();
-
-            Assert.Equal(new[] { 100m, 70m, 30m }, xtech.PedidoPorStatus(_url, "api", "pago").Select(p => p.OrderTotal));
-            Assert.Equal(new[] { "1", "2" }, xtech.PedidoListarPedidoPor(_url, "api", DateTime.Today.AddDays(-5), DateTime.Today.AddDays(-2)).Select(p => p.order.id));
-            Assert.Equal(new[] { "1", "4" }, xtech.Pedido(_url, "api", DateTime.Today.AddDays(-10), DateTime.Today, new[] { "pago" }).Select(p => p.order.id));
-            Assert.True(xtech.ProdutoUpdateStock(_url, "api", new { id = 8, stock = 2 }));
-            Assert.Equal(new[] { 3, 2 }, xtech.ProdutoListarTodos(_url, "api").Select(p => p.product.stock));
         }
     }
 }

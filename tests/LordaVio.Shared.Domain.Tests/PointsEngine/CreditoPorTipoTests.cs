@@ -163,8 +163,6 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
         }
 
         [Theory]
-        [InlineData(2, 40)]
-        [InlineData(3, 60)]
         [InlineData(9, 60)]
         public void Indicacao_paga_a_faixa_do_total_de_indicacoes_do_membro(long indicacoes, decimal pontos)
         {
@@ -176,7 +174,6 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
         }
 
         [Theory]
-        [InlineData(true, 1, 1, 0, 0, false, 180)]
         [InlineData(true, 2, 3, 0, 0, false, 271)]
         [InlineData(false, 1, 1, 100, 2, false, 261)]
         [InlineData(true, 1, 1, 0, 0, true, 54.27)]

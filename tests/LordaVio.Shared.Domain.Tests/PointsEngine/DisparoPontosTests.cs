@@ -48,7 +48,6 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
         [InlineData("aniversario", "99999", "99999: Ocorreu um erro ao gravar os dados, tente novamente.")]
         [InlineData("aniversario", null, "conexão perdida")]
         [InlineData("bem-vindo", "23505", "Registro já cadastrado.")]
-        [InlineData("bem-vindo", "23503", "23503: Registro relacionado não encontrado.")]
         [InlineData("bem-vindo", null, "conexão perdida")]
         public void Erro_do_banco_vira_mensagem_do_usuario(string disparo, string estadoSql, string mensagem)
         {

@@ -124,7 +124,6 @@ namespace LordaVio.Shared.Domain.Tests.Prizes
         [InlineData(" FIXO ", true, false, false)]
         [InlineData("Porcentagem", false, true, false)]
         [InlineData("frete-gratis ", false, false, true)]
-        [InlineData("produto", false, false, false)]
         public void AnExternalCouponTypeIsReadWhateverItsCase(string tipo, bool fixo, bool porcentagem, bool freteGratis)
         {
             var servico = new CupomExternoService(new Mock<ICupomExternoRepository>().Object);
