@@ -79,7 +79,7 @@ namespace LordaVio.Shared.Domain.Entities
         }
 
         public void PreencherAtivo(Premio obj) {
-            if (obj.Name.ToUpper().Contains("SEM NOME") || obj.Name.ToUpper().Contains("NONE") || obj.Name.ToUpper().Contains("NOME") || obj.Points <= 0) Active = false;
+            if (string.IsNullOrWhiteSpace(obj.Name) || obj.Name.ToUpper().Contains("SEM NOME") || obj.Name.ToUpper().Contains("NONE") || obj.Name.ToUpper().Contains("NOME") || obj.Points <= 0) Active = false;
         }
 
         public void PreencherImagem(Premio obj) {
@@ -96,7 +96,7 @@ namespace LordaVio.Shared.Domain.Entities
 
         public void NormalizarDados(Premio premio) {
             if (string.IsNullOrEmpty(premio.Id)) premio.Id = Guid.NewGuid().ToString();
-            if (premio.Name.ToUpper().Contains("SEM NOME") || premio.Name.ToUpper().Contains("NONE") || premio.Name.ToUpper().Contains("NOME") || premio.Points <= 0) Active = false;
+            if (string.IsNullOrWhiteSpace(premio.Name) || premio.Name.ToUpper().Contains("SEM NOME") || premio.Name.ToUpper().Contains("NONE") || premio.Name.ToUpper().Contains("NOME") || premio.Points <= 0) Active = false;
             if (!string.IsNullOrWhiteSpace(premio.Name)) Name = premio.Name.ToLower();
             if (string.IsNullOrWhiteSpace(premio.Image)) Image = Settings.SemImagem;
         }
