@@ -105,6 +105,7 @@ namespace LordaVio.Shared.Domain.Application.ExportarRelatorio
                 catch (Exception exception)
                 {
                     Console.WriteLine(exception.Message);
+                    throw;
                 }
             }
 
