@@ -63,6 +63,7 @@ namespace LordaVio.Shared.Domain.Application.ExportarRelatorio
                 catch (Exception exception)
                 {
                     Console.WriteLine(exception.Message);
+                    throw;
                 }
             }
 
