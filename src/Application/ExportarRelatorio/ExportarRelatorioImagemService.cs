@@ -65,6 +65,7 @@ namespace LordaVio.Shared.Domain.Application.ExportarRelatorio
                 catch (Exception exception)
                 {
                     Console.WriteLine(exception.Message);
+                    throw;
                 }
             }
 
