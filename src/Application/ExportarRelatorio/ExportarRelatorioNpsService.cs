@@ -72,6 +72,7 @@ namespace LordaVio.Shared.Domain.Application.ExportarRelatorio
                 catch (Exception exception)
                 {
                     Console.WriteLine(exception.Message);
+                    break;
                 }
             }
 
