@@ -98,6 +98,7 @@ namespace LordaVio.Shared.Domain.Application.ExportarRelatorio
                 catch (Exception exception)
                 {
                     Console.WriteLine(exception.Message);
+                    throw;
                 }
             }
 
