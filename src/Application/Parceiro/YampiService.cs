@@ -26,7 +26,7 @@ namespace LordaVio.Shared.Domain.Application.Parceiro
 
             var documento = Util.ToReplaceCpfCnpj(cliente.Cpf);
 
-            var celularYampi = cliente.Phone.AreaCode + cliente.Phone.Number;
+            var celularYampi = cliente.Phone?.AreaCode + cliente.Phone?.Number;
 
             if (string.IsNullOrWhiteSpace(documento))
                 throw new Exception(_localizers["lbinformeodocumento"]);
