@@ -124,7 +124,7 @@ namespace LordaVio.Shared.Domain.Application.Parceiro
 
             membro.Name = string.IsNullOrWhiteSpace(membro.Name) ? membro.Document : membro.Name;
 
-            if (membro.StoreId == null)
+            if (clienteParceiroViewModel.MembroPaiId == default)
                 throw new Exception("Desculpe nenhuma loja encontrada, contate o suporte.");
 
             if (string.IsNullOrWhiteSpace(membro.Email))
