@@ -103,7 +103,7 @@ namespace LordaVio.Shared.Domain.Application.Parceiro
                 Birthdate = null
             };
 
-            if (membro.StoreId == null)
+            if (clienteParceiroViewModel.MembroPaiId == default)
                 throw new Exception("Desculpe nenhuma loja encontrada, contate o suporte.");
 
             if (string.IsNullOrWhiteSpace(membro.Email))
