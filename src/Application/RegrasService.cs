@@ -537,6 +537,7 @@ namespace LordaVio.Shared.Domain.Application
                 catch (Exception exc)
                 {
                     Console.WriteLine(exc.Message);
+                    obj.Rules.Customization.Banner = null;
                 }
             }
 
@@ -559,6 +560,7 @@ namespace LordaVio.Shared.Domain.Application
                 catch (Exception exc)
                 {
                     Console.WriteLine(exc.Message);
+                    obj.Rules.Customization.HomeBanner = null;
                 }
             }
             if (obj.Rules.Customization != null && !string.IsNullOrWhiteSpace(obj.Rules.Customization.CardIcon))
@@ -580,6 +582,7 @@ namespace LordaVio.Shared.Domain.Application
                 catch (Exception exc)
                 {
                     Console.WriteLine(exc.Message);
+                    obj.Rules.Customization.CardIcon = null;
                 }
             }
 
@@ -602,6 +605,7 @@ namespace LordaVio.Shared.Domain.Application
                 catch (Exception exc)
                 {
                     Console.WriteLine(exc.Message);
+                    obj.Rules.Customization.Icon = null;
                 }
             }
 
