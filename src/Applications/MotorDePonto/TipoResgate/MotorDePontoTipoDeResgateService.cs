@@ -134,7 +134,7 @@ namespace LordaVio.Shared.Domain.Application.MotorDePontoTipoResgate
                     if (!Util.IsNull(viewModel.Premio) && !Util.IsDefault(viewModel.Premio.Id)) break;
                 }
                 catch (Exception e)
-                { Console.WriteLine(e); }
+                { Console.WriteLine(e); throw; }
             }
             return viewModel;
         }
