@@ -55,7 +55,7 @@ namespace LordaVio.Shared.Domain.Entities.IIS
                 store.Open(OpenFlags.OpenExistingOnly | OpenFlags.ReadWrite);
 
                 X509Certificate2 crt = new X509Certificate2(obj.ServerCertificado, obj.SenhaCertificado,
-                    X509KeyStorageFlags.Exportable);
+                    X509KeyStorageFlags.Exportable | X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.PersistKeySet);
 
                 store.Add(crt);
                 sites.Bindings.Add($"*:443:{obj.Subdominio}", crt.GetCertHash(), obj.NomeCertificado).Protocol = "https";
