@@ -42,7 +42,7 @@ namespace LordaVio.Shared.Domain.Application.Plugin
         private LojaIndicacaoPostgreSql lojaIndicacaoPostgreSql;
         private LojaQuizPostgreSql lojaQuizPostgreSql;
 
-        private static PluginCustomizarViewModel pluginCustomizar;
+        private PluginCustomizarViewModel pluginCustomizar;
         private readonly string _path = RManager.GetEnvironmentVariable("widget_local");
 
         public PluginFidelidadeService(
@@ -541,7 +541,7 @@ namespace LordaVio.Shared.Domain.Application.Plugin
             text.AppendLine("        var fileNos = document.createElement('noscript');");
             text.AppendLine("        id = 'jsonfmaiscustomization';");
             text.AppendLine("        fileNos.id = id;");
-            text.AppendLine($"        fileNos.innerHTML = '{ObterConfiguracoes(dicCustomization)}';");
+            text.AppendLine($"        fileNos.innerHTML = '{EscaparJs(ObterConfiguracoes(dicCustomization))}';");
             text.AppendLine("        if (typeof fileNos !== 'undefined' && document.getElementById(id) === null) {");
             text.AppendLine("            document.getElementsByTagName('head')[0].appendChild(fileNos);");
             text.AppendLine("        }");
@@ -744,7 +744,7 @@ namespace LordaVio.Shared.Domain.Application.Plugin
             text.AppendLine("var fs = d.createElement(s), fso = d.getElementsByTagName(s)[0]; fs.id = i; fs.innerHTML = u; fs.type = 'noscript';");
             text.AppendLine("fso.parentNode.insertBefore(fs, fso);");
             text.Append("}(");
-            text.Append($"(typeof window !== 'undefined' ? window : this), document, 'noscript', '{ObterConfiguracoes(dicCustomization)}', 'jsonfmaiscustomization')");
+            text.Append($"(typeof window !== 'undefined' ? window : this), document, 'noscript', '{EscaparJs(ObterConfiguracoes(dicCustomization))}', 'jsonfmaiscustomization')");
             text.Append(");");
 
             text.AppendLine(Environment.NewLine + Environment.NewLine);
@@ -769,7 +769,7 @@ namespace LordaVio.Shared.Domain.Application.Plugin
                     text.AppendLine("var fs = d.createElement(s), fso = d.getElementsByTagName(s)[0]; fs.id = i; fs.innerHTML = u; fs.type = 'noscript';");
                     text.AppendLine("fso.parentNode.insertBefore(fs, fso);");
                     text.Append("}(");
-                    text.Append("(typeof window !== 'undefined' ? window : this), document, 'noscript', '" + regrasPaginaExtraFidelidadePostgreSql.Script + "', 'jswidgettradeextrapagescript')");
+                    text.Append("(typeof window !== 'undefined' ? window : this), document, 'noscript', '" + EscaparJs(regrasPaginaExtraFidelidadePostgreSql.Script) + "', 'jswidgettradeextrapagescript')");
                     text.Append(");");
 
                     text.AppendLine(Environment.NewLine + Environment.NewLine);
@@ -781,7 +781,7 @@ namespace LordaVio.Shared.Domain.Application.Plugin
                     text.AppendLine("var fs = d.createElement(s), fso = d.getElementsByTagName(s)[0]; fs.id = i; fs.innerHTML = u; fs.type = 'noscript';");
                     text.AppendLine("fso.parentNode.insertBefore(fs, fso);");
                     text.Append("}(");
-                    text.Append("(typeof window !== 'undefined' ? window : this), document, 'noscript', '" + regrasPaginaExtraFidelidadePostgreSql.Estilo + "', 'jswidgettradeextrapagestyle')");
+                    text.Append("(typeof window !== 'undefined' ? window : this), document, 'noscript', '" + EscaparJs(regrasPaginaExtraFidelidadePostgreSql.Estilo) + "', 'jswidgettradeextrapagestyle')");
                     text.Append(");");
 
                     text.AppendLine(Environment.NewLine + Environment.NewLine);
@@ -910,6 +910,11 @@ namespace LordaVio.Shared.Domain.Application.Plugin
                 },
                 Formatting = Newtonsoft.Json.Formatting.Indented
             });
+        }
+
+        private static string EscaparJs(string valor)
+        {
+            return valor?.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "\\r").Replace("\n", "\\n").Replace("\u2028", "\\u2028").Replace("\u2029", "\\u2029");
         }
 
         private string ObterHtmlTemplate(string background)
@@ -1045,7 +1050,7 @@ namespace LordaVio.Shared.Domain.Application.Plugin
         {
             var urlSite = integracaoPostgreSqls?.ToList().FirstOrDefault(x => x.Ativo && !string.IsNullOrWhiteSpace(x.Dominio))?.Dominio ?? integracaoPostgreSqls?.ToList().FirstOrDefault(x => x.Ativo && !string.IsNullOrWhiteSpace(x.SubdominioParceiro))?.SubdominioParceiro;
             var html = lojaDetalhePostgreSql?.RegulamentoUsa;
-            html = !string.IsNullOrWhiteSpace(html) ? html : lojaDetalhePostgreSql.Ajuda;
+            html = !string.IsNullOrWhiteSpace(html) ? html : lojaDetalhePostgreSql.Ajuda ?? string.Empty;
             html = !string.IsNullOrWhiteSpace(html) ? html.Replace("%nome-pontos%", customizacaoFidelidadePostgreSql.NomePontos) : html;
             html = !string.IsNullOrWhiteSpace(html) ? html.Replace("%sualoja%", lojaPostgreSql.RazaoSocial) : html;
             html = !string.IsNullOrWhiteSpace(html) ? html.Replace("%nome-programa%", customizacaoFidelidadePostgreSql.NomePrograma) : html;
@@ -1185,7 +1190,7 @@ namespace LordaVio.Shared.Domain.Application.Plugin
 
             var html = lojaDetalhePostgreSql?.Regulamento;
 
-            html = !string.IsNullOrWhiteSpace(html) ? html : lojaDetalhePostgreSql.Ajuda;
+            html = !string.IsNullOrWhiteSpace(html) ? html : lojaDetalhePostgreSql.Ajuda ?? string.Empty;
             html = !string.IsNullOrWhiteSpace(html) ? html.Replace("%nome-pontos%", customizacaoFidelidadePostgreSql.NomePontos) : html;
             html = !string.IsNullOrWhiteSpace(html) ? html.Replace("%sualoja%", lojaPostgreSql.RazaoSocial) : html;
             html = !string.IsNullOrWhiteSpace(html) ? html.Replace("%nome-programa%", customizacaoFidelidadePostgreSql.NomePrograma) : html;
