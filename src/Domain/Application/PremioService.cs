@@ -367,7 +367,7 @@ namespace LordaVio.Shared.Domain.Application
 				Id = id
 			});
 
-			resultado.PreencherResultado(resultado);
+			resultado?.PreencherResultado(resultado);
 
 			return resultado;
 		}
