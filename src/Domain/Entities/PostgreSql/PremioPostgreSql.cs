@@ -135,7 +135,7 @@ namespace LordaVio.Shared.Domain.Entities.PostgreSql
 
         public void PreencherAtivo(PremioPostgreSql obj)
         {           
-            if (obj.Nome.ToUpper().Contains("SEM NOME")
+            if (obj.Nome == null || obj.Nome.ToUpper().Contains("SEM NOME")
                 || obj.Nome.ToUpper().Contains("NONE")
                 || obj.Nome.ToUpper().Contains("NOME")
                 || obj.Pontos <= 0)
@@ -176,7 +176,7 @@ namespace LordaVio.Shared.Domain.Entities.PostgreSql
             if (premio.Id == default(Guid))
                 premio.Id = Guid.NewGuid();
 
-            if (premio.Nome.ToUpper().Contains("SEM NOME")
+            if (premio.Nome == null || premio.Nome.ToUpper().Contains("SEM NOME")
                 || premio.Nome.ToUpper().Contains("NONE")
                 || premio.Nome.ToUpper().Contains("NOME") 
                 || premio.Pontos <= 0)
