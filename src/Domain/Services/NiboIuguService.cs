@@ -376,6 +376,11 @@ namespace LordaVio.Shared.Domain.Services
                 Date = data.ToString("yyyy-MM-dd")
             });
 
+            if (recebimento == null || !string.IsNullOrWhiteSpace(recebimento.Error))
+            {
+                throw new Exception("Ocorreu algum erro no recebimento.");
+            }
+
             return registro;
         }
 
@@ -434,6 +439,11 @@ namespace LordaVio.Shared.Domain.Services
                 ScheduleId = registro.ScheduleId,
                 Date = data.ToString("yyyy-MM-dd")
             });
+
+            if (pagar == null || !string.IsNullOrWhiteSpace(pagar.Error))
+            {
+                throw new Exception("Ocorreu algum erro no pagamento.");
+            }
 
             return registro;
         }
