@@ -48,7 +48,7 @@ namespace LordaVio.Shared.Domain.Services
             status = string.IsNullOrWhiteSpace(status) ? "" : status;
             email = string.IsNullOrWhiteSpace(email) ? "" : email;
             periodo = string.IsNullOrWhiteSpace(periodo) ? "" : periodo;
-            pagina = string.IsNullOrWhiteSpace(pagina) ? "1" : pagina;
+            pagina = string.IsNullOrWhiteSpace(pagina) ? "0" : pagina;
             totalPorPagina = string.IsNullOrWhiteSpace(totalPorPagina) ? "10" : totalPorPagina;
 
             var pa = int.Parse(totalPorPagina);
