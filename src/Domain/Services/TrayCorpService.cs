@@ -87,22 +87,14 @@ namespace LordaVio.Shared.Domain.Services
 
                 if ((decimal)b.SaldoEmDinheiroDisponivel <= 0) throw new Exception("Desculpe, seu saldo é insuficiente para realizar este resgate. Tente outro prêmio");
 
-                var cp = CadastrarCreditoEmConta(new CouponTrayCorpAddViewModels
-                {
-                    StoreId = storeId,
-                    CouponValue = (decimal)b.SaldoEmDinheiroDisponivel,
-                    Document = document,
-                    Email = member.Email,
-                    Description = "Resgate de cashback",
-                    Code = GerarCupomHelper.GerarPor(document),
-                });
+                var codigoCupom = GerarCupomHelper.GerarPor(document);
 
-                if (string.IsNullOrWhiteSpace(cp.Code)) throw new Exception("Desculpe, ocorreu algum erro ao tentar cadastrar o cupom, tente novamente.");
+                if (string.IsNullOrWhiteSpace(codigoCupom)) throw new Exception("Desculpe, ocorreu algum erro ao tentar cadastrar o cupom, tente novamente.");
 
                 var motorDePonto = _motorDePontoService.ResgatarValorEmReais(new MotorDePontoResgatarReais
                 {
                     Documento = document,
-                    CodigoCupom = cp.Code,
+                    CodigoCupom = codigoCupom,
                     MembroPaiId = storeId,
                     LocalVenda = SettingsEnum.LocalVenda.PLATAFORMA,
                     Parceiro = SettingsEnum.Parceiros.TrayCorp,
@@ -115,6 +107,18 @@ namespace LordaVio.Shared.Domain.Services
 
                 if (!motorDePonto.Sucesso)
                     throw new Exception("Desculpe, ocorreu algum erro, tente novamente.");
+
+                var cp = CadastrarCreditoEmConta(new CouponTrayCorpAddViewModels
+                {
+                    StoreId = storeId,
+                    CouponValue = (decimal)b.SaldoEmDinheiroDisponivel,
+                    Document = document,
+                    Email = member.Email,
+                    Description = "Resgate de cashback",
+                    Code = codigoCupom,
+                });
+
+                if (string.IsNullOrWhiteSpace(cp.Code)) throw new Exception("Desculpe, ocorreu algum erro ao tentar cadastrar o cupom, tente novamente.");
 
                 var msg = Settings.ResgateCashback(Util.GetMoneyReal((decimal)b.SaldoEmDinheiroDisponivel));
 

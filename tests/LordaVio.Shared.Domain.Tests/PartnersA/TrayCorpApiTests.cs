@@ -32,17 +32,16 @@ namespace LordaVio.Shared.Domain.Tests.PartnersA
         }
 
         [Theory]
-        [InlineData(0, 20)]
-        [InlineData(15, 15)]
-        public void The_cashback_the_balance_is_worth_is_credited_on_the_current_account(decimal valorMaximo, decimal credito)
+        [InlineData(0)]
+        [InlineData(15)]
+        public void No_cashback_is_credited_while_the_points_are_not_debited(decimal valorMaximo)
         {
             var resgate = Loja(saldo: 400, porcentagem: 5, valorMaximo);
 
-            // The legacy engine's ResgatarValorEmReais, which the redemption ends with, is not implemented (first commit).
+            // The legacy engine's ResgatarValorEmReais, which debits the points before the credit, is not implemented (first commit).
             Assert.Throws<NotSupportedException>(() => resgate.Get<ITrayCorpService>().Coupon(Resgate.Documento, resgate.StoreId, resgate.Membro));
 
-            var lancamento = Assert.Single(PartnerStore.List<CurrentAccountEntry>("TrayCorp", _token, "credits"));
-            Assert.Equal((resgate.Membro.Email, credito, "Resgate de cashback"), (lancamento.Email, lancamento.Entry.valor, lancamento.Entry.observacao));
+            Assert.Empty(PartnerStore.List<CurrentAccountEntry>("TrayCorp", _token, "credits"));
         }
 
         [Theory]
