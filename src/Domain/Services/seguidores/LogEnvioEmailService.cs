@@ -68,6 +68,7 @@ namespace LordaVio.Shared.Domain.Services
             do
             {
                 var logsClicados = Listar(membroPaiId, "", offset, 1000).ToList();
+                var possuiRegistros = logsClicados.Any();
 
                 logsClicados = logsClicados.Where(x => x.Aberto).ToList();
 
@@ -78,7 +79,7 @@ namespace LordaVio.Shared.Domain.Services
                 }
 
                 offset += 1000;
-                continuar = logsClicados.Any();
+                continuar = possuiRegistros;
             } while (continuar);
 
             ExcelHelper.FromDataTable(list, autoFaker);
