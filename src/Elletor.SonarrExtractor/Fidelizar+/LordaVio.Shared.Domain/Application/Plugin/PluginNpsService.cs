@@ -118,11 +118,11 @@ namespace LordaVio.Shared.Domain.Application.Plugin
             builder.Append("            <span class='fmais-star-icon-w' aria-hidden='true'></span>");
             builder.Append("        </button>");
             builder.Append("    </div>");
-            builder.Append("<p class='fmais-review-block-title review-block-title'>&mdash; " + item.Nome + "<strong style='padding-left: 25px;'>" + item.Data + "</strong></p>");
-            builder.Append("<p class='fmais-review-block-description review-block-description'>" + item.Resposta + "</p>");
+            builder.Append("<p class='fmais-review-block-title review-block-title'>&mdash; " + System.Net.WebUtility.HtmlEncode(item.Nome) + "<strong style='padding-left: 25px;'>" + item.Data + "</strong></p>");
+            builder.Append("<p class='fmais-review-block-description review-block-description'>" + System.Net.WebUtility.HtmlEncode(item.Resposta) + "</p>");
             if (!string.IsNullOrWhiteSpace(item.RespostaLoja))
             {
-                builder.Append("<p class='fmais-review-block-description review-block-description'><strong>&minus; Res.:</strong> " + item.RespostaLoja + "</p>");
+                builder.Append("<p class='fmais-review-block-description review-block-description'><strong>&minus; Res.:</strong> " + System.Net.WebUtility.HtmlEncode(item.RespostaLoja) + "</p>");
             }
             builder.Append("</div>");
         }
