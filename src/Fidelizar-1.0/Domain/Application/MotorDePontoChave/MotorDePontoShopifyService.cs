@@ -72,7 +72,7 @@ namespace LordaVio.Shared.Domain.Application.MotorDePontoChave
 
         private static decimal ValorASerPontuado(OrderPedidosModels pedido)
         {
-            var calc = Util.ToDecimal(pedido.TotalLineItemsPrice) - Util.ToDecimal(pedido.CurrentTotalDiscounts) - Util.ToDecimal(pedido.CurrentTotalTax) - Util.ToDecimal(pedido.TotalShippingPriceSet.ShopMoney.Amount);
+            var calc = Util.ToDecimal(pedido.TotalLineItemsPrice) - Util.ToDecimal(pedido.CurrentTotalDiscounts) - Util.ToDecimal(pedido.CurrentTotalTax) - (pedido.TotalShippingPriceSet != null ? Util.ToDecimal(pedido.TotalShippingPriceSet.ShopMoney.Amount) : 0m);
             if (calc <= 0)
                 calc = 0;
             return calc;
