@@ -90,6 +90,7 @@ namespace LordaVio.Shared.Domain.Application.ExportarRelatorio
                 catch (System.Exception ex)
                 {
                     System.Console.WriteLine(ex.Message);
+                    throw;
                 }
             }
 
