@@ -237,7 +237,7 @@ namespace LordaVio.Shared.Domain.Application
         {
             var token = GerarToken(sql);
             sql.JwtToken = token.Key;
-            var time = new TimeSpan(0, 0, _jwtHelper._diasParaExpirar, 0);
+            var time = new TimeSpan(_jwtHelper._diasParaExpirar, 0, 0, 0);
 
             var autenticacao = new Autenticacao
             {
@@ -246,7 +246,7 @@ namespace LordaVio.Shared.Domain.Application
                 Expired = token.Value,
                 ExpiresIn = long.Parse(time.TotalMinutes.ToString()),
                 MemberId = sql.Id,
-                StoreId = sql.Id,
+                StoreId = sql.MembroPaiId,
                 Username= sql.Email?.ToLowerCase(),
                 ProfileId = (int)Profile.Atendente,
                 CompanyName = sql.Nome,

@@ -60,7 +60,7 @@ namespace LordaVio.Shared.Domain.Tests.Shops
             var doAtendente = app.Login(Entrada(atendente.Email, "senha-caixa", loja.Id));
             var doInterno = app.Login(Entrada(interno.Email, "senha-interna", loja.Id));
 
-            Assert.Equal((atendente.Id, 10), (doAtendente.StoreId, doAtendente.ProfileId));
+            Assert.Equal((loja.Id, 10), (doAtendente.StoreId, doAtendente.ProfileId));
             Assert.Equal((loja.Id, interno.Email, true), (doInterno.StoreId, doInterno.Username, doInterno.Internal.Value));
             Assert.Throws<UnauthorizedAccessException>(() => app.Login(Entrada(interno.Email, "errada", loja.Id)));
         }

@@ -40,7 +40,7 @@ namespace LordaVio.Shared.Domain.Tests.Shops
             Login(classe).ValidarAcesso("Jwt " + doAtendente.AccessToken);
 
             Assert.Equal((loja.Id, loja.Usuario, (int)SettingsEnum.Perfil.Loja, "Casa da Marta", false), (daLoja.StoreId, daLoja.Username, daLoja.ProfileId, daLoja.CompanyName, daLoja.Internal.Value));
-            Assert.Equal((atendente.Id, atendente.Email, 10, "JOANA DIAS"), (doAtendente.StoreId, doAtendente.Username, doAtendente.ProfileId, doAtendente.CompanyName));
+            Assert.Equal((loja.Id, atendente.Email, 10, "JOANA DIAS"), (doAtendente.StoreId, doAtendente.Username, doAtendente.ProfileId, doAtendente.CompanyName));
             Assert.Equal(Util.EncryptOne("senha-caixa"), atendente.Senha);
             _contas.Container.Repo<Interfaces.Repositories.PostgreSql.ILojaRepository>().Verify(x => x.ObterPorId(It.Is<LojaPostgreSql>(l => l.Id == loja.Id)));
             _contas.Container.Repo<IAtendenteRepository>().Verify(x => x.Obter(atendente.Id));
