@@ -19,7 +19,7 @@ namespace LordaVio.Shared.Domain.Application
 
             var calculoAcimaValorCorte = Math.Floor(acimaDobro * obj.Settings.ValorPontoAcimaComDobro);
 
-            var calculoAbaixoValorCorte = Math.Floor((obj.RealValue - acimaDobro) * obj.Settings.ValorPonto);
+            var calculoAbaixoValorCorte = Math.Floor(((obj.RealValue - acimaDobro) / obj.Settings.ValorReal) * obj.Settings.ValorPonto);
 
             return Math.Round(calculoAcimaValorCorte + calculoAbaixoValorCorte, 2);
         }

@@ -176,6 +176,7 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
         [Theory]
         [InlineData(true, 2, 3, 0, 0, false, 271)]
         [InlineData(false, 1, 1, 100, 2, false, 261)]
+        [InlineData(false, 2, 1, 100, 2, false, 211)]
         [InlineData(true, 1, 1, 0, 0, true, 54.27)]
         public void Compra_calcula_os_pontos_pelo_valor_pelo_dobro_ou_pelo_meio_de_pagamento(
             bool porValor, decimal valorReal, decimal valorPonto, decimal dobroAcimaDe, decimal pontoNoDobro, bool pix, decimal pontos)
