@@ -83,7 +83,7 @@ namespace LordaVio.Shared.Domain.Application
                 AccessToken = loja.JwtToken,
                 TokenType = "Jwt",
                 Expired = token.Value,
-                ExpiresIn = (long)new TimeSpan(0, 0, jwtHelper._diasParaExpirar, 0).TotalMinutes,
+                ExpiresIn = (long)new TimeSpan(jwtHelper._diasParaExpirar, 0, 0, 0).TotalMinutes,
                 MemberId = loja.Id,
                 StoreId = loja.Id,
                 Username = loja.Usuario?.ToLowerCase(),
