@@ -209,7 +209,7 @@ namespace LordaVio.Shared.Domain.Application
                 if (clientesQueResgataram > 0)
                 {
                     clientesFieisViewModel.ClientesQueResgataram = clientesQueResgataram;
-                    clientesFieisViewModel.PorcetagemDeClientesFieis = clientesFieisViewModel.ClientesQueResgataram / double.Parse(totalClientes.ToString()) * 100;
+                    clientesFieisViewModel.PorcetagemDeClientesQueResgataram = clientesFieisViewModel.ClientesQueResgataram / double.Parse(totalClientes.ToString()) * 100;
                 }
 
                 var dashboard = new DashboardViewModel
