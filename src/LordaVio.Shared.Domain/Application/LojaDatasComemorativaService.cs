@@ -46,6 +46,11 @@ namespace LordaVio.Shared.Domain.Application
             var data = ObterPorId(lojaDatasComemorativaViewModel);
             data.Nome = lojaDatasComemorativaViewModel.Name;
             data.DataComemorativa = lojaDatasComemorativaViewModel.CommemorativeDate;
+            data.Ativo = lojaDatasComemorativaViewModel.Active;
+            data.Pontos = lojaDatasComemorativaViewModel.Points;
+            data.EventoAnual = lojaDatasComemorativaViewModel.AnnualEvent;
+            data.TituloEmail = lojaDatasComemorativaViewModel.EmailTitle;
+            data.MensagemEmail = lojaDatasComemorativaViewModel.EmailMessage;
             data.ResponsavelAlteracao = lojaDatasComemorativaViewModel.AccountManager;
             data.DataAlteracao = Util.DataHoraBrasilia;
             data.PreencherChave(data);
