@@ -159,7 +159,7 @@ namespace LordaVio.Shared.Domain.Application
 
             lojaResponse.JwtToken = token.Key;
 
-            var time = new TimeSpan(0, 0, _jwtHelper._diasParaExpirar, 0);
+            var time = new TimeSpan(_jwtHelper._diasParaExpirar, 0, 0, 0);
 
             return new Autenticacao
             {
