@@ -29,7 +29,17 @@ namespace LordaVio.Shared.Domain.Application
 
             if (membro.ValidarEmail)
             {
-                membroClientePostgreSql = ObterPorEmail(membro);
+                if (!Util.IsNull(membroClientePostgreSql))
+                {
+                    throw new System.Exception(RManagerLang.JaCadastrado(membro.Language));
+                }
+
+                var filtroEmail = new MembroClientePostgreSql();
+
+                filtroEmail.PreencherListarPorEmail(Util.ToLowerCase(membro.Email), membro.Language);
+                filtroEmail.PreencherListarPorMembroPaiId(membro.MembroPaiId, membro.Language);
+
+                membroClientePostgreSql = _membroClienteRepository.Obter(filtroEmail);
 
                 if (!Util.IsNull(membroClientePostgreSql))
                 {
