@@ -75,7 +75,7 @@ namespace LordaVio.Shared.Domain.Application.MotorDePonto
                     if (string.IsNullOrWhiteSpace(item))
                         continue;
 
-                    obterProdutoSku = _resgatarService.ProdutoPorSku(obj.Integracao.ApiKey, premioPostgreSql.Sku);
+                    obterProdutoSku = _resgatarService.ProdutoPorSku(obj.Integracao.ApiKey, item);
 
                     if (obterProdutoSku is not null)
                         break;
