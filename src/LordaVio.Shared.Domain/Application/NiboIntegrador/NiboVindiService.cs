@@ -309,8 +309,9 @@ namespace LordaVio.Shared.Domain.Application.NiboIntegrador
                             _databaseAsync.KeyDelete(item.Id);
                         }
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        Console.WriteLine(ex.Message);
                     }
                 }
 
@@ -414,7 +415,7 @@ namespace LordaVio.Shared.Domain.Application.NiboIntegrador
                 {
                     CompanyName = item.Name?.ToUpper()
                 },
-                Phone = item.Phones.FirstOrDefault().Number,
+                Phone = item.Phones?.FirstOrDefault()?.Number,
                 Address = new AddressClienteAddModels
                 {
                     Country = "BRASIL",
@@ -428,9 +429,9 @@ namespace LordaVio.Shared.Domain.Application.NiboIntegrador
                 },
                 Communication = new CommunicationClienteAddModels
                 {
-                    CellPhone = item.Phones.FirstOrDefault().Number,
+                    CellPhone = item.Phones?.FirstOrDefault()?.Number,
                     Email = item.Email?.ToLower(),
-                    Phone = item.Phones.FirstOrDefault().Number,
+                    Phone = item.Phones?.FirstOrDefault()?.Number,
                     ContactName = item.Name?.ToUpper(),
                     WebSite = parceiro?.Url?.ToLowerCase()
                 },
@@ -527,7 +528,7 @@ namespace LordaVio.Shared.Domain.Application.NiboIntegrador
                 DueDate = objReceber.Csv.DataConfirmacao.ToDate()
             };
             var result = _pagamentoService.Adicionar(pagamento);
-            if (result is null)
+            if (result is null || !string.IsNullOrWhiteSpace(result.Error))
             {
                 //Ocorreu erro no lançamento
                 throw new Exception("Ocorreu algum erro no lançamento.");
