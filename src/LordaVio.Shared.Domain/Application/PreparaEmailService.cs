@@ -676,7 +676,7 @@ namespace LordaVio.Shared.Domain.Application
             templateAtivo = templateAtivo.Replace("%loja%", loja.RazaoSocial);
             templateAtivo = templateAtivo.Replace("%ano%", Util.DataHoraBrasilia.Year.ToString());
             
-            cupom.Cupom = cupom?.Cupom?.ToLowerCase();
+            if (cupom != null) cupom.Cupom = cupom.Cupom?.ToLowerCase();
             
             var cifra = linguaEUsa ? "$" : "R$";
             templateAtivo = templateAtivo.Replace("%cupom%", cupom?.Cupom?.ToLowerCase());
@@ -698,8 +698,8 @@ namespace LordaVio.Shared.Domain.Application
 
             templateAtivo = ConteudoNps(templateAtivo, membroCliente, integracao);
 
-            var pontos = regraIndicacao.Resultado.Range.OrderBy(x => x.Ordem).LastOrDefault(x => x.Ativo).Pontos;
-            templateAtivo = templateAtivo.Replace("%pontos-indicacao%", string.Format("{0}", pontos.RemoveDecimal()));
+            var pontos = regraIndicacao.Resultado.Range.OrderBy(x => x.Ordem).LastOrDefault(x => x.Ativo)?.Pontos;
+            templateAtivo = templateAtivo.Replace("%pontos-indicacao%", string.Format("{0}", pontos?.RemoveDecimal()));
             templateAtivo = templateAtivo.Replace("%nome-pontos%", regra.Regras.Customizacao.NomePontos);
             templateAtivo = templateAtivo.Replace("%nome-programa%", regra.Regras.Customizacao.NomePrograma);
 
