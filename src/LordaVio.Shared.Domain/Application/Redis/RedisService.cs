@@ -50,7 +50,7 @@ namespace LordaVio.Shared.Domain.Application.Redis
             var db = model.Database;
             var strg = db.StringGetAsync(model.Key).Result;
 
-            return JsonConvert.DeserializeObject<T>(strg);
+            return strg.IsNull ? null : JsonConvert.DeserializeObject<T>(strg);
         }
 
         public async Task<RedisResultado> AdicionarOuAtualizarAsync(RedisResultado resultado)
