@@ -25,17 +25,17 @@ namespace LordaVio.Shared.Domain.Application
 {
     public class ValidarChavesService : IValidarChavesService
     {
-        private static ITrayCorpService _trayCorpService;
-        private static IVtexParceiroService _vtexService;
-        private static ILojaIntegradaService _lojaIntegradaService;
-        private static INuvemShopService _nuvemService;
-        private static IDoocaService _doocaService;
-        private static IWooCommerceService _wooCommerceService;
-        private static ITrayService _trayService;
-        private static IBlingService _blingService;
-        private static ITinyService _tinyService;
-        private static IWBuyService _wBuyService;
-        private static IBWCenterService _bwCenterService;
+        private readonly ITrayCorpService _trayCorpService;
+        private readonly IVtexParceiroService _vtexService;
+        private readonly ILojaIntegradaService _lojaIntegradaService;
+        private readonly INuvemShopService _nuvemService;
+        private readonly IDoocaService _doocaService;
+        private readonly IWooCommerceService _wooCommerceService;
+        private readonly ITrayService _trayService;
+        private readonly IBlingService _blingService;
+        private readonly ITinyService _tinyService;
+        private readonly IWBuyService _wBuyService;
+        private readonly IBWCenterService _bwCenterService;
 
         public ValidarChavesService(ITrayCorpService trayCorpService,
 
