@@ -241,7 +241,7 @@ namespace LordaVio.Shared.Domain.Application
                 email.Content = email.Body;
                 SendMais.SendRawClient(email, file);
             }
-            catch (Exception) { }
+            catch (Exception) { throw; }
         }
 
         private string Tipo(string type)
