@@ -362,7 +362,7 @@ namespace LordaVio.Shared.Domain.Entities
 
             var pontosAcimaValorReal = Math.Floor(calculoPontosAcimaValorReal * obj.Configuracao.ValorPontoAcimaComDobro);
 
-            var pontosComDobro = Math.Floor((obj.ValorReais - calculoPontosAcimaValorReal) * obj.Configuracao.ValorPontoComDobro);
+            var pontosComDobro = Math.Floor((obj.ValorReais - calculoPontosAcimaValorReal) / obj.Configuracao.ValorRealComDobro * obj.Configuracao.ValorPontoComDobro);
 
             return pontosAcimaValorReal + pontosComDobro;
         }
