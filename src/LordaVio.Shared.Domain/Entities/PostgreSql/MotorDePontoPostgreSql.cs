@@ -171,7 +171,7 @@ namespace LordaVio.Shared.Domain.Entities.PostgreSql
 
         public bool SaldoDisponivelParaAprovarResgate(MotorDePontoSaldoViewModel viewModel)
         {
-            var saldoPendente = viewModel.SaldoPreAprovado + viewModel.SaldoAprovado + viewModel.Saldo - viewModel.SaldoAprovado;
+            var saldoPendente = viewModel.SaldoPreAprovado + viewModel.SaldoAprovado + viewModel.Saldo;
             return viewModel.SaldoADebitar <= saldoPendente;
         }
 
