@@ -424,6 +424,7 @@ namespace LordaVio.Shared.Domain.Entities.SqlServer
                 return new List<SelectListItem>()
                 {
                     new SelectListItem() { Value = "norte", Text = "Norte" },
+                    new SelectListItem() { Value = "nordeste",Text = "Nordeste" },
                     new SelectListItem() { Value = "centro-oeste ",Text = "Centro-Oeste " },
                     new SelectListItem() { Value = "sudeste",Text = "Sudeste" },
                     new SelectListItem() { Value = "sul",Text = "Sul" },
