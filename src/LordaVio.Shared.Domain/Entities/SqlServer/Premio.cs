@@ -50,6 +50,7 @@ namespace LordaVio.Shared.Domain.Entities.SqlServer
         public string Tipo { get; set; }
         [JsonProperty("email")]
         public string Email { get; set; }
+        [JsonIgnore]
         [JsonProperty("storeId")]
         public Guid StoreId { get; set; }
         [JsonProperty("awardsId")]
@@ -58,16 +59,20 @@ namespace LordaVio.Shared.Domain.Entities.SqlServer
         public Guid CategoryId { get; set; }
         [JsonProperty("regulation")]
         public string Regulation { get; set; }
+        [JsonIgnore]
         [JsonProperty("points")]
         public string Points { get; set; }
         [JsonProperty("order")]
         public decimal Order { get; set; }
+        [JsonIgnore]
         [JsonProperty("image")]
         public string Image { get; set; }
         [JsonProperty("typeAward")]
         public string TypeAward { get; set; }
+        [JsonIgnore]
         [JsonProperty("name")]
         public string Name { get; set; }
+        [JsonIgnore]
         [JsonProperty("type")]
         public string Type { get; set; }
         [JsonProperty("onlineRedemption")]
