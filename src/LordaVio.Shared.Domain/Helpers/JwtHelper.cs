@@ -67,8 +67,7 @@ namespace LordaVio.Shared.Domain.Helpers
 
             var tokenManipulador = new JwtSecurityTokenHandler();
             var validationParameters = GetValidationParameters();
-            token = token.Replace("bearer", "").Replace("Bearer", "").Replace("BEARER", "").TrimEnd().TrimStart().Trim();
-            token = token.Replace("jwt", "").Replace("Jwt", "").Replace("JWT", "").TrimEnd().TrimStart().Trim();
+            token = token.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Last().Trim();
             var claims = tokenManipulador.ValidateToken(token, validationParameters, out var securityToken);
 
             DateTime.TryParse(claims.Claims.FirstOrDefault(x => x.Type == "_Expired")?.Value, out var dataExpiracao);
