@@ -14,7 +14,7 @@ namespace LordaVio.Shared.Domain.Services
         private static string BaseApi = RManager.GetEnvironmentVariable("cloudflare_api");
         public DnsRecords Obter(string nome, string zoneId = null)
         {
-            var client = new RestClient(BaseApi + "zones/" + RManager.GetEnvironmentVariable("cdn_zoneid") + "/dns_records?name=" + nome?.ToLower());
+            var client = new RestClient(BaseApi + "zones/" + (zoneId ?? RManager.GetEnvironmentVariable("cdn_zoneid")) + "/dns_records?name=" + nome?.ToLower());
             var request = new RestRequest(Method.GET);
             request.AddHeader("X-Auth-Email", RManager.GetEnvironmentVariable("cdn_useremail"));
             request.AddHeader("X-Auth-Key", RManager.GetEnvironmentVariable("cdn_apikey"));
