@@ -129,7 +129,7 @@ namespace LordaVio.Shared.Domain.Services
         {
             var jwtToken = GerarToken(lojaResponse);
             lojaResponse.JwtToken = jwtToken.Key;
-            var tempoExpiracao = new TimeSpan(0, 0, _jwtHelper._diasParaExpirar, 0);
+            var tempoExpiracao = new TimeSpan(_jwtHelper._diasParaExpirar, 0, 0, 0);
             return new Autenticacao
             {
                 AccessToken = lojaResponse.JwtToken,
