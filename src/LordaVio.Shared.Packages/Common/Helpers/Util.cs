@@ -82,7 +82,8 @@ namespace LordaVio.Shared.Packages.Common.Helpers
 
             var texto = data.Trim();
             return DateTime.TryParseExact(texto, FormatosData, CultureInfo.InvariantCulture, DateTimeStyles.None, out resultado)
-                || DateTime.TryParse(texto, CultureInfo.InvariantCulture, DateTimeStyles.None, out resultado);
+                || DateTime.TryParse(texto, CultureInfo.GetCultureInfo("pt-BR"), DateTimeStyles.None, out resultado)
+                || DateTime.TryParse(texto, CultureInfo.CurrentCulture, DateTimeStyles.None, out resultado);
         }
 
         #endregion
