@@ -96,7 +96,7 @@ namespace LordaVio.Shared.Domain.Application.MotorDePontoChave
 
             valorTotal += totalDiscounts ?? decimal.Zero;
 
-            var str = valorTotal.ToString();
+            var str = valorTotal.ToString().PadLeft(3, '0');
             var realValue = str.Substring(0, str.Length - 2);
             var realCent = str.Substring(realValue.Length, 2);
             decimal.TryParse(realValue + "," + realCent, NumberStyles.AllowDecimalPoint, _currentUICulture, out decimal result);
