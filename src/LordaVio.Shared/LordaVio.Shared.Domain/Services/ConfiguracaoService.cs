@@ -103,13 +103,13 @@ namespace LordaVio.Shared.Domain.Services
         {
             var novoItem = new ConfiguracoesParaImportacao
             {
-                Logo = string.IsNullOrWhiteSpace(item.Logo) ? Settings.SemLogo : "",
+                Logo = string.IsNullOrWhiteSpace(item.Logo) ? Settings.SemLogo : item.Logo,
                 MembroPaiId = item.MembroPaiId,
                 Background = item.Background,
                 BackgroundBotaoPontos = item.BackgroundBotaoPontos,
                 CadastrarCatalogo = item.CadastrarCatalogo,
-                Banner = string.IsNullOrWhiteSpace(item.Banner) ? Settings.SemBannerProgramaFidelidade : "",
-                IconeBotaoPlugin = string.IsNullOrWhiteSpace(item.IconeBotaoPlugin) ? Settings.SemBannerProgramaFidelidade : "",
+                Banner = string.IsNullOrWhiteSpace(item.Banner) ? Settings.SemBannerProgramaFidelidade : item.Banner,
+                IconeBotaoPlugin = string.IsNullOrWhiteSpace(item.IconeBotaoPlugin) ? Settings.SemBannerProgramaFidelidade : item.IconeBotaoPlugin,
                 DataCadastroOuAlteracao = item.DataCadastroOuAlteracao,
                 ChaveDeSeguranca = null,
                 ClienteId = null,
