@@ -36,7 +36,7 @@ namespace LordaVio.Shared.Domain.Application
 
             recuperar.Email = loja?.Usuario;
 
-            var atendente = this._atendenteService.ObterPor(loja.Usuario);
+            var atendente = loja != null ? this._atendenteService.ObterPor(loja.Usuario) : null;
 
             if (loja != null && atendente != null && atendente.Any())
             {
