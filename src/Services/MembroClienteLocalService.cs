@@ -88,7 +88,7 @@ namespace LordaVio.Shared.Domain.Services
                     Total = cliente.Count()
                 }).ToList();
 
-                var totalClientes = maiOiresMenores.Sum(x => x.Total);
+                var totalClientes = maiOiresMenores.Where(x => x.Idade > 15).Sum(x => x.Total);
                 newRelatorio.AverageAge = totalClientes > 0 ? maiOiresMenores.Where(x => x.Idade > 15).Sum(x => x.SomaIdade) / totalClientes : 0;
 
                 contagem--;

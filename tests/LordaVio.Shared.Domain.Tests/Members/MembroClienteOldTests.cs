@@ -172,7 +172,7 @@ namespace LordaVio.Shared.Domain.Tests.Members
 
             Assert.Equal(Enumerable.Range(2019, DateTime.Now.Year - 2018), relatorio.Select(x => x.Year));
             Assert.Equal(new[] { (1, 1), (2, 2) }, relatorio[0].TotalSex.OrderBy(x => x.Sex).Select(x => (x.Sex, x.Total)));
-            Assert.Equal(50 / 3, relatorio[0].AverageAge);
+            Assert.Equal(50 / 2, relatorio[0].AverageAge);
             Assert.Equal((1, 1, 40), (relatorio[1].TotalSex.Single().Sex, relatorio[1].TotalSex.Single().Total, relatorio[1].AverageAge));
             Assert.All(relatorio.Skip(2), x => Assert.Equal((0, 0), (x.TotalSex.Count, x.AverageAge)));
         }
