@@ -664,7 +664,7 @@ namespace LordaVio.Shared.Domain.Services
                 memberClient.Password = Util.EncryptOne(novaSenha);
                 memberClient.AnswerChange = documento;
                 memberClient.DataChange = Util.DataHoraBrasilia;
-                Atualizar(memberClient);
+                _membroClienteRepository.Atualizar(memberClient);
             }
 
             return resultDoc?.FirstOrDefault();
@@ -672,6 +672,7 @@ namespace LordaVio.Shared.Domain.Services
 
         public MembroCliente AdicionarOuAtualizarComRetorno(MembroCliente document)
         {
+            document.Document = Util.ToReplaceCpfCnpj(document.Document);
             if (JaCadastrado(document.StoreId, document.Document, document.Language))
                 throw new Exception($"Este CPF já existe em nossa base.");
 
