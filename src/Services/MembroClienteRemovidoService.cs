@@ -27,6 +27,7 @@ namespace LordaVio.Shared.Domain.Services
         public IList<MembroClienteRemovido> ListarPor(string membroPaiId, int offset, int limit)
         {
             var model = new MembroClienteRemovido();
+            model?.PreencherListarPorMembroPaiId(membroPaiId);
             var lista = _membroClienteRemovidoRepository.Listar(model, offset, limit);
             var total = ObterTotal(membroPaiId);
             return lista;
@@ -110,7 +111,7 @@ namespace LordaVio.Shared.Domain.Services
                         AccountManager = document.AccountManager,
                         Active = true
                     };
-                    membro.PreencherListarPorDocumento(docStr);
+                    membro.PreencherListarPorDocumento(Util.ToReplaceCpfCnpj(docStr));
                     membro.PreencherListarPorMembroPaiId(document.StoreId);
                     membro.PreencherId(membro);
                     membro.DateRegister = Util.DataHoraBrasilia;
