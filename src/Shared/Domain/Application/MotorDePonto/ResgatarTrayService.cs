@@ -170,6 +170,8 @@ namespace LordaVio.Shared.Domain.Application.MotorDePonto
 
                 return new KeyValuePair<PremioCupomLogViewModel, object>(premioCupom, premioAcao);
             }
+            else
+                throw new Exception("Nenhum tipo de prêmio compatível com a integração, verifique");
             
             premioCupom.PartnerCouponId = addCouponModels.DiscountCoupon.code;
 
