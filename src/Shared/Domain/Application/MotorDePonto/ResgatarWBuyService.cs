@@ -77,7 +77,7 @@ namespace LordaVio.Shared.Domain.Application.MotorDePonto
                 //Verificando se o produto esta em promoção.
                 if (precoPromocional > 0)
                 {
-                    objCupomSendModels.valor = precoProdutoModels.Data?.FirstOrDefault(x => decimal.Parse(x.Valor) > 0)?.ValorPromo;
+                    objCupomSendModels.valor = precoProdutoModels.Data?.FirstOrDefault(x => decimal.Parse(x.ValorPromo) > 0)?.ValorPromo;
                 }
                 else
                     objCupomSendModels.valor = precoProdutoModels.Data?.FirstOrDefault(x => decimal.Parse(x.Valor) > 0)?.Valor;
