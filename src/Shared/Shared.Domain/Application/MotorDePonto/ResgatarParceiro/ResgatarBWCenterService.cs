@@ -56,7 +56,7 @@ namespace LordaVio.Shared.Domain.Application.MotorDePonto.ResgatarParceiro
 
             CupomAddBWCenterModels value = _resgatarService.AdicionarCupom(filtro, skuProduto);
 
-            if ((value == null && string.IsNullOrWhiteSpace(value.Codigo))) throw new Exception("Erro ao gerar o cupom, tente novamente.");
+            if ((value == null || string.IsNullOrWhiteSpace(value.Codigo))) throw new Exception("Erro ao gerar o cupom, tente novamente.");
             premioCupomLogViewModel.Code = value.Codigo;
             premioCupomLogViewModel.PartnerCouponId = value.Codigo;
             return new KeyValuePair<Domain.ViewModels.PremioCupomLogViewModel, object>(premioCupomLogViewModel, value);
