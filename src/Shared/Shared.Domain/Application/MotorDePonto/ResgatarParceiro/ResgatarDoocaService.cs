@@ -79,7 +79,7 @@ namespace LordaVio.Shared.Domain.Application.MotorDePonto.ResgatarParceiro
                 return new KeyValuePair<Domain.ViewModels.PremioCupomLogViewModel, object>(premioCupomLogViewModel, premioAprovarViewModel);
             }
 
-            if (value == null && string.IsNullOrWhiteSpace(value?.Codes?.FirstOrDefault()?.Code)) throw new Exception("Erro ao gerar o cupom, tente novamente.");
+            if (value == null || string.IsNullOrWhiteSpace(value?.Codes?.FirstOrDefault()?.Code)) throw new Exception("Erro ao gerar o cupom, tente novamente.");
 
             obj.CodigoCupom = value?.Codes?.FirstOrDefault()?.Code;
 
