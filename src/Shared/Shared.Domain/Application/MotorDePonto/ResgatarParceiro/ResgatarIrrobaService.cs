@@ -75,7 +75,7 @@ namespace LordaVio.Shared.Domain.Application.MotorDePonto.ResgatarParceiro
             }
 
             CouponResponseModels couponResponseModels = _resgatarService.AdicionarCupom(model, dataAuthModels.Authorization);
-            if ((couponResponseModels == null && string.IsNullOrWhiteSpace(couponResponseModels.Data.CouponId))) throw new Exception("Erro ao gerar o cupom, tente novamente.");
+            if ((couponResponseModels == null || string.IsNullOrWhiteSpace(couponResponseModels.Data?.CouponId))) throw new Exception("Erro ao gerar o cupom, tente novamente.");
             premioCupomLogViewModel.PartnerCouponId = couponResponseModels.Data.CouponId;
             return new KeyValuePair<Domain.ViewModels.PremioCupomLogViewModel, object>(premioCupomLogViewModel, couponResponseModels);
         }
