@@ -82,6 +82,8 @@ namespace LordaVio.Shared.Domain.Application.MotorDePonto.ResgatarParceiro
                 premioCupomLogViewModel.Code = null;
                 return new KeyValuePair<Domain.ViewModels.PremioCupomLogViewModel, object>(premioCupomLogViewModel, premioAprovarViewModel);
             }
+            else
+                throw new Exception("Nenhum cupom disponível para resgate neste parceiro.");
 
 
             premioCupomLogViewModel.PartnerCouponId = cupomExternoPostgreSql.Id.ToString();
