@@ -9,14 +9,17 @@ namespace Microsoft.Web.Administration
         public Site()
         {
             Bindings = new BindingCollection();
+            ApplicationDefaults = new ApplicationDefaults();
         }
 
         public string Name { get; set; }
         public BindingCollection Bindings { get; }
+        public ApplicationDefaults ApplicationDefaults { get; }
 
         internal Site Copia()
         {
             var site = new Site { Name = Name };
+            site.ApplicationDefaults.ApplicationPoolName = ApplicationDefaults.ApplicationPoolName;
             site.Bindings.AddRange(Bindings.Select(x => new Binding
             {
                 Protocol = x.Protocol,
@@ -26,6 +29,11 @@ namespace Microsoft.Web.Administration
             }));
             return site;
         }
+    }
+
+    public class ApplicationDefaults
+    {
+        public string ApplicationPoolName { get; set; }
     }
 
     public class SiteCollection : List<Site>

@@ -26,7 +26,7 @@ namespace LordaVio.Shared.Domain.Services
             Site newSite = serverManager.Sites.Add(obj.Subdominio, "http", "*:80:" + obj.Subdominio, obj.Root);
             obj.PreencherCertificado(obj, newSite);
             serverManager.ApplicationPools.Add(obj.AppPoolNome);
-            serverManager.ApplicationDefaults.ApplicationPoolName = obj.AppPoolNome;
+            newSite.ApplicationDefaults.ApplicationPoolName = obj.AppPoolNome;
             serverManager.CommitChanges();
 
             return obj;

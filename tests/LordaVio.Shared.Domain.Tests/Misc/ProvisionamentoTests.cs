@@ -28,6 +28,7 @@ namespace LordaVio.Shared.Domain.Tests.Misc
                     var site = Assert.Single(servidor.Sites, s => s.Name == subdominio);
                     var ligacao = Assert.Single(site.Bindings);
                     Assert.Equal(("http", $"*:80:{subdominio}"), (ligacao.Protocol, ligacao.BindingInformation));
+                    Assert.Equal(subdominio, site.ApplicationDefaults.ApplicationPoolName);
                     Assert.Contains(servidor.ApplicationPools, p => p.Name == subdominio);
                     Assert.Equal(subdominio, sites[i].AppPoolNome);
                     Assert.True(_iis.JaCadastrado(new Gerenciador { SubdominioSolicitado = pedidos[i].ToUpper(), DominioPrincipal = Dominio }));
