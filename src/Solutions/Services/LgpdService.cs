@@ -40,7 +40,7 @@ namespace LordaVio.Shared.Domain.Services
 
                         To(item, loja, lgpd);
 
-                        Console.WriteLine($"{item.Document} {loja?.RazaoSocial}");
+                        Console.WriteLine($"{id}");
                     }
                 }
             }
@@ -79,7 +79,7 @@ namespace LordaVio.Shared.Domain.Services
 
                         To(item, loja, lgpd);
 
-                        Console.WriteLine($"{item.Document} {loja?.RazaoSocial}");
+                        Console.WriteLine($"{id}");
                     }
                 }
             }
