@@ -88,6 +88,10 @@ namespace LordaVio.Shared.Domain.ViewModels
             {
                 value = value.Replace("BRL", "");
                 value = value.Replace("R$", "");
+                if (value.Contains(",") && value.Contains("."))
+                {
+                    value = value.LastIndexOf(',') > value.LastIndexOf('.') ? value.Replace(".", "") : value.Replace(",", "");
+                }
                 if (value.Split(',').Length > 2)
                 {
                     value = value.Replace(",", "");
