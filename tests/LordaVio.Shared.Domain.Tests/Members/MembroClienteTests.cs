@@ -160,6 +160,8 @@ namespace LordaVio.Shared.Domain.Tests.Members
             Assert.Empty(_gravados);
         }
 
+        private static bool Anonimo(string hash, string valor) => hash.Length == 32 && hash != valor.GetMd5Hash();
+
         [Fact]
         public void Removing_a_member_anonymises_it_and_records_it_as_removed_and_unsubscribed()
         {
@@ -172,12 +174,13 @@ namespace LordaVio.Shared.Domain.Tests.Members
             _service.Remover(new MembroClientePostgreSql { Documento = "111.222.333-44", MembroPaiId = _loja });
 
             _repo.Verify(r => r.Remover(It.Is<MembroClientePostgreSql>(m =>
-                m.Email == "old@loja.test".GetMd5Hash() && m.Celular == "11999990000".GetMd5Hash() && !m.Ativo && m.Emails.Length == 0)));
+                Anonimo(m.Email, "old@loja.test") && Anonimo(m.Celular, "11999990000") && !m.Ativo && m.Emails.Length == 0)));
             Assert.Equal("11122233344", removido.Document);
             Assert.Equal(_loja.ToString(), removido.StoreId);
             Assert.Equal("old@loja.test", descadastrado.Email);
             Assert.Equal(existente.Id.ToString(), descadastrado.Id);
-            Assert.Equal($"Usuário responsável pelo dado: {"11122233344".GetMd5Hash()}", descadastrado.AccountManager);
+            Assert.Matches("^Usuário responsável pelo dado: [0-9a-f]{32}$", descadastrado.AccountManager);
+            Assert.True(Anonimo(descadastrado.AccountManager.Split(' ').Last(), "11122233344"));
             Assert.Throws<Exception>(() => _service.Remover(new MembroClientePostgreSql { Documento = "000.000.000-00", MembroPaiId = _loja }));
         }
 

@@ -128,7 +128,7 @@ namespace LordaVio.Shared.Domain.Application.MembrosCliente
             var resultado = ObterPorDocumento(request);
             Util.IsNullWithException(resultado, "Nenhum usuário encontrado, verifique os dados informados.");
 
-            var responsavelAlteracao = $"Usuário responsável pelo dado: {Util.GetMd5Hash(resultado.Documento)}";
+            var responsavelAlteracao = $"Usuário responsável pelo dado: {Anonimizar(resultado.Documento)}";
 
             var descadastrado = new MembroClienteDescadastrado
             {
@@ -151,21 +151,21 @@ namespace LordaVio.Shared.Domain.Application.MembrosCliente
                 AccountManager = responsavelAlteracao
             };
 
-            resultado.Nome = Util.GetMd5Hash(resultado.Nome);
-            resultado.Sobrenome = Util.GetMd5Hash(resultado.Sobrenome);
-            resultado.PrimeiroNome = Util.GetMd5Hash(resultado.PrimeiroNome);
-            resultado.RazaoSocial = Util.GetMd5Hash(resultado.RazaoSocial);
-            resultado.Cnpj = Util.GetMd5Hash(resultado.Cnpj);
-            resultado.Email = Util.GetMd5Hash(resultado.Email);
+            resultado.Nome = Anonimizar(resultado.Nome);
+            resultado.Sobrenome = Anonimizar(resultado.Sobrenome);
+            resultado.PrimeiroNome = Anonimizar(resultado.PrimeiroNome);
+            resultado.RazaoSocial = Anonimizar(resultado.RazaoSocial);
+            resultado.Cnpj = Anonimizar(resultado.Cnpj);
+            resultado.Email = Anonimizar(resultado.Email);
             resultado.Emails = new string[] { };
-            resultado.Celular = Util.GetMd5Hash(resultado.Celular);
-            resultado.Telefone = Util.GetMd5Hash(resultado.Telefone);
-            resultado.Logradouro = Util.GetMd5Hash(resultado.Logradouro);
-            resultado.Numero = Util.GetMd5Hash(resultado.Numero);
-            resultado.Complemento = Util.GetMd5Hash(resultado.Complemento);
-            resultado.Cidade = Util.GetMd5Hash(resultado.Cidade);
-            resultado.Bairro = Util.GetMd5Hash(resultado.Bairro);
-            resultado.Cep = Util.GetMd5Hash(resultado.Cep);
+            resultado.Celular = Anonimizar(resultado.Celular);
+            resultado.Telefone = Anonimizar(resultado.Telefone);
+            resultado.Logradouro = Anonimizar(resultado.Logradouro);
+            resultado.Numero = Anonimizar(resultado.Numero);
+            resultado.Complemento = Anonimizar(resultado.Complemento);
+            resultado.Cidade = Anonimizar(resultado.Cidade);
+            resultado.Bairro = Anonimizar(resultado.Bairro);
+            resultado.Cep = Anonimizar(resultado.Cep);
             resultado.Uf = null;
             resultado.Ativo = false;
             resultado.PreencherDataAlteracao();
@@ -175,6 +175,11 @@ namespace LordaVio.Shared.Domain.Application.MembrosCliente
             _membroClienteDescadastradoService.Adicionar(descadastrado);
             _membroClienteRemovidoService.Adicionar(removido);
         }
+
+        private static string Anonimizar(string valor)
+            => string.IsNullOrEmpty(valor)
+                ? Util.GetMd5Hash(valor)
+                : Util.GetMd5Hash(valor + Guid.NewGuid().ToString("N"));
         #endregion
 
         #region Listar
@@ -275,7 +280,7 @@ namespace LordaVio.Shared.Domain.Application.MembrosCliente
             => _jwtHelper.CriarToken(new ClaimsIdentity(new Claim[]
             {
                 new Claim(ClaimTypes.Name, membroCliente.Documento),
-                new Claim(ClaimTypes.Email, membroCliente.Email),
+                new Claim(ClaimTypes.Email, membroCliente.Email ?? string.Empty),
             }));
 
         public Autenticacao Login(string documento, string senha)
