@@ -161,7 +161,7 @@ namespace LordaVio.Shared.Domain.Application.Parceiro
                 Emails = !string.IsNullOrWhiteSpace(data.Email) ? new string[] { data.Email.ToLowerCase() } : new string[] { },
             };
 
-            if (member.StoreId == null)
+            if (clienteParceiroViewModel.MembroPaiId == default)
             {
                 throw new Exception("Desculpe nenhuma loja encontrada, contate o suporte.");
             }
