@@ -44,10 +44,14 @@ namespace LordaVio.Shared.Domain.Application.Parceiro
             if (!string.IsNullOrWhiteSpace(clienteModel.Birthday))
             {
                 var data = clienteModel.Birthday;
-                int.TryParse(data.Split('-')[0], out int ano);
-                int.TryParse(data.Split('-')[1], out int mes);
-                int.TryParse(data.Split('-')[2], out int dia);
-                data_nascimento = new DateTime(ano, mes, dia);
+                var partes = data.Split('-');
+                if (partes.Length >= 3
+                    && int.TryParse(partes[0], out int ano)
+                    && int.TryParse(partes[1], out int mes)
+                    && int.TryParse(partes[2], out int dia)
+                    && ano >= 1 && ano <= 9999 && mes >= 1 && mes <= 12
+                    && dia >= 1 && dia <= DateTime.DaysInMonth(ano, mes))
+                    data_nascimento = new DateTime(ano, mes, dia);
             }
 
             clienteModel.CpfCnpj = clienteModel.CpfCnpj.ToReplaceCpfCnpj();
