@@ -34,7 +34,7 @@ namespace LordaVio.Shared.Domain.Tests.PartnersA
 
             var codigos = premios.Select(p => dooca.Coupon(p, Resgate.Documento, resgate.StoreId, resgate.Membro)["code"]).ToList();
 
-            Assert.Equal(new[] { codigos[0] + " fixed_amount 15 False ", codigos[1] + " percentage 15 False ", codigos[2] + " percentage 100 True ", codigos[3] + " percentage 100 False p-7" },
+            Assert.Equal(new[] { codigos[0] + " fixed_amount 15 False ", codigos[1] + " percentage 15 False ", codigos[2] + " percentage 0 True ", codigos[3] + " percentage 100 False p-7" },
                 PartnerStore.List<DatumCouponModels>("Dooca", _token, "coupons").Select(c => $"{c.Codes.Single().Code} {c.ValueType} {c.Value} {c.IsFreeFreight} {string.Join(",", c.EntitledProductIds ?? new List<string>())}"));
             Assert.Equal(new[] { -250m, -250m, -250m, -250m }, resgate.Lancamentos.Select(l => l.Pontos));
             Assert.All(resgate.Lancamentos, l => Assert.Equal(SettingsEnum.Parceiros.Dooca, l.Parceiro));

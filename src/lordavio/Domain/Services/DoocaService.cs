@@ -147,7 +147,7 @@ namespace LordaVio.Shared.Domain.Services
                 name = obj.Description,
                 is_free_freight = false,
                 single_use = true,
-                value = obj.Value.ToString(),
+                value = obj.Value.ToString().Replace(",", "."),
                 value_type = "fixed_amount"
             }).Codes;
 
@@ -167,7 +167,7 @@ namespace LordaVio.Shared.Domain.Services
                 name = obj.Description,
                 is_free_freight = false,
                 single_use = true,
-                value = obj.Value.ToString(),
+                value = obj.Value.ToString().Replace(",", "."),
                 value_type = "percentage"
             }).Codes;
 
@@ -187,7 +187,7 @@ namespace LordaVio.Shared.Domain.Services
                 name = obj.Description,
                 is_free_freight = true,
                 single_use = true,
-                value = "100",
+                value = "0",
                 value_type = "percentage"
             }).Codes;
 
