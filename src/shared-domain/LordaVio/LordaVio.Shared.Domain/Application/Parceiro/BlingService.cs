@@ -19,7 +19,7 @@ namespace LordaVio.Shared.Domain.Application.Parceiro
         {
             var data = clienteParceiroViewModel.Data as ContatoClienteResultModels;
             var cpfOrCnpj = Util.ToReplaceCpfCnpj(data.Cnpj);
-            var gender = Util.ToLowerCase(data.Tipo) == "f" ? SettingsEnum.Sexo.F : (Util.ToLowerCase(data.Tipo) == "m" ? SettingsEnum.Sexo.M : SettingsEnum.Sexo.Undefined);
+            var gender = SettingsEnum.Sexo.Undefined;
 
             var cliente = new MembroClientePostgreSql
             {
