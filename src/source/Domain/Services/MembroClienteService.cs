@@ -671,7 +671,7 @@ namespace LordaVio.Shared.Domain.Services
                 item.Password = Util.EncryptOne(novaSenha);
                 item.AnswerChange = documento;
                 item.DataChange = Util.DataHoraBrasilia;
-                this.Atualizar(item);
+                _membroClienteRepository.Atualizar(item);
             }
 
             return listaMembros?.FirstOrDefault();
@@ -873,7 +873,7 @@ namespace LordaVio.Shared.Domain.Services
             }
             else
             {
-                if (JaCadastrado(document.StoreId, document.Document, document.Language))
+                if (JaCadastrado(document.StoreId, Util.ToReplaceCpfCnpj(document.Document), document.Language))
                     throw new Exception(RManagerLang.JaCadastrado(document.Language));
             }
 
@@ -958,6 +958,10 @@ namespace LordaVio.Shared.Domain.Services
 
         public void Remover(MembroCliente obj)
         {
+            var dados = this.ObterPor(obj.StoreId, obj.Document);
+            if (dados == null)
+                throw new Exception(RManagerLang.NenhumRegistro(obj.Language));
+
             _membroClienteRemovidoService.Adicionar(new MembroClienteRemovido()
             {
                 Active = obj.Active,
@@ -968,7 +972,6 @@ namespace LordaVio.Shared.Domain.Services
                 Language = obj.Language
             });
 
-            var dados = this.ObterPor(obj.StoreId, obj.Document);
             dados.Active = false;
             dados.Language = obj.Language;
             _membroClienteRepository.Atualizar(dados);
