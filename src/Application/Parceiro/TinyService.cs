@@ -170,7 +170,7 @@ namespace LordaVio.Shared.Domain.Application.Parceiro
                 clienteEngajamento.Birthdate = dataNascimento.ToDate();
             }
 
-            if (clienteEngajamento.StoreId == null)
+            if (clienteParceiroViewModel.MembroPaiId == default)
                 throw new Exception("Desculpe nenhuma loja encontrada, contate o suporte.");
 
             if (string.IsNullOrWhiteSpace(clienteEngajamento.Email))

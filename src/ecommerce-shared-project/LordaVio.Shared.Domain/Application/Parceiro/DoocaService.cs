@@ -211,7 +211,7 @@ namespace LordaVio.Shared.Domain.Application.Parceiro
                 }
             }
 
-            if (member.StoreId == null)
+            if (clienteParceiroViewModel.MembroPaiId == default)
             {
                 throw new Exception("Desculpe nenhuma loja encontrada, contate o suporte.");
             }

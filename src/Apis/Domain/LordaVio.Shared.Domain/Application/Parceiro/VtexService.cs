@@ -200,7 +200,7 @@ namespace LordaVio.Shared.Domain.Application.Parceiro
             if (Util.IsDate(dados.birthDate.ToString()))
                 cliente.Birthdate = Util.ToDate(dados.birthDate.ToString());
 
-            if (cliente.StoreId == null)
+            if (clienteParceiroViewModel.MembroPaiId == default)
                 throw new Exception("Desculpe nenhuma loja encontrada, contate o suporte.");
             if (string.IsNullOrWhiteSpace(cliente.Email))
                 cliente.Email = "cpf@cpf.com";

@@ -147,7 +147,7 @@ namespace LordaVio.Shared.Domain.Application.Parceiro
                 customer.ZipCode = address?.ZipCode;
                 customer.State = address?.State;
             }
-            if (customer.StoreId == null) { throw new Exception("Desculpe nenhuma loja encontrada, contate o suporte."); }
+            if (clienteParceiroViewModel.MembroPaiId == default) { throw new Exception("Desculpe nenhuma loja encontrada, contate o suporte."); }
 
             if (string.IsNullOrWhiteSpace(customer.Email))
             {

@@ -218,7 +218,7 @@ namespace LordaVio.Shared.Domain.Application.Parceiro
                 membroCliente.Birthdate = Util.ToDate(customer.DataNascimento.ToString());
             }
 
-            if (membroCliente.StoreId == null) { throw new Exception("Desculpe nenhuma loja encontrada, contate o suporte."); }
+            if (clienteParceiroViewModel.MembroPaiId == default) { throw new Exception("Desculpe nenhuma loja encontrada, contate o suporte."); }
 
             if (string.IsNullOrWhiteSpace(membroCliente.Email))
             {
