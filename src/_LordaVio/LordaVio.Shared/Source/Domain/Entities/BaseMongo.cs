@@ -84,7 +84,8 @@ namespace LordaVio.Shared.Domain.Entities
 
         public void PreencherAtivo(Premio obj)
         {
-            if(obj.Name.ToUpper().Contains("SEM NOME") ||
+            if(string.IsNullOrWhiteSpace(obj.Name) ||
+                obj.Name.ToUpper().Contains("SEM NOME") ||
                 obj.Name.ToUpper().Contains("NONE") ||
                 obj.Name.ToUpper().Contains("NOME") ||
                 obj.Points <= 0)
