@@ -15,7 +15,7 @@ using Sql = LordaVio.Shared.Domain.Interfaces.Repositories.Sql;
 
 namespace LordaVio.Shared.Domain.Tests.Members
 {
-    /// <summary>Job 31: the apps a shop installed, the app store, the admin menu.</summary>
+    /// <summary>The apps a shop installed, the app store, the admin menu.</summary>
     public class AplicativosTests
     {
         private readonly Guid _loja = Guid.NewGuid();

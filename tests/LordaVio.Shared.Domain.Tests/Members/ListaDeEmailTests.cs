@@ -10,7 +10,7 @@ using Mongo = LordaVio.Shared.Domain.Interfaces.Repositories.Mongo;
 
 namespace LordaVio.Shared.Domain.Tests.Members
 {
-    /// <summary>Job 26: the e-mail domains blacklist and whitelist.</summary>
+    /// <summary>The e-mail domains blacklist and whitelist.</summary>
     public class ListaDeEmailTests
     {
         private readonly Mock<Mongo.IBlackListEmailRepository> _negra = new Mock<Mongo.IBlackListEmailRepository>();

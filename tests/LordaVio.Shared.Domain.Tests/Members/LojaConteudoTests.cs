@@ -15,7 +15,7 @@ using PostgreSql = LordaVio.Shared.Domain.Interfaces.Repositories.PostgreSql;
 
 namespace LordaVio.Shared.Domain.Tests.Members
 {
-    /// <summary>Job 30: a shop's content pages and settings.</summary>
+    /// <summary>A shop's content pages and settings.</summary>
     public class LojaConteudoTests
     {
         private readonly Guid _loja = Guid.NewGuid();

@@ -24,7 +24,7 @@ using Sql = LordaVio.Shared.Domain.Interfaces.Repositories.Sql;
 
 namespace LordaVio.Shared.Domain.Tests.Members
 {
-    /// <summary>Jobs 27 (shop account) and 28 (legacy shop account).</summary>
+    /// <summary>Shop account and legacy shop account.</summary>
     public class LojaTests
     {
         private readonly Mock<PostgreSql.ILojaRepository> _lojas = new Mock<PostgreSql.ILojaRepository>();
@@ -305,7 +305,7 @@ namespace LordaVio.Shared.Domain.Tests.Members
             Assert.Same(relatorio, _service.ReportDiarioGestaoLojas(new DateTime(2024, 3, 5, 14, 30, 0)));
         }
 
-        // Job 28: the legacy shop account.
+        // The legacy shop account.
 
         [Fact]
         public void Legacy_shops_are_added_with_their_defaults_and_segment()

@@ -16,7 +16,7 @@ using Sql = LordaVio.Shared.Domain.Interfaces.Repositories.Sql;
 
 namespace LordaVio.Shared.Domain.Tests.Members
 {
-    /// <summary>Jobs 22 (legacy member registry), 23 (its side stores) and 25 (LGPD listing).</summary>
+    /// <summary>Legacy member registry, its side stores and LGPD listing.</summary>
     public class MembroClienteOldTests
     {
         private readonly Guid _lojaId = Guid.NewGuid();
@@ -157,7 +157,7 @@ namespace LordaVio.Shared.Domain.Tests.Members
             Assert.All(relatorio, x => Assert.Equal(ultimaCompra, x.DataUltimaCompra));
         }
 
-        // Job 23: the side stores.
+        // The side stores.
 
         private static MembroClienteLocal Local(int cadastro, int sexo, int nascimento)
             => new MembroClienteLocal { Objeto = JsonConvert.SerializeObject(new MembroCliente { Document = "1", Sex = sexo, Birthdate = new DateTime(nascimento, 3, 1), DateRegister = new DateTime(cadastro, 6, 1) }) };
@@ -273,7 +273,7 @@ namespace LordaVio.Shared.Domain.Tests.Members
             Assert.Equal("Nenhum e-mail encontrado.", Assert.Throws<Exception>(() => service.ObterPorEmail(_lojaId, " ")).Message);
         }
 
-        // Job 25: the LGPD listing.
+        // The LGPD listing.
 
         [Fact]
         public void The_lgpd_listing_gathers_a_person_s_data_in_every_shop()

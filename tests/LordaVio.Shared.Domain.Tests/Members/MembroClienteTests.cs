@@ -16,7 +16,7 @@ using Sql = LordaVio.Shared.Domain.Interfaces.Repositories.Sql;
 
 namespace LordaVio.Shared.Domain.Tests.Members
 {
-    /// <summary>Jobs 20 (member registry) and 21 (upsert of a member by source, IMembroClienteTipoService keyed by Tipo).</summary>
+    /// <summary>Member registry and upsert of a member by source, IMembroClienteTipoService keyed by Tipo.</summary>
     public class MembroClienteTests
     {
         private readonly Guid _loja = Guid.NewGuid();

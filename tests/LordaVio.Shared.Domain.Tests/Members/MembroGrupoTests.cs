@@ -12,7 +12,7 @@ using Sql = LordaVio.Shared.Domain.Interfaces.Repositories.Sql;
 
 namespace LordaVio.Shared.Domain.Tests.Members
 {
-    /// <summary>Job 24: member detail, partner group, shop link and segment.</summary>
+    /// <summary>Member detail, partner group, shop link and segment.</summary>
     public class MembroGrupoTests
     {
         private readonly Guid _loja = Guid.NewGuid();

@@ -19,7 +19,7 @@ using Sql = LordaVio.Shared.Domain.Interfaces.Repositories.Sql;
 
 namespace LordaVio.Shared.Domain.Tests.Members
 {
-    /// <summary>Job 29: a shop's rules and configuration, and the general configuration.</summary>
+    /// <summary>A shop's rules and configuration, and the general configuration.</summary>
     public class RegrasTests
     {
         private readonly Guid _loja = Guid.NewGuid();

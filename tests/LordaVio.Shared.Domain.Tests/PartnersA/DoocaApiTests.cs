@@ -14,7 +14,7 @@ using LordaVio.Shared.Domain.Tests.Support;
 
 namespace LordaVio.Shared.Domain.Tests.PartnersA
 {
-    /// <summary>Job 46: the Dooca API client (prize coupons, the widget in the shop's body).</summary>
+    /// <summary>The Dooca API client (prize coupons, the widget in the shop's body).</summary>
     public class DoocaApiTests
     {
         private readonly string _token = "dooca-" + Guid.NewGuid().ToString("N");

@@ -11,7 +11,7 @@ using Xunit;
 namespace LordaVio.Shared.Domain.Tests.PartnersA
 {
     /// <summary>
-    /// Jobs 44, 45, 47: Nuvemshop's, Loja Integrada's and WBuy's Coupon post the coupon over HTTP to a host they name
+    /// Nuvemshop's, Loja Integrada's and WBuy's Coupon post the coupon over HTTP to a host they name
     /// themselves (nuvemshop_url_api, lojaintegrada_url, https://api.wbuy.com.br/v1/): tested up to that call;
     /// Nuvemshop's also through a local server that nuvemshop_url_api points at.
     /// </summary>

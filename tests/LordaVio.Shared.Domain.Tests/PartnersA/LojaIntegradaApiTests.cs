@@ -8,7 +8,7 @@ using LordaVio.Shared.Domain.Tests.Support;
 
 namespace LordaVio.Shared.Domain.Tests.PartnersA
 {
-    /// <summary>Job 45: the Loja Integrada API client (coupons and whether they were used).</summary>
+    /// <summary>The Loja Integrada API client (coupons and whether they were used).</summary>
     public class LojaIntegradaApiTests
     {
         [Fact]

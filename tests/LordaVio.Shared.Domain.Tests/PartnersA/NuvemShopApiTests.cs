@@ -8,7 +8,7 @@ using Xunit;
 
 namespace LordaVio.Shared.Domain.Tests.PartnersA
 {
-    /// <summary>Job 44: the Nuvemshop API client (a product prize redeemed as a coupon worth the product; ProductNuvem is on the class, not on INuvemShopService).</summary>
+    /// <summary>The Nuvemshop API client (a product prize redeemed as a coupon worth the product; ProductNuvem is on the class, not on INuvemShopService).</summary>
     public class NuvemShopApiTests
     {
         private readonly string _lojaId = "nuvem-" + Guid.NewGuid().ToString("N");

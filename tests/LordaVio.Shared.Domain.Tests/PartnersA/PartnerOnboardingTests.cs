@@ -16,7 +16,7 @@ using LordaVio.Shared.Domain.Tests.Support;
 
 namespace LordaVio.Shared.Domain.Tests.PartnersA
 {
-    /// <summary>Job 40: a referral coupon, the widget script, a customer or a credit handed to each shop platform's IParceiroService.</summary>
+    /// <summary>A referral coupon, the widget script, a customer or a credit handed to each shop platform's IParceiroService.</summary>
     public class PartnerOnboardingTests
     {
         private const string Cpf = "529.982.247-25";

@@ -12,7 +12,7 @@ using LordaVio.Shared.Domain.Tests.Support;
 
 namespace LordaVio.Shared.Domain.Tests.PartnersA
 {
-    /// <summary>Job 42: the Tray API client (prize coupons, orders, the shop's login).</summary>
+    /// <summary>The Tray API client (prize coupons, orders, the shop's login).</summary>
     public class TrayApiTests
     {
         private readonly string _endereco = "https://loja-" + Guid.NewGuid().ToString("N") + ".tray.test";

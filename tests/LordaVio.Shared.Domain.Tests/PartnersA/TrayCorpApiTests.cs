@@ -13,7 +13,7 @@ using LordaVio.Shared.Domain.Tests.Support;
 
 namespace LordaVio.Shared.Domain.Tests.PartnersA
 {
-    /// <summary>Job 43: the TrayCorp API client (cashback credited on the customer's current account).</summary>
+    /// <summary>The TrayCorp API client (cashback credited on the customer's current account).</summary>
     public class TrayCorpApiTests
     {
         private readonly string _token = "traycorp-" + Guid.NewGuid().ToString("N");

@@ -12,7 +12,7 @@ using LordaVio.Shared.Domain.Tests.Support;
 
 namespace LordaVio.Shared.Domain.Tests.PartnersA
 {
-    /// <summary>Job 41: checking the partner API keys a shop gives, platform by platform.</summary>
+    /// <summary>Checking the partner API keys a shop gives, platform by platform.</summary>
     public class ValidarChavesTests
     {
         private readonly IValidarChavesService _servico = new Container().Get<IValidarChavesService>();

@@ -20,7 +20,7 @@ using LordaVio.Shared.Domain.Tests.Support;
 namespace LordaVio.Shared.Domain.Tests.PointsEngine
 {
     /// <summary>
-    /// Job 6: the manual approval queue of redeemed prizes: approve (balance checked), refuse (told to the
+    /// The manual approval queue of redeemed prizes: approve (balance checked), refuse (told to the
     /// RESGATE-REPROVADO queue on the local RabbitMQ), and the façade's debit of an approved manual redemption.
     /// </summary>
     public class AprovacaoResgateTests

@@ -10,7 +10,7 @@ using static LordaVio.Shared.Packages.Common.Enums.SettingsEnum;
 namespace LordaVio.Shared.Domain.Tests.PointsEngine
 {
     /// <summary>
-    /// Job 3: a purchase scored from each platform's order (IMotorDePontoChaveService keyed by Parceiro), through
+    /// A purchase scored from each platform's order (IMotorDePontoChaveService keyed by Parceiro), through
     /// the façade's Compra. The shop gives 2 points per real to every payment method, 1 to the rest. Kruzer, Omie and
     /// Betalabs compute only the points: their importer hands in the key and the descriptions.
     /// </summary>

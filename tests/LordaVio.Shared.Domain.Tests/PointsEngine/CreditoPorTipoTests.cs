@@ -14,7 +14,7 @@ using LordaVio.Shared.Domain.Tests.Support;
 
 namespace LordaVio.Shared.Domain.Tests.PointsEngine
 {
-    /// <summary>Job 2: crediting each event type (IMotorDePontoInternoService keyed by Tipo), reached through the façade.</summary>
+    /// <summary>Crediting each event type (IMotorDePontoInternoService keyed by Tipo), reached through the façade.</summary>
     public class CreditoPorTipoTests
     {
         private const string Documento = "529.982.247-25";

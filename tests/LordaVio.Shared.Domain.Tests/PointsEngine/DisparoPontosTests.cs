@@ -12,7 +12,7 @@ using LordaVio.Shared.Domain.Tests.Support;
 
 namespace LordaVio.Shared.Domain.Tests.PointsEngine
 {
-    /// <summary>Job 10: the scheduled points e-mails (balance, birthday and welcome triggers).</summary>
+    /// <summary>The scheduled points e-mails (balance, birthday and welcome triggers).</summary>
     public class DisparoPontosTests
     {
         [Fact]

@@ -13,7 +13,7 @@ using LordaVio.Shared.Domain.Tests.Support;
 
 namespace LordaVio.Shared.Domain.Tests.PointsEngine
 {
-    /// <summary>Job 7: reversal of points (EstornoService through the façade), refund of a coupon's value, and the shop-credit ledger.</summary>
+    /// <summary>Reversal of points (EstornoService through the façade), refund of a coupon's value, and the shop-credit ledger.</summary>
     public class EstornoDevolucaoTests
     {
         private const string Documento = "52998224725";

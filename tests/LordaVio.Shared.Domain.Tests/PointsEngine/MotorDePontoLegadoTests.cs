@@ -16,7 +16,7 @@ using LordaVio.Shared.Domain.Tests.Support;
 
 namespace LordaVio.Shared.Domain.Tests.PointsEngine
 {
-    /// <summary>Job 9: the legacy engine (Interfaces.Services.IMotorDePontoService, SQL Server/Mongo generation).</summary>
+    /// <summary>The legacy engine (Interfaces.Services.IMotorDePontoService, SQL Server/Mongo generation).</summary>
     public class MotorDePontoLegadoTests
     {
         private const string Documento = "52998224725";

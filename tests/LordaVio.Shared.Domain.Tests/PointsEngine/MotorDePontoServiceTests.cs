@@ -17,7 +17,7 @@ using LordaVio.Shared.Domain.Tests.Support;
 
 namespace LordaVio.Shared.Domain.Tests.PointsEngine
 {
-    /// <summary>Job 1: the new engine's façade (Interfaces.Application.IMotorDePontoService).</summary>
+    /// <summary>The new engine's façade (Interfaces.Application.IMotorDePontoService).</summary>
     public class MotorDePontoServiceTests
     {
         private static (Loja loja, IMotorDePontoService motor) Montar()

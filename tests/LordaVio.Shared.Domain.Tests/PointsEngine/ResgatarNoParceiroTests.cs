@@ -16,7 +16,7 @@ using LordaVio.Shared.Domain.Tests.Support;
 namespace LordaVio.Shared.Domain.Tests.PointsEngine
 {
     /// <summary>
-    /// Job 5: each platform's IResgatarNoParceiroService (keyed by GrupoParceiroId) creates the redemption's coupon
+    /// Each platform's IResgatarNoParceiroService (keyed by GrupoParceiroId) creates the redemption's coupon
     /// in that platform's stand-in, in the shop known by the integration's credentials.
     /// </summary>
     public class ResgatarNoParceiroTests

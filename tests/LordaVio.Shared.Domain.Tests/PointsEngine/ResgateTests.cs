@@ -19,7 +19,7 @@ using LordaVio.Shared.Domain.Tests.Support;
 namespace LordaVio.Shared.Domain.Tests.PointsEngine
 {
     /// <summary>
-    /// Job 4: redeeming a prize through the façade's ResgatarPorParceiro: the redemption type is picked from the prize
+    /// Redeeming a prize through the façade's ResgatarPorParceiro: the redemption type is picked from the prize
     /// (IMotorDePontoTipoDeResgateService), the points are debited and the coupon, credit and coupon log are recorded.
     /// </summary>
     public class ResgateTests

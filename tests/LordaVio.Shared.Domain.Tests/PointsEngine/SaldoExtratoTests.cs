@@ -13,7 +13,7 @@ using LordaVio.Shared.Domain.Tests.Support;
 
 namespace LordaVio.Shared.Domain.Tests.PointsEngine
 {
-    /// <summary>Job 8: a member's balance (with level) and statement (IMotorDePontoSaldoService).</summary>
+    /// <summary>A member's balance (with level) and statement (IMotorDePontoSaldoService).</summary>
     public class SaldoExtratoTests
     {
         private const string Documento = "52998224725";
