@@ -108,7 +108,7 @@ namespace LordaVio.Shared.Domain.Services
                 if (!motorDePonto.Sucesso)
                     throw new Exception("Desculpe, ocorreu algum erro, tente novamente.");
 
-                var cp = CadastrarCreditoEmConta(new CouponTrayCorpAddViewModels
+                CadastrarCreditoEmConta(new CouponTrayCorpAddViewModels
                 {
                     StoreId = storeId,
                     CouponValue = (decimal)b.SaldoEmDinheiroDisponivel,
@@ -117,8 +117,6 @@ namespace LordaVio.Shared.Domain.Services
                     Description = "Resgate de cashback",
                     Code = codigoCupom,
                 });
-
-                if (string.IsNullOrWhiteSpace(cp.Code)) throw new Exception("Desculpe, ocorreu algum erro ao tentar cadastrar o cupom, tente novamente.");
 
                 var msg = Settings.ResgateCashback(Util.GetMoneyReal((decimal)b.SaldoEmDinheiroDisponivel));
 
