@@ -76,7 +76,7 @@ namespace LordaVio.Shared.Domain.Services
                 name = obj.Description,
                 is_free_freight = false,
                 single_use = true,
-                value = obj.Value.ToString(),
+                value = obj.Value.ToString().Replace(",", "."),
                 value_type = "percentage"
             });
         }
