@@ -39,7 +39,7 @@ namespace LordaVio.Shared.Domain.Application.Parceiro
 
             var entity = new MembroClientePostgreSql
             {
-                Senha = Util.CreatePassword(8),
+                Senha = Util.EncryptOne(Util.CreatePassword(8)),
                 MembroPaiId = clienteParceiroViewModel.MembroPaiId,
                 ResponsavelCadastro = clienteParceiroViewModel.ResponsavelCadastro,
                 PrimeiroNome = Util.GetFirstName(clienteParceiro.FirstName),

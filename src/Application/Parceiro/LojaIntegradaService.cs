@@ -131,7 +131,7 @@ namespace LordaVio.Shared.Domain.Application.Parceiro
             if (string.IsNullOrWhiteSpace(cpfCnpj)) { throw new Exception("Informe o CPF/CNPJ."); }
             var membroCliente = new MembroClientePostgreSql
             {
-                Senha = Util.CreatePassword(8),
+                Senha = Util.EncryptOne(Util.CreatePassword(8)),
                 MembroPaiId = clienteParceiroViewModel.MembroPaiId,
                 ResponsavelCadastro = clienteParceiroViewModel.ResponsavelCadastro,
                 Nome = name,

@@ -31,7 +31,7 @@ namespace LordaVio.Shared.Domain.Application.Parceiro
 
             var membroCliente = new MembroClientePostgreSql
             {
-                Senha = Util.CreatePassword(8),
+                Senha = Util.EncryptOne(Util.CreatePassword(8)),
                 MembroPaiId = clienteParceiroViewModel.MembroPaiId,
                 ResponsavelCadastro = clienteParceiroViewModel.ResponsavelCadastro,
                 Nome = cliente.RazaoSocial,

@@ -119,7 +119,7 @@ namespace LordaVio.Shared.Domain.Application.Parceiro
 
             var model = new MembroClientePostgreSql
             {
-                Senha = Util.CreatePassword(8),
+                Senha = Util.EncryptOne(Util.CreatePassword(8)),
                 MembroPaiId = clienteParceiroViewModel.MembroPaiId,
                 Nome = data.Nome,
                 PrimeiroNome = Util.GetFirstName(data.Nome),

@@ -7,6 +7,7 @@ using LordaVio.Shared.Domain.Interfaces.Repositories.PostgreSql;
 using LordaVio.Shared.Domain.ViewModels;
 using LordaVio.Shared.Packages.Common.Configurations;
 using LordaVio.Shared.Packages.Common.Enums;
+using LordaVio.Shared.Packages.Common.Helpers;
 using Moq;
 using Xunit;
 using Ecommerce = LordaVio.Shared.Data.Partners.Ecommerce;
@@ -202,6 +203,7 @@ namespace LordaVio.Shared.Domain.Tests.PartnersA
             Assert.Equal(new[] { "ana.souza@example.com" }, membro.Emails);
             Assert.Contains("7001", membro.Codigo);
             Assert.NotEqual(Guid.Empty, membro.Id);
+            Assert.Equal(8, Util.DecryptOne(membro.Senha).Length);
         }
 
         public static TheoryData<Guid, object> ClientesAntigos => new TheoryData<Guid, object>
