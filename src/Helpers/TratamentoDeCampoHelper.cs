@@ -2,9 +2,10 @@ namespace LordaVio.Shared.Domain.Helpers
 {
     public static class TratamentoDeCampoHelper
     {
-        public static void ValidarSelect(this string value)
+        public static string ValidarSelect(this string value)
         {
             if (string.IsNullOrWhiteSpace(value)) value = "*";
+            return value;
         }
     }
 }

@@ -26,10 +26,10 @@ namespace LordaVio.Shared.Domain.Services
         private readonly IMembroClienteRepository _membroClienteRepository;
         private readonly JwtHelper _jwtHelper;
 
-        public MembroClienteOldService(IMembroClienteRemovidoService membroClienteRemovidoService)
+        public MembroClienteOldService(IMembroClienteRepository membroClienteRepository, IMembroClienteRemovidoService membroClienteRemovidoService)
         {
             _membroClienteRemovidoService = membroClienteRemovidoService;
-            _membroClienteRepository = default(IMembroClienteRepository);
+            _membroClienteRepository = membroClienteRepository;
             _jwtHelper = new JwtHelper();
         }
 
