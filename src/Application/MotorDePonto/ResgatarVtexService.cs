@@ -164,7 +164,7 @@ namespace LordaVio.Shared.Domain.Application.MotorDePonto
 
                 var SkuId = new
                 {
-                    SkuId = 1,
+                    SkuId = premioPostgreSql.Sku,
                     Data = "1"
                 };
                 

@@ -1,5 +1,6 @@
 using LordaVio.Shared.Data;
 using LordaVio.Shared.Domain.Entities.PostgreSql;
+using LordaVio.Shared.Domain.Application.MotorDePonto;
 using LordaVio.Shared.Domain.Interfaces.Application;
 using LordaVio.Shared.Domain.Interfaces.Repositories.PostgreSql;
 using LordaVio.Shared.Packages.Common.Configurations;
@@ -12,6 +13,7 @@ using System.Linq;
 using Xunit;
 
 using LordaVio.Shared.Domain.Tests.Support;
+using Vtex = LordaVio.Shared.Data.Partners.Ecommerce.Vtex.Models;
 
 namespace LordaVio.Shared.Domain.Tests.PointsEngine
 {
@@ -83,6 +85,24 @@ namespace LordaVio.Shared.Domain.Tests.PointsEngine
             Assert.Equal((true, premio.Id, "52998224725"), (estoque[1].Resgatado, estoque[1].PremioId, estoque[1].Documento));
             Assert.False(estoque[0].Resgatado);
             cupons.Verify(r => r.Atualizar(estoque[1]), Times.Once);
+        }
+
+        [Fact]
+        public void Vtex_da_de_presente_o_sku_do_premio()
+        {
+            var loja = new Loja();
+            var premio = loja.Premio("Brinde", 200, Settings.PremioCategoriaIdProduto, 0, "9001");
+            (premio.Presente, premio.CodigoProduto) = (true, "55-9001");
+            Vtex.PromocaoAddModels enviada = null;
+            var vtex = new Mock<IVtexParceiroService>();
+            vtex.Setup(x => x.ObterProdutoPor(It.IsAny<Vtex.ConfiguracaoModel>())).Returns(new Vtex.ProdutoObjetoPorModels { ProductId = "55", ProductName = "Tênis" });
+            vtex.Setup(x => x.CadastrarPromocao(It.IsAny<Vtex.ConfiguracaoModel>(), It.IsAny<Vtex.PromocaoAddModels>()))
+                .Callback<Vtex.ConfiguracaoModel, Vtex.PromocaoAddModels>((_, p) => enviada = p).Returns(new Vtex.PromocaoModels { IdCalculatorConfiguration = "calc-1" });
+            vtex.Setup(x => x.CadastrarCupom(It.IsAny<Vtex.ConfiguracaoModel>(), It.IsAny<Vtex.CupomAddModels>())).Returns(new Vtex.CupomModels { CouponCode = "LV1" });
+
+            new ResgatarVtexService(vtex.Object, new Mock<IPromocaoVtexService>().Object).Resgatar(Resgate(loja, Settings.GrupoParceiroVtexId, premio), premio);
+
+            Assert.Equal("9001", (string)JObject.FromObject(enviada.SkusGift).SelectToken("Products[0].SkuIds[0].SkuId"));
         }
 
         private static MotorDePontoPostgreSql Resgate(Loja loja, Guid grupoId, PremioPostgreSql premio)
